@@ -1,0 +1,8 @@
+using System;
+using Android.Runtime;
+
+
+/// <summary>
+/// JNI callback shape taking one int, returning nothing.
+/// </summary>
+delegate void _JniMarshal_PPI_V (IntPtr jnienv, IntPtr klass, int p0);

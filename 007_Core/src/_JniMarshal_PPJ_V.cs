@@ -1,0 +1,8 @@
+using System;
+using Android.Runtime;
+
+
+/// <summary>
+/// JNI callback shape taking one long, returning nothing.
+/// </summary>
+delegate void _JniMarshal_PPJ_V (IntPtr jnienv, IntPtr klass, long p0);
