@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selnoren.Apps.Domain.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -1,6 +1,5 @@
 using System;
 using Selnoren.Apps.Domain.Extensions;
-using Selnoren.Apps.Domain.Utils;
 
 namespace Selnoren.Apps.Domain.API
 {

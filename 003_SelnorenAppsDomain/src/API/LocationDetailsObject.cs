@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selnoren.Apps.Domain.Utils;
 using Newtonsoft.Json;
 
 namespace Selnoren.Apps.Domain.API

@@ -62,6 +62,11 @@ namespace Selnoren.Core.Services
             Preferences.Set(key.ToString(), JsonConvert.SerializeObject(data));
         }
 
+        public void Remove(Keys key)
+        {
+            Preferences.Remove(key.ToString());
+        }
+
         /// <summary>
         /// Returns Secure locally stored data based on given <paramref name="key" />
         /// </summary>

@@ -1,5 +1,4 @@
 using Selnoren.Apps.Domain.API.Responses;
-using Selnoren.Apps.Domain.API.Tables;
 using Selnoren.Apps.Domain.Enumeration;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,0 +1,12 @@
+namespace Selnoren.Core.Enums
+{
+    /// <summary>
+    /// Invoice list filter.
+    /// </summary>
+    public enum FilterType
+    {
+        All,
+        Paid,
+        NotPaid
+    }
+}

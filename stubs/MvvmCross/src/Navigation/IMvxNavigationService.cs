@@ -1,0 +1,32 @@
+// Stand-in for MvvmCross (working replacement), written from its callers in this repo: view model navigation.
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using MvvmCross.ViewModels;
+
+namespace MvvmCross.Navigation
+{
+    public interface IMvxNavigationService
+    {
+        Task<bool> Navigate<TViewModel>(IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default)
+            where TViewModel : IMvxViewModel;
+
+        Task<bool> Navigate<TViewModel, TParameter>(TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default)
+            where TViewModel : IMvxViewModel<TParameter>;
+
+        Task<TResult> Navigate<TViewModel, TParameter, TResult>(TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default)
+            where TViewModel : IMvxViewModel<TParameter, TResult>;
+
+        Task<bool> Navigate(Type viewModelType, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
+
+        Task<bool> Navigate<TParameter>(Type viewModelType, TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
+
+        Task<bool> Navigate(IMvxViewModel viewModel, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
+
+        Task<bool> Close(IMvxViewModel viewModel, CancellationToken cancellationToken = default);
+
+        Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result, CancellationToken cancellationToken = default);
+
+        Task<bool> ChangePresentation(MvxPresentationHint hint, CancellationToken cancellationToken = default);
+    }
+}

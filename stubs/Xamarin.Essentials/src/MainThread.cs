@@ -1,0 +1,22 @@
+// Stand-in for Xamarin.Essentials (working replacement): the console host has one thread that counts as the main
+// thread, so work handed to it runs inline.
+using System;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public static class MainThread
+    {
+        public static bool IsMainThread => true;
+
+        public static void BeginInvokeOnMainThread(Action action) => action();
+
+        public static Task InvokeOnMainThreadAsync(Action action)
+        {
+            action();
+            return Task.CompletedTask;
+        }
+
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => funcTask();
+    }
+}
