@@ -176,7 +176,7 @@ namespace Selnoren.Apps.Infrastructure.Api
                 httpClient.DefaultRequestHeaders.Add("token", token);
             }
 
-            httpClient.DefaultRequestHeaders.Add("language", _localStorageService.Get<string>(Domain.Enumeration.Keys.LanguageCode));
+            httpClient.DefaultRequestHeaders.Add("language", _localStorageService.Get<string>(Domain.Enumeration.Keys.SelectedLanguageCultureInfoName));
             httpClient.DefaultRequestHeaders.Add("platform", _apiSettings.Platform);
             if (headers != null)
             {

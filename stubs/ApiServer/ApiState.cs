@@ -15,20 +15,25 @@ namespace ApiServer
     /// </summary>
     public static class Names
     {
-        public const string ConnectorAvailable = "Available";
-        public const string ConnectorOccupied = "Occupied";
+        public const string ConnectorAvailable = "AVAILABLE";
+        public const string ConnectorOccupied = "OCCUPIED";
         public const string ConnectorReserved = "Reserved";
-        public const string ConnectorFaulted = "Faulted";
+        public const string ConnectorFaulted = "FAULTED";
 
-        public const string SessionRunning = "Charging";
-        public const string SessionBlocked = "Blocked";
-        public const string SessionCompleted = "Completed";
+        public const string SessionRunning = "SESSION_ON";
+        public const string SessionBlocked = "SESSION_RESERVED";
+        public const string SessionCompleted = "SESSION_FINISHED";
         public const string SessionCancelled = "SESSION_CANCELLED";
         public const string SessionTimedOut = "RESERVATION_TIMED_OUT";
 
-        public const string StopRunning = "Terminatable";
-        public const string StopBlocked = "Cancellable";
+        public const string StopRunning = "STOPPABLE";
+        public const string StopBlocked = "CANCELLABLE";
         public const string StopNone = "NOT_STOPPABLE";
+
+        public const string LocationAvailable = "AVAILABLE";
+        public const string LocationLimited = "ReservedLimited";
+        public const string LocationOccupied = "ReservedOccupied";
+        public const string LocationInformationOnly = "INFORMATION_ONLY";
 
         public const string ReservationCreated = "Reserved";
         public const string ReservationCancelled = "CANCELED";
@@ -403,6 +408,20 @@ namespace ApiServer
             };
         }
 
+        /// <summary>Units between two times: nights for a day service, else metered hours.</summary>
+        public double Units(string serviceType, long start, long end)
+        {
+            if (IsDayService(serviceType))
+            {
+                var nights = 0;
+                for (var day = LocalDay(start); day <= LocalDay(end); day = day.AddDays(1))
+                    if (CoversNight(start, end, day))
+                        nights++;
+                return Math.Max(1, nights);
+            }
+            return Math.Round((end - start) / 3600.0 * (Meter(serviceType)?["perHour"]?.GetValue<double>() ?? 1), 2);
+        }
+
         public bool IsDayService(string serviceType) => Meter(serviceType)?["perDay"]?.GetValue<bool>() ?? false;
 
         public JsonObject Meter(string serviceType) => Meters[serviceType ?? ""] as JsonObject ?? Meters["default"] as JsonObject;
@@ -419,6 +438,16 @@ namespace ApiServer
 
         public SessionRec ActiveOn(JsonObject connector) => Sessions.FirstOrDefault(s => s.Active && s.Connector == connector);
 
+        /// <summary>A location's status from its connectors: all, some or none free, or information only.</summary>
+        public string Status(JsonObject location)
+        {
+            var connectors = ConnectorsIn(location).ToList();
+            if (connectors.Count == 0)
+                return Names.LocationInformationOnly;
+            var free = connectors.Count(c => Str(c["state"]) != Names.ConnectorFaulted && ActiveOn(c) == null);
+            return free == connectors.Count ? Names.LocationAvailable : free > 0 ? Names.LocationLimited : Names.LocationOccupied;
+        }
+
         /// <summary>Ends a session: usage from the meter of its service, cost from the tariff, paid from prepaid.</summary>
         public void Finish(SessionRec session, long end, string state)
         {
@@ -428,10 +457,7 @@ namespace ApiServer
                 return;
             var serviceType = Str(session.Connector["serviceType"]);
             var location = LocationOf(session.Connector);
-            var hours = Math.Max(0, end - session.Start) / 3600.0;
-            var meter = Meter(serviceType);
-            var perDay = meter?["perDay"]?.GetValue<bool>() ?? false;
-            session.Usage = Math.Round(perDay ? Math.Max(1, Math.Ceiling(hours / 24)) : hours * (meter?["perHour"]?.GetValue<double>() ?? 1), 2);
+            session.Usage = Units(serviceType, session.Start, Math.Max(end, session.Start));
             var request = session.Request;
             var persons = (int)Number(request["nrOfPersons"]);
             var costs = Costs(location, serviceType, session.Usage, Number(request["objectLength"]), persons, false);
@@ -453,7 +479,8 @@ namespace ApiServer
 
         public string Text(string language, string identifier)
         {
-            var texts = Texts[string.IsNullOrEmpty(language) ? "en" : language] as JsonObject ?? Texts["en"].AsObject();
+            language = string.IsNullOrEmpty(language) ? "en" : language;
+            var texts = Texts[language] as JsonObject ?? Texts[language.Split('-', '_')[0].ToLowerInvariant()] as JsonObject ?? Texts["en"].AsObject();
             return Str(texts[identifier]) ?? Str(Texts["en"][identifier]) ?? identifier;
         }
 
@@ -463,8 +490,8 @@ namespace ApiServer
 
         public static long Unix(DateTime local) => new DateTimeOffset(local, TimeZoneInfo.Local.GetUtcOffset(local)).ToUnixTimeSeconds();
 
-        /// <summary>A stay covers night d when it starts before d ends and ends after noon of d.</summary>
-        public static bool CoversNight(long start, long end, DateTime night) => start < Unix(night.AddDays(1)) && end > Unix(night.AddHours(12));
+        /// <summary>A stay covers night d when it is there at the midnight that ends day d.</summary>
+        public static bool CoversNight(long start, long end, DateTime night) => start < Unix(night.AddDays(1)) && end > Unix(night.AddDays(1));
 
         public IEnumerable<ReservationRec> DayReservationsOn(JsonObject connector) =>
             Reservations.Where(r => r.Days && !r.Cancelled && r.ConnectorId == Str(connector["externalId"]));

@@ -116,7 +116,7 @@ namespace ApiServer
                     var end = (long)ApiState.Number(body["endTs"]);
                     var units = ApiState.Number(body["numberOfUnits"]);
                     if (units <= 0)
-                        units = end > start && start > 0 ? Units(s, serviceType, start, end) : 1;
+                        units = end > start && start > 0 ? s.Units(serviceType, start, end) : 1;
                     return Reply.Top(s.Costs(s.LocationOf(connector), serviceType, units, ApiState.Number(body["objectLength"]),
                         (int)ApiState.Number(body["nrOfPersons"]), Str(body["startSessionType"]) == "RESERVATION"));
                 }
@@ -180,20 +180,6 @@ namespace ApiServer
             foreach (var (field, previous) in new[] { ("objectLength", "previousObjectLength"), ("objectName", "previousObjectName"), ("objectId", "previousObjectId") })
                 if (!string.IsNullOrEmpty(Str(body[field])))
                     session.User.Subscription[previous] = Str(body[field]);
-        }
-
-        /// <summary>Units between two times: nights for a day service, else metered hours.</summary>
-        public static double Units(ApiState s, string serviceType, long start, long end)
-        {
-            if (s.IsDayService(serviceType))
-            {
-                var nights = 0;
-                for (var day = ApiState.LocalDay(start); day <= ApiState.LocalDay(end); day = day.AddDays(1))
-                    if (ApiState.CoversNight(start, end, day))
-                        nights++;
-                return Math.Max(1, nights);
-            }
-            return Math.Round((end - start) / 3600.0 * (s.Meter(serviceType)?["perHour"]?.GetValue<double>() ?? 1), 2);
         }
     }
 }

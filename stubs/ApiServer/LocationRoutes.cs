@@ -121,7 +121,7 @@ namespace ApiServer
             var details = location["details"] as JsonObject ?? new JsonObject();
             if (!In(Strings(filter["locationType"]), Str(location["locationTypeV2"])))
                 return false;
-            if (!In(Strings(filter["statuses"]), Str(location["locationStatus"])))
+            if (!In(Strings(filter["statuses"]), s.Status(location)))
                 return false;
             var types = Strings(filter["types"]);
             if (types.Count > 0 && !s.Tree(location).SelectMany(l => ApiState.Objects(l["services"])).Any(x => In(types, Str(x["type"]))))

@@ -82,11 +82,7 @@ namespace ApiServer
         /// <summary>Usage so far of a running session, from its service's meter.</summary>
         public static double LiveUsage(ApiState s, SessionRec session)
         {
-            var meter = s.Meter(Str(session.Connector["serviceType"]));
-            var hours = Math.Max(0, ApiState.Now - session.Start) / 3600.0;
-            if (meter?["perDay"]?.GetValue<bool>() ?? false)
-                return Math.Max(1, Math.Ceiling(hours / 24));
-            return Math.Round(hours * (meter?["perHour"]?.GetValue<double>() ?? 1), 2);
+            return s.Units(Str(session.Connector["serviceType"]), session.Start, Math.Max(ApiState.Now, session.Start));
         }
 
         public static JsonObject Reservation(ApiState s, ReservationRec r, string language)
@@ -149,7 +145,7 @@ namespace ApiServer
             ["externalId"] = Str(location["externalId"]),
             ["gps"] = location["gps"]?.DeepClone(),
             ["info"] = Str(location["info"]),
-            ["locationStatus"] = Str(location["locationStatus"])
+            ["locationStatus"] = s.Status(location)
         };
     }
 }

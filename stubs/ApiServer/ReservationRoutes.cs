@@ -124,7 +124,7 @@ namespace ApiServer
                     long latest = -1;
                     foreach (var connector in s.ConnectorsIn(location, serviceType))
                     {
-                        var next = s.DayReservationsOn(connector).Where(r => r.End > ApiState.Unix(arrival.AddHours(12)))
+                        var next = s.DayReservationsOn(connector).Where(r => r.End > ApiState.Unix(arrival.AddDays(1)))
                             .Select(r => ApiState.LocalDay(r.Start)).DefaultIfEmpty(DateTime.MaxValue).Min();
                         var bound = next == DateTime.MaxValue ? 0 : next <= arrival ? -1 : ApiState.Unix(next);
                         latest = bound == 0 || latest == 0 ? 0 : Math.Max(latest, bound);
@@ -150,7 +150,7 @@ namespace ApiServer
                     var connector = s.ConnectorsIn(location, serviceType).FirstOrDefault(c => Str(c["state"]) != Names.ConnectorFaulted && s.FreeFor(c, start, end));
                     if (connector == null)
                         return Reply.Error(Reply.NotAvailable, "There is no place free for this stay");
-                    var nights = ConnectorRoutes.Units(s, serviceType, start, end);
+                    var nights = s.Units(serviceType, start, end);
                     var costs = s.Costs(location, serviceType, nights, ApiState.Number(body["objectLength"]), (int)ApiState.Number(body["nrOfPersons"]), true);
                     var reservation = new ReservationRec
                     {
@@ -163,7 +163,9 @@ namespace ApiServer
             });
         }
 
-        private static int Capacity(ApiState s, JsonObject location, string serviceType) => Math.Max(1, s.ConnectorsIn(location, serviceType).Count());
+        /// <summary>The places of the service that are not out of order.</summary>
+        private static int Capacity(ApiState s, JsonObject location, string serviceType) =>
+            Math.Max(1, s.ConnectorsIn(location, serviceType).Count(c => Str(c["state"]) != Names.ConnectorFaulted));
 
         private static IEnumerable<ReservationRec> SlotReservations(ApiState s, string locationId, string serviceType) =>
             s.Reservations.Where(r => !r.Days && !r.Cancelled && r.LocationId == locationId && r.ServiceType == serviceType);

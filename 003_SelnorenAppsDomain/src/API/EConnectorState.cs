@@ -11,5 +11,10 @@ namespace Selnoren.Apps.Domain.API
         STOPPABLE,
         RESERVED_BY_OTHERS,
         RESERVED_BY_YOU,
+        InUse,
+        NotConnected,
+        NotYet,
+        Preparing,
+        Reserved,
     }
 }

@@ -8,5 +8,7 @@ namespace Selnoren.Apps.Domain.API
         FREE,
         NO,
         PAID,
+        Available,
+        Limited,
     }
 }

@@ -9,6 +9,12 @@ namespace Selnoren.Apps.Domain.API
         TERMINATED,
         TEST_PHASE,
         UNDER_CONSTRUCTION,
-        INFORMATION_ONLY
+        INFORMATION_ONLY,
+        ACTIVE,
+        CLOSED,
+        AVAILABLE,
+        BOOKED,
+        ReservedLimited,
+        ReservedOccupied
     }
 }

@@ -6,5 +6,6 @@ namespace Selnoren.Apps.Domain.API
     public enum ELocationType
     {
         CAMPING,
+        Camperplaats,
     }
 }

@@ -15,7 +15,8 @@ namespace Selnoren.Apps.Domain.API
         CANCELED = 8,
         TIMEOUT = 16,
         STOPPED = 32,
-        NOTSUPPORTED = 64
+        NOTSUPPORTED = 64,
+        Reserved = 128
     }
 
 }

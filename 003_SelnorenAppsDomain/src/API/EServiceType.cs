@@ -15,6 +15,14 @@ namespace Selnoren.Apps.Domain.API
         TRANSIT,
         RENTAL,
         Null,
-        OTHER
+        OTHER,
+        AllNoDistinction,
+        DayRental,
+        Lockers,
+        Parking,
+        ParkingZone,
+        PhoneCharging,
+        SmartAccess,
+        WashCenter
     }
 }

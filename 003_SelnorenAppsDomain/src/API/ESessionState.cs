@@ -36,5 +36,15 @@ namespace Selnoren.Apps.Domain.API
 
         // If we get a new state, fallback on unknown
         Unknown = 1024,
+        Error = 2048,
+        FullyBilled = 4096,
+        FullyBilledPartially = 8192,
+        Idle = 16384,
+        Start = 32768,
+        Start_failed = 65536,
+        Started = 131072,
+        Stopped = 262144,
+        Terminated = 524288,
+        WaitConfirmation = 1048576,
     }
 }

@@ -7,6 +7,10 @@ namespace Selnoren.Apps.Domain.API
     {
         NOT_STOPPABLE,
         STOPPABLE,
-        CANCELLABLE
+        CANCELLABLE,
+        ApplicableTimeLimited,
+        Available,
+        Blocked,
+        Interruptible
     }
 }

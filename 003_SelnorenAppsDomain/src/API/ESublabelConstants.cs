@@ -11,6 +11,10 @@ namespace Selnoren.Apps.Domain.API
         MARKTSTROOM,
         NOMADPOWER,
         PARKANDPOWER,
-        WALSTROOM
+        WALSTROOM,
+        NONE,
+        UNDEFINED,
+        Both,
+        ShowCategory
     }
 }

@@ -8,6 +8,7 @@ namespace Selnoren.Apps.Domain.API
         HARBOR,
         CAMPING,
         LAUNDRETTE,
-        OTHER
+        OTHER,
+        Mobile
     }
 }

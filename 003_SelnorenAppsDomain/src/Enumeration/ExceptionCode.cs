@@ -9,6 +9,8 @@ namespace Selnoren.Apps.Domain.Enumeration
     NotAuthenticated = 1,
     UsernameRequired = 2,
     PasswordRequired = 3,
-    ConnectorNotFound = 4
+    ConnectorNotFound = 4,
+    ACCOUNT_REQUIRED = 5,
+    NISM1 = 6
   }
 }

@@ -12,6 +12,18 @@ namespace Selnoren.Apps.Domain.Enumeration
     DIRECTDEBIT_FAILED,
     OPEN,
     PAID,
-    UNKNOWN
+    UNKNOWN,
+    Approved,
+    Cancelled,
+    Completed,
+    ExpectedLate,
+    Expired,
+    OutstandingBeforeDate,
+    Overdue,
+    PartiallyPaid,
+    Payment,
+    PaymentPending,
+    PaymentSucceeded,
+    Scheduled
   }
 }

@@ -19,6 +19,20 @@ namespace Selnoren.Apps.Domain.Enumeration
     NewVersionCodeUpdate,
     FilterHarbor,
     FilterCamper,
-    FilterOther
+    FilterOther,
+    SavedAccount,
+    SelectedLanguageCultureInfoName,
+    SettingFilterCamper,
+    SettingFilterHarbor,
+    SettingFilterOther,
+    TempServicePointId,
+    LocationIdFromDiary,
+    PopUpConnectionProblems,
+    TcVersionChange,
+    Token,
+    FirstStart,
+    PushEnabled,
+    AppVersion,
+    LatestVersion
   }
 }

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using Selnoren.Apps.Domain.API;
 using MvvmCross.Commands;
 using Xamarin.Essentials;
+using Location = Xamarin.Essentials.Location;
 
 namespace Selnoren.Core.Models
 {

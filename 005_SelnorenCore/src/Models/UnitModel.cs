@@ -1,5 +1,3 @@
-using Selnoren.Core.Localization;
-using Selnoren.Core.Utils;
 using MvvmCross.Commands;
 
 namespace Selnoren.Core.Models

@@ -106,7 +106,7 @@ namespace Selnoren.Core.Services
 
         public List<PlatformTextObject> GetQuestionTranslations()
         {
-            return Get<List<PlatformTextObject>>(Keys.QuestionTranslations);
+            return Get<List<PlatformTextObject>>(Keys.QuestionTextTranslations);
         }
     }
 }

@@ -186,7 +186,7 @@ namespace Selnoren.Core.ViewModels
             switch (exception)
             {
                 case AuthenticationException _:
-                    DialogService.Alert("UnauthorizedError".Localize(), async () => await NavigateAsync<LoginViewModel, LoginType>(LoginType.Back));
+                    DialogService.Alert("TokenRefreshError".Localize(), async () => await NavigateAsync<LoginViewModel, LoginType>(LoginType.Back));
                     break;
                 case RaltelorException raltelorException:
                     DialogService.Alert(raltelorException.Message.Localize());

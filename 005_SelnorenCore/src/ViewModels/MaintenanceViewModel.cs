@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Selnoren.Apps.Domain.API;
 using Selnoren.Apps.Domain.API.Responses;
 using Selnoren.Core.Models.UI.Menu;
-using Selnoren.Core.Navigation;
 using Selnoren.Core.ViewModels.Login;
 using MvvmCross;
 using MvvmCross.Commands;

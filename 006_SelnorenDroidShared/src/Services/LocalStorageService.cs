@@ -106,12 +106,12 @@ namespace Selnoren.Droid.Shared.Services
 
         public Task<SavedAccount> GetSavedAccountAsync()
         {
-            return GetSecureAsync<SavedAccount>(Keys.SavedAccounts);
+            return GetSecureAsync<SavedAccount>(Keys.SavedAccount);
         }
 
         public List<PlatformTextObject> GetQuestionTranslations()
         {
-            return Get<List<PlatformTextObject>>(Keys.SalesQuestionsTranslations);
+            return Get<List<PlatformTextObject>>(Keys.QuestionTextTranslations);
         }
 
         #endregion Methods

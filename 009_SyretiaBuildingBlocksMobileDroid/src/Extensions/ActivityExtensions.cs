@@ -53,5 +53,14 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Extensions
             var windowInsetsControllerCompat = new WindowInsetsControllerCompat(activity.Window, activity.Window.DecorView);
             windowInsetsControllerCompat.Hide(WindowInsetsCompat.Type.Ime());
         }
+
+        /// <summary>
+        /// True when there is no activity or it is finishing or destroyed, so no dialog may be
+        /// shown on it.
+        /// </summary>
+        public static bool IsActivityDead(this Android.App.Activity activity)
+        {
+            return activity == null || activity.IsFinishing || activity.IsDestroyed;
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Extensions
         /// <summary>
         /// This overload attaches to root whenever root is not null, and then returns root.
         /// </summary>
-        public static View CreateView(this Context context, int resourceId, ViewGroup root)
+        public static View CreateView(this Context context, int resourceId, ViewGroup root = null)
         {
             LayoutInflater inflater = LayoutInflater.From(context);
             return inflater.Inflate(resourceId, root);

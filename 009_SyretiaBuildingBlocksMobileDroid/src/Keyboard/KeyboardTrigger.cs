@@ -12,7 +12,7 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Keyboard
     /// </summary>
     public class KeyboardTrigger : LiveData, Android.Views.ViewTreeObserver.IOnGlobalLayoutListener
     {
-        public enum StatusEnum { Open = 0, Closed = 1 };
+        public enum StatusEnum { Open = 0, Closed = 1, SHOW = Open, InitialKeyboardStatus = -1 };
 
         public class KeyboardTriggerValue : Java.Lang.Object
         {

@@ -42,12 +42,12 @@ namespace Android.Content
     {
         public const string LayoutInflaterService = "layout_inflater";
         public const string ClipboardService = "clipboard";
+        public const string DownloadService = "download";
         protected Context() { }
         protected Context(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public virtual Resources Resources => null;
         public virtual Resources.Theme Theme => null;
         public virtual string PackageName => null;
-        public virtual Context ApplicationContext => null;
         public virtual Java.Lang.Object GetSystemService(string name) => null;
         public string GetText(int resId) => null;
         public string GetString(int resId) => null;
@@ -55,6 +55,9 @@ namespace Android.Content
         public TypedArray ObtainStyledAttributes(Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => null;
         public TypedArray ObtainStyledAttributes(int[] attrs) => null;
         public virtual void StartActivity(Intent intent) { }
+        public virtual PM.PackageManager PackageManager => null;
+        public virtual ContentResolver ContentResolver => null;
+        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
     }
 
     public class ContextWrapper : Context
@@ -67,6 +70,7 @@ namespace Android.Content
     public interface IDialogInterface : IJavaObject { void Dismiss(); void Cancel(); }
     public interface IDialogInterfaceOnClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which); }
     public enum DialogButtonType { Negative = -2, Neutral = -3, Positive = -1 }
+    public class DialogClickEventArgs : EventArgs { public int Which => 0; }
 
     public class ClipboardManager : Java.Lang.Object { public ClipData PrimaryClip { get; set; } }
 
@@ -80,17 +84,37 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
         public Intent() { }
         public Intent(Context packageContext, Type type) { }
         public Intent(string action) { }
+        public Intent(string action, Android.Net.Uri uri) { }
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
+        public Bundle Extras => null;
+        public Intent AddFlags(ActivityFlags flags) => this;
+        public Intent SetFlags(ActivityFlags flags) => this;
+        public Intent SetAction(string action) => this;
+        public Intent SetPackage(string packageName) => this;
+        public Intent PutExtra(string name, string value) => this;
+        public Intent PutExtra(string name, int value) => this;
+        public Intent PutExtra(string name, bool value) => this;
+        public string GetStringExtra(string name) => null;
+        public bool HasExtra(string name) => false;
+        public ComponentName ResolveActivity(PM.PackageManager pm) => null;
     }
+
+    [Flags] public enum ActivityFlags { ClearTop = 67108864, NewTask = 268435456, SingleTop = 536870912, ClearTask = 32768 }
+    public sealed class ComponentName : Java.Lang.Object { }
+    public class ActivityNotFoundException : Java.Lang.RuntimeException { public ActivityNotFoundException() : base(null) { } }
 }
 
 namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
+    public abstract class PackageManager : Java.Lang.Object { public abstract PackageInfo GetPackageInfo(string packageName, int flags); }
+    public class PackageInfo : Java.Lang.Object { public long LongVersionCode => 0; }
 }
 
 namespace Android.Content.Res
@@ -140,12 +164,20 @@ namespace Android.App
         public virtual Window Window => null;
         public virtual Content.Intent Intent { get; set; }
         public virtual View CurrentFocus => null;
+        public string Title { get; set; }
         public virtual bool IsFinishing => false;
         public virtual bool IsDestroyed => false;
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
-        protected virtual void OnNewIntent(Content.Intent intent) { }
+        protected virtual void OnDestroy() { }
+        public virtual bool OnCreateOptionsMenu(IMenu menu) => false;
+        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+        public virtual MenuInflater MenuInflater => null;
+        public virtual void Finish() { }
+        public virtual LayoutInflater LayoutInflater => null;
+        public bool MoveTaskToBack(bool nonRoot) => false;
+        public virtual void InvalidateOptionsMenu() { }
         public virtual void OnBackPressed() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
         public virtual void SetContentView(int layoutResID) { }
@@ -160,6 +192,20 @@ namespace Android.App
         protected Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public static Content.Context Context => null;
         public virtual void OnCreate() { }
+        public virtual void OnTerminate() { }
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { }
+        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { }
+
+        public interface IActivityLifecycleCallbacks : IJavaObject
+        {
+            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+            void OnActivityDestroyed(Activity activity);
+            void OnActivityPaused(Activity activity);
+            void OnActivityResumed(Activity activity);
+            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
+            void OnActivityStarted(Activity activity);
+            void OnActivityStopped(Activity activity);
+        }
     }
 
     public class Dialog : Java.Lang.Object, Content.IDialogInterface
@@ -223,6 +269,7 @@ namespace Android.OS
         public void PutInt(string key, int value) { }
         public void PutString(string key, string value) { }
         public bool ContainsKey(string key) => false;
+        public Java.Lang.Object Get(string key) => null;
     }
 
     public sealed class Bundle : BaseBundle, IParcelable
@@ -236,6 +283,12 @@ namespace Android.OS
     }
 
     public interface IBinder : IJavaObject { }
+
+    public static class Environment
+    {
+        public static string DirectoryDownloads => "Download";
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => null;
+    }
 
     public class Looper : Java.Lang.Object { public static Looper MainLooper => null; }
 

@@ -10,15 +10,9 @@ namespace Android.Graphics
         public Color(int argb) { _argb = argb; }
         public Color(int r, int g, int b) : this(r, g, b, 255) { }
         public Color(int r, int g, int b, int a) { _argb = (a << 24) | (r << 16) | (g << 8) | b; }
-        public byte A => (byte)(_argb >> 24);
-        public byte R => (byte)(_argb >> 16);
-        public byte G => (byte)(_argb >> 8);
-        public byte B => (byte)_argb;
         public int ToArgb() => _argb;
         public static implicit operator int(Color color) => color._argb;
         public static Color ParseColor(string colorString) => default;
-        public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
-        public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
         public static Color Black => new Color(unchecked((int)0xFF000000));
         public static Color Blue => new Color(unchecked((int)0xFF0000FF));
         public static Color DarkBlue => new Color(unchecked((int)0xFF00008B));
@@ -36,6 +30,12 @@ namespace Android.Graphics
     {
         public static Typeface Create(Typeface family, TypefaceStyle style) => null;
         public static Typeface Default => null;
+    }
+
+    public class Point : Java.Lang.Object
+    {
+        public int X, Y;
+        public Point(int x, int y) { X = x; Y = y; }
     }
 
     public sealed class Rect : Java.Lang.Object
@@ -66,7 +66,6 @@ namespace Android.Graphics
         public sealed class Direction : Java.Lang.Object
         {
             public static Direction Cw => null;
-            public static Direction Ccw => null;
         }
     }
 
@@ -76,7 +75,7 @@ namespace Android.Graphics
 
     public class PorterDuff : Java.Lang.Object
     {
-        public sealed class Mode : Java.Lang.Object { public static Mode SrcIn => null; public static Mode SrcAtop => null; }
+        public sealed class Mode : Java.Lang.Object { public static Mode SrcIn => null; }
     }
 
     public class Paint : Java.Lang.Object
@@ -84,6 +83,7 @@ namespace Android.Graphics
         public Paint() { }
         public Paint(PaintFlags flags) { }
         public virtual Color Color { get; set; }
+        public virtual int Alpha { get; set; }
         public virtual float TextSize { get; set; }
         public virtual bool AntiAlias { get; set; }
         public virtual float StrokeWidth { get; set; }
@@ -96,7 +96,6 @@ namespace Android.Graphics
         {
             public static Style Fill => null;
             public static Style FillAndStroke => null;
-            public static Style Stroke => null;
         }
     }
 
@@ -121,8 +120,7 @@ namespace Android.Graphics
         public void DrawRect(RectF rect, Paint paint) { }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
-        public void DrawText(string text, float x, float y, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
+        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public void Translate(float dx, float dy) { }
         public int Save() => 0;
         public void Restore() { }
@@ -169,7 +167,6 @@ namespace Android.Graphics.Drawables
     {
         public virtual void SetShape(ShapeType shape) { }
         public virtual void SetColor(int argb) { }
-        public virtual void SetCornerRadius(float radius) { }
         public virtual void SetCornerRadii(float[] radii) { }
         public virtual void SetStroke(int width, Color color) { }
         public override int Opacity => 0;
@@ -225,15 +222,11 @@ namespace Android.Util
 
     public class DisplayMetrics : Java.Lang.Object
     {
-        public float Density;
-        public int WidthPixels;
-        public int HeightPixels;
     }
 
     public class TypedValue : Java.Lang.Object
     {
         public int Data;
-        public int ResourceId;
         public static float ComplexToDimension(int data, DisplayMetrics metrics) => 0;
         public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => 0;
     }
@@ -242,7 +235,6 @@ namespace Android.Util
     {
         public static int Debug(string tag, string msg) => 0;
         public static int Error(string tag, string msg) => 0;
-        public static int Info(string tag, string msg) => 0;
     }
 }
 
@@ -252,7 +244,7 @@ namespace Android.Text
     public enum InputTypes
     {
         ClassText = 1, ClassNumber = 2, ClassPhone = 3, TextVariationEmailAddress = 32, TextVariationPassword = 128,
-        NumberVariationPassword = 16, NumberFlagDecimal = 8192, TextFlagNoSuggestions = 524288
+        NumberVariationPassword = 16, TextVariationPersonName = 96, NumberFlagSigned = 4096, NumberFlagDecimal = 8192, TextFlagNoSuggestions = 524288
     }
 
     public class TextPaint : Graphics.Paint { public TextPaint(Graphics.PaintFlags flags) { } }
@@ -262,7 +254,7 @@ namespace Android.Text
         public int Height => 0;
         public void Draw(Graphics.Canvas canvas) { }
 
-        public sealed class Alignment : Java.Lang.Object { public static Alignment AlignCenter => null; public static Alignment AlignNormal => null; }
+        public sealed class Alignment : Java.Lang.Object { public static Alignment AlignCenter => null; }
     }
 
     public class StaticLayout : Layout
@@ -275,14 +267,23 @@ namespace Android.Text
         public sealed class TruncateAt : Java.Lang.Object { public static TruncateAt End => null; }
     }
 
-    public class AfterTextChangedEventArgs : EventArgs { public IEditable Editable => null; }
-    public class TextChangedEventArgs : EventArgs { public System.Collections.Generic.IEnumerable<char> Text => null; }
+    public class AfterTextChangedEventArgs : EventArgs { }
     public interface IEditable : Java.Lang.ICharSequence { }
+    public interface ISpanned : Java.Lang.ICharSequence { }
+    public class SpannableStringBuilder : Java.Lang.Object, IEditable, ISpanned { }
+    public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
+    public static class Html
+    {
+        public static ISpanned FromHtml(string source) => null;
+        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => null;
+    }
     public interface ITransformationMethod : IJavaObject { }
 }
 
 namespace Android.Text.Method
 {
+    public interface IMovementMethod : IJavaObject { }
+    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance => null; }
     public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod { public static PasswordTransformationMethod Instance => null; }
     public class SingleLineTransformationMethod : Java.Lang.Object, ITransformationMethod { public static SingleLineTransformationMethod Instance => null; }
 }
@@ -322,4 +323,18 @@ namespace Android.Views.Animations
     public interface IInterpolator : global::Android.Animation.ITimeInterpolator { }
     public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { }
     public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { }
+}
+
+namespace Android.Text.Style
+{
+    public abstract class CharacterStyle : Java.Lang.Object { }
+    public abstract class MetricAffectingSpan : CharacterStyle
+    {
+        public abstract void UpdateDrawState(TextPaint tp);
+        public abstract void UpdateMeasureState(TextPaint textPaint);
+    }
+    public class ClickableSpan : CharacterStyle { }
+    public class URLSpan : ClickableSpan { public URLSpan(string url) { } }
+    public class UnderlineSpan : CharacterStyle { }
+    public class ForegroundColorSpan : CharacterStyle { public ForegroundColorSpan(Graphics.Color color) { } }
 }

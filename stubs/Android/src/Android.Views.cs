@@ -22,7 +22,27 @@ namespace Android.Views
     public enum KeyEventActions { Down = 0, Up = 1 }
     public enum Keycode { Back = 4, Enter = 66, Del = 67 }
 
-    public class KeyEvent : Java.Lang.Object { public KeyEventActions Action => KeyEventActions.Down; }
+    [Flags] public enum SoftInput { StateHidden = 2, AdjustResize = 16, AdjustPan = 32 }
+    [Flags] public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2 }
+
+    public interface IMenu : IJavaObject
+    {
+        IMenuItem Add(int groupId, int itemId, int order, string title);
+        void Clear();
+    }
+
+    public interface IMenuItem : IJavaObject
+    {
+        int ItemId { get; }
+        IMenuItem SetIcon(int iconRes);
+        IMenuItem SetShowAsActionFlags(ShowAsAction actionEnum);
+        void SetShowAsAction(ShowAsAction actionEnum);
+        IMenuItem SetVisible(bool visible);
+    }
+
+    public class MenuInflater : Java.Lang.Object { public virtual void Inflate(int menuRes, IMenu menu) { } }
+
+    public class KeyEvent : Java.Lang.Object { public KeyEventActions Action => KeyEventActions.Down; public Keycode KeyCode => 0; }
 
     public class ContextThemeWrapper : ContextWrapper
     {
@@ -36,12 +56,14 @@ namespace Android.Views
         public abstract View DecorView { get; }
         public virtual void AddFlags(WindowManagerFlags flags) { }
         public virtual void ClearFlags(WindowManagerFlags flags) { }
+        public virtual void SetSoftInputMode(SoftInput mode) { }
         public abstract void SetStatusBarColor(Color color);
     }
 
     public abstract class LayoutInflater : Java.Lang.Object
     {
         public static LayoutInflater From(Context context) => null;
+        public static LayoutInflater FromContext(Context context) => null;
         public virtual View Inflate(int resource, ViewGroup root) => null;
         public virtual View Inflate(int resource, ViewGroup root, bool attachToRoot) => null;
     }
@@ -57,6 +79,7 @@ namespace Android.Views
     public class ViewPropertyAnimator : Java.Lang.Object
     {
         public ViewPropertyAnimator Alpha(float value) => this;
+        public ViewPropertyAnimator Rotation(float value) => this;
         public ViewPropertyAnimator ScaleX(float value) => this;
         public ViewPropertyAnimator ScaleY(float value) => this;
         public ViewPropertyAnimator TranslationX(float value) => this;
@@ -64,7 +87,6 @@ namespace Android.Views
         public ViewPropertyAnimator SetDuration(long duration) => this;
         public ViewPropertyAnimator SetInterpolator(ITimeInterpolator interpolator) => this;
         public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) => this;
-        public ViewPropertyAnimator WithStartAction(Java.Lang.IRunnable runnable) => this;
         public void Start() { }
         public void Cancel() { }
     }
@@ -99,7 +121,6 @@ namespace Android.Views
         public int Width => 0;
         public int Height => 0;
         public int MeasuredHeight => 0;
-        public int MeasuredWidth => 0;
         public virtual int PaddingLeft => 0;
         public virtual int PaddingTop => 0;
         public virtual int PaddingRight => 0;
@@ -110,12 +131,10 @@ namespace Android.Views
         public View RootView => null;
         public ViewTreeObserver ViewTreeObserver => null;
         public IBinder WindowToken => null;
-        public IViewParent Parent => null;
 
         public event EventHandler Click;
-        public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
-        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
 
         public static int GenerateViewId() => 0;
         public View FindViewById(int id) => null;
@@ -128,31 +147,30 @@ namespace Android.Views
         public ViewPropertyAnimator Animate() => null;
         public float GetX() => 0;
         public void SetX(float x) { }
+        public void SetY(float y) { }
+        public bool HasFocus => false;
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { }
         public float GetY() => 0;
         public bool Post(Action action) => false;
         public bool PostDelayed(Action action, long delayMillis) => false;
         public void GetDrawingRect(Rect outRect) { }
         public void GetWindowVisibleDisplayFrame(Rect outRect) { }
-        public void GetLocationOnScreen(int[] location) { }
         public virtual void SetOnClickListener(IOnClickListener l) { }
         public virtual void SetOnKeyListener(IOnKeyListener l) { }
         public bool RequestFocus() => false;
         public virtual void ClearFocus() { }
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
         public virtual void SetFitsSystemWindows(bool fitSystemWindows) { }
-        public bool PerformClick() => false;
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnDraw(Canvas canvas) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual IParcelable OnSaveInstanceState() => null;
         protected virtual void OnRestoreInstanceState(IParcelable state) { }
-        public virtual bool OnTouchEvent(MotionEvent e) => false;
-        public virtual bool DispatchKeyEventPreIme(KeyEvent e) => false;
 
+        public IOnFocusChangeListener OnFocusChangeListener { get; set; }
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
+        public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
         public interface IOnKeyListener : IJavaObject { bool OnKey(View v, [GeneratedEnum] Keycode keyCode, KeyEvent e); }
-        public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
 
         public static class MeasureSpec
         {
@@ -160,14 +178,11 @@ namespace Android.Views
             public static int GetSize(int measureSpec) => 0;
         }
 
-        public class TouchEventArgs : EventArgs { public MotionEvent Event => null; public bool Handled { get; set; } }
         public class FocusChangeEventArgs : EventArgs { public bool HasFocus => false; }
-        public class LayoutChangeEventArgs : EventArgs { }
+        public class ScrollChangeEventArgs : EventArgs { }
     }
 
     public interface IViewParent : IJavaObject { }
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
-    public sealed class MotionEvent : Java.Lang.Object { public MotionEventActions Action => 0; public float GetX() => 0; public float GetY() => 0; }
 
     public abstract class ViewGroup : View, IViewParent
     {
@@ -180,7 +195,6 @@ namespace Android.Views
         public virtual void AddView(View child) { }
         public virtual void AddView(View child, int index) { }
         public virtual void AddView(View child, LayoutParams @params) { }
-        public virtual void RemoveView(View view) { }
         public virtual void RemoveAllViews() { }
         public void OffsetDescendantRectToMyCoords(View descendant, Rect rect) { }
 
@@ -203,7 +217,6 @@ namespace Android.Views
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
             public int MarginStart { get; set; }
-            public int MarginEnd { get; set; }
             public void SetMargins(int left, int top, int right, int bottom) { }
         }
     }
@@ -282,20 +295,27 @@ namespace Android.Widget
         public virtual int MaxLines { get; set; }
         public virtual int LineCount => 0;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
-        public event EventHandler<TextChangedEventArgs> TextChanged;
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+        public virtual Text.Method.IMovementMethod MovementMethod { get; set; }
+        public virtual Views.InputMethods.ImeAction ImeOptions { get; set; }
+        public virtual void SetMaxLines(int maxLines) { }
         public virtual void SetTextColor(Color color) { }
         public virtual void SetTextColor(ColorStateList colors) { }
         public virtual void SetHintTextColor(ColorStateList colors) { }
         public virtual void SetTextSize(ComplexUnitType unit, float size) { }
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) { }
         public virtual void SetSingleLine() { }
+        public virtual void SetIncludeFontPadding(bool includepad) { }
         public virtual void SetTextAppearance(int resId) { }
         public virtual void SetCursorVisible(bool visible) { }
         public virtual void SetText(Java.Lang.ICharSequence text, BufferType type) { }
         public virtual bool OnTextContextMenuItem(int id) => false;
+        public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
+        public virtual void OnEditorAction(Views.InputMethods.ImeAction actionCode) { }
         protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
 
-        public sealed class BufferType : Java.Lang.Object { public static BufferType Spannable => null; public static BufferType Normal => null; }
+        public class EditorActionEventArgs : EventArgs { public Views.InputMethods.ImeAction ActionId => 0; public bool Handled { get; set; } }
+        public sealed class BufferType : Java.Lang.Object { public static BufferType Normal => null; }
     }
 
     public class EditText : TextView
@@ -325,14 +345,74 @@ namespace Android.Widget
         public virtual Drawable Drawable => null;
         public virtual void SetImageDrawable(Drawable drawable) { }
         public virtual void SetImageResource(int resId) { }
-        public virtual void SetImageBitmap(Bitmap bm) { }
+        public virtual ColorStateList ImageTintList { get; set; }
     }
+
+    public class CompoundButton : Button
+    {
+        public CompoundButton(Context context) : base(context) { }
+        public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public virtual bool Checked { get; set; }
+        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+
+        public class CheckedChangeEventArgs : EventArgs { public bool IsChecked => false; }
+    }
+
+    public class CheckBox : CompoundButton
+    {
+        public CheckBox(Context context) : base(context) { }
+        public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected CheckBox(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class CheckedTextView : TextView
+    {
+        public CheckedTextView(Context context) : base(context) { }
+        public virtual bool Checked { get; set; }
+    }
+
+    public class Switch : CompoundButton { public Switch(Context context) : base(context) { } }
+    public class HorizontalScrollView : FrameLayout { public HorizontalScrollView(Context context) : base(context) { } }
+    public class ProgressBar : View { public ProgressBar(Context context) : base(context) { } }
+
+    public class Toast : Java.Lang.Object
+    {
+        public static Toast MakeText(Context context, string text, ToastLength duration) => null;
+        public virtual void Show() { }
+    }
+
+    public enum ToastLength { Short = 0, Long = 1 }
 
     public class DatePicker : FrameLayout
     {
         public DatePicker(Context context) : base(context) { }
         public DateTime DateTime => default;
         public virtual void UpdateDate(int year, int month, int dayOfMonth) { }
+    }
+
+    public abstract class AdapterView : ViewGroup
+    {
+        protected AdapterView(Context context) : base(context) { }
+        protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public IOnItemSelectedListener OnItemSelectedListener { get; set; }
+        public View SelectedView => null;
+        public long SelectedItemId => 0;
+        public virtual void SetSelection(int position) { }
+
+        public interface IOnItemSelectedListener : IJavaObject
+        {
+            void OnItemSelected(AdapterView parent, View view, int position, long id);
+            void OnNothingSelected(AdapterView parent);
+        }
+    }
+
+    public class Spinner : AdapterView
+    {
+        public Spinner(Context context) : base(context) { }
+        public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected Spinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public interface IAdapter : IJavaObject { int Count { get; } }
@@ -345,15 +425,29 @@ namespace Android.Widget
         protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract int Count { get; }
         public abstract View GetView(int position, View convertView, ViewGroup parent);
+        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => null;
         public virtual void NotifyDataSetChanged() { }
     }
 
     public class ArrayAdapter : BaseAdapter
     {
         public ArrayAdapter(Context context, int textViewResourceId, IList objects) { }
+        public Context Context => null;
         public override int Count => 0;
         public override View GetView(int position, View convertView, ViewGroup parent) => null;
         public virtual void Clear() { }
         public virtual void AddAll(ICollection collection) { }
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum ImeAction { None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+
+    public class InputMethodManager : Java.Lang.Object
+    {
+        public static InputMethodManager FromContext(Context context) => null;
+        public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) => false;
     }
 }

@@ -44,6 +44,7 @@ namespace AndroidX.Core.View
     {
         public static ViewPropertyAnimatorCompat Animate(Android.Views.View view) => null;
         public static void SetElevation(Android.Views.View view, float elevation) { }
+        public static int GenerateViewId() => 0;
     }
 
     public sealed class ViewPropertyAnimatorCompat : Java.Lang.Object
@@ -112,8 +113,13 @@ namespace AndroidX.Fragment.App
         public virtual void OnViewCreated(Android.Views.View view, Bundle savedInstanceState) { }
         public virtual void OnResume() { }
         public virtual void OnPause() { }
-        public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
+        public virtual void OnDetach() { }
+        public virtual void OnLowMemory() { }
+        public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
+        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+        public bool HasOptionsMenu { get; set; }
+        public bool IsAdded => false;
     }
 
     public class FragmentActivity : Android.App.Activity, Lifecycle.ILifecycleOwner
@@ -150,6 +156,8 @@ namespace AndroidX.AppCompat.App
 {
     public class ActionBar : Java.Lang.Object
     {
+        public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public virtual void SetHomeAsUpIndicator(int resId) { }
         public class LayoutParams : ViewGroup.MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
@@ -182,7 +190,16 @@ namespace AndroidX.AppCompat.App
         {
             public Builder(Context context) { }
             public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, IDialogInterfaceOnClickListener listener) => this;
+            public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, EventHandler<DialogClickEventArgs> handler) => this;
             public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => this;
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetTitle(string title) => this;
+            public Builder SetMessage(string message) => this;
+            public Builder SetView(Android.Views.View view) => this;
+            public Builder SetCancelable(bool cancelable) => this;
+            public AlertDialog Show() => null;
             public virtual AlertDialog Create() => null;
         }
     }
@@ -246,7 +263,6 @@ namespace AndroidX.RecyclerView.Widget
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public virtual bool HasFixedSize { get; set; }
         public virtual int ItemDecorationCount => 0;
-        public virtual Adapter GetAdapter() => null;
         public virtual void SetAdapter(Adapter adapter) { }
         public virtual LayoutManager GetLayoutManager() => null;
         public virtual void SetLayoutManager(LayoutManager layout) { }
@@ -258,6 +274,7 @@ namespace AndroidX.RecyclerView.Widget
         public virtual void AddItemDecoration(ItemDecoration decor) { }
         public virtual void RemoveItemDecorationAt(int index) { }
         public virtual void SetOnFlingListener(OnFlingListener onFlingListener) { }
+        public int GetChildLayoutPosition(Android.Views.View child) => 0;
 
         public abstract class Adapter : Java.Lang.Object
         {
@@ -269,7 +286,6 @@ namespace AndroidX.RecyclerView.Widget
             public virtual int GetItemViewType(int position) => 0;
             public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
             public void NotifyDataSetChanged() { }
-            public void NotifyItemChanged(int position) { }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -277,8 +293,6 @@ namespace AndroidX.RecyclerView.Widget
             protected ViewHolder(Android.Views.View itemView) { }
             protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public Android.Views.View ItemView => null;
-            public int AdapterPosition => 0;
-            public int ItemViewType => 0;
         }
 
         public class RecycledViewPool : Java.Lang.Object
@@ -292,8 +306,34 @@ namespace AndroidX.RecyclerView.Widget
             public virtual void GetItemOffsets(Rect outRect, Android.Views.View view, RecyclerView parent, State state) { }
         }
 
+        public const int ScrollStateIdle = 0;
+        public virtual void AddOnScrollListener(OnScrollListener listener) { }
         public class State : Java.Lang.Object { public int ItemCount => 0; }
-        public abstract class LayoutManager : Java.Lang.Object { }
+        public class Recycler : Java.Lang.Object { }
+
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            public int Width => 0;
+            public int Height => 0;
+            public int ChildCount => 0;
+            public Android.Views.View GetChildAt(int index) => null;
+            public int GetDecoratedTop(Android.Views.View child) => 0;
+            public int GetDecoratedBottom(Android.Views.View child) => 0;
+            public int GetDecoratedLeft(Android.Views.View child) => 0;
+            public int GetDecoratedRight(Android.Views.View child) => 0;
+            public virtual void OnAttachedToWindow(RecyclerView view) { }
+            public virtual void OnLayoutChildren(Recycler recycler, State state) { }
+            public virtual int ScrollHorizontallyBy(int dx, Recycler recycler, State state) => 0;
+            public virtual int ScrollVerticallyBy(int dy, Recycler recycler, State state) => 0;
+            public virtual void ScrollToPosition(int position) { }
+            public virtual void OnScrollStateChanged(int state) { }
+        }
         public abstract class OnFlingListener : Java.Lang.Object { }
         public int GetChildAdapterPosition(Android.Views.View child) => 0;
     }
@@ -304,6 +344,10 @@ namespace AndroidX.RecyclerView.Widget
         public const int Vertical = 1;
         public LinearLayoutManager(Context context) { }
         public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
+        public virtual int Orientation { get; set; }
+        public virtual bool StackFromEnd { get; set; }
+        public virtual int FindFirstCompletelyVisibleItemPosition() => 0;
+        public virtual int FindLastCompletelyVisibleItemPosition() => 0;
     }
 
     public class GridLayoutManager : LinearLayoutManager
@@ -316,4 +360,159 @@ namespace AndroidX.RecyclerView.Widget
 
     public abstract class SnapHelper : RecyclerView.OnFlingListener { public virtual void AttachToRecyclerView(RecyclerView recyclerView) { } }
     public class PagerSnapHelper : SnapHelper { }
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Vertical = 1;
+        public DividerItemDecoration(Context context, int orientation) { }
+    }
+    public class LinearSnapHelper : SnapHelper { }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    public class SearchView : LinearLayout
+    {
+        public SearchView(Context context) : base(context) { }
+        public virtual string QueryHint { get; set; }
+        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
+
+        public class QueryTextChangeEventArgs : EventArgs { public string NewText => null; public bool Handled { get; set; } }
+    }
+
+    public class AppCompatButton : Button
+    {
+        public AppCompatButton(Context context) : base(context) { }
+        public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected AppCompatButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+}
+
+namespace AndroidX.Core.App
+{
+    public static class NotificationCompat
+    {
+        public class Style : Java.Lang.Object { }
+
+        public class BigTextStyle : Style { public BigTextStyle BigText(string cs) => this; }
+
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context, string channelId) { }
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetContentTitle(string title) => this;
+            public Builder SetContentText(string text) => this;
+            public Builder SetContentIntent(Android.App.PendingIntent intent) => this;
+            public Builder SetStyle(Style style) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetOngoing(bool ongoing) => this;
+            public Builder SetVibrate(long[] pattern) => this;
+            public Builder SetWhen(long when) => this;
+            public Android.App.Notification Build() => null;
+        }
+    }
+}
+
+namespace AndroidX.Core.Widget
+{
+    public class NestedScrollView : FrameLayout
+    {
+        public NestedScrollView(Context context) : base(context) { }
+        public virtual void ScrollTo(int x, int y) { }
+    }
+}
+
+namespace AndroidX.ViewPager2.Widget
+{
+    public sealed class ViewPager2 : ViewGroup
+    {
+        public ViewPager2(Context context) : base(context) { }
+        public AndroidX.RecyclerView.Widget.RecyclerView.Adapter Adapter { get; set; }
+        public int OffscreenPageLimit { get; set; }
+        public void SetCurrentItem(int item, bool smoothScroll) { }
+        public void RegisterOnPageChangeCallback(OnPageChangeCallback callback) { }
+        public void SetPageTransformer(IPageTransformer transformer) { }
+
+        public abstract class OnPageChangeCallback : Java.Lang.Object { public virtual void OnPageSelected(int position) { } }
+        public interface IPageTransformer : IJavaObject { void TransformPage(Android.Views.View page, float position); }
+    }
+}
+
+namespace AndroidX.CoordinatorLayout.Widget
+{
+    public class CoordinatorLayout : ViewGroup
+    {
+        public CoordinatorLayout(Context context) : base(context) { }
+
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public Behavior Behavior { get; set; }
+        }
+
+        public abstract class Behavior : Java.Lang.Object
+        {
+            protected Behavior() { }
+            protected Behavior(Context context, IAttributeSet attrs) { }
+            public virtual bool OnLayoutChild(CoordinatorLayout parent, Java.Lang.Object child, int layoutDirection) => false;
+            public virtual bool LayoutDependsOn(CoordinatorLayout parent, Java.Lang.Object child, Android.Views.View dependency) => false;
+            public virtual bool OnDependentViewChanged(CoordinatorLayout parent, Java.Lang.Object child, Android.Views.View dependency) => false;
+        }
+    }
+}
+
+namespace AndroidX.CardView.Widget
+{
+    public class CardView : FrameLayout { public CardView(Context context) : base(context) { } }
+}
+
+namespace AndroidX.SwipeRefreshLayout.Widget
+{
+    public class CircularProgressDrawable : Drawable
+    {
+        public CircularProgressDrawable(Context context) { }
+        public float CenterRadius { get; set; }
+        public float StrokeWidth { get; set; }
+        public void SetColorSchemeColors(params int[] colors) { }
+        public void Start() { }
+        public override int Opacity => 0;
+        public override void Draw(Canvas canvas) { }
+        public override void SetAlpha(int alpha) { }
+        public override void SetColorFilter(ColorFilter colorFilter) { }
+    }
+}
+
+namespace AndroidX.DynamicAnimation
+{
+    public abstract class DynamicAnimation : Java.Lang.Object
+    {
+        public static ViewProperty Y => null;
+        public virtual void Start() { }
+        public abstract class ViewProperty : Java.Lang.Object { }
+    }
+
+    public sealed class SpringForce : Java.Lang.Object
+    {
+        public SpringForce(float finalPosition) { }
+        public SpringForce SetStiffness(float stiffness) => this;
+        public SpringForce SetDampingRatio(float dampingRatio) => this;
+    }
+
+    public sealed class SpringAnimation : DynamicAnimation
+    {
+        public SpringAnimation(Java.Lang.Object @object, ViewProperty property) { }
+        public SpringForce Spring => null;
+        public SpringAnimation SetSpring(SpringForce force) => this;
+        public void SkipToEnd() { }
+    }
+}
+
+namespace AndroidX.LocalBroadcastManager.Content
+{
+    public sealed class LocalBroadcastManager : Java.Lang.Object
+    {
+        public static LocalBroadcastManager GetInstance(Context context) => null;
+        public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { }
+        public void UnregisterReceiver(BroadcastReceiver receiver) { }
+        public bool SendBroadcast(Intent intent) => false;
+    }
 }

@@ -11,14 +11,10 @@ namespace Android.Runtime
     {
         public RegisterAttribute(string name) { }
         public RegisterAttribute(string name, string signature, string connector) { }
-        public bool DoNotGenerateAcw { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public sealed class GeneratedEnumAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly)]
-    public sealed class PreserveAttribute : Attribute { public bool AllMembers { get; set; } }
 
     public class RaiseThrowableEventArgs : EventArgs
     {
@@ -108,7 +104,6 @@ namespace Java.Lang
     }
 
     public abstract class Number : Object { }
-    public sealed class Boolean : Object { public Boolean(bool value) { } public bool BooleanValue() => false; }
 
     public class Runnable : Object, IRunnable
     {
@@ -122,7 +117,6 @@ namespace Java.Lang
     {
         public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public virtual string LocalizedMessage => Message;
     }
 
     public class Exception : Throwable
@@ -133,23 +127,19 @@ namespace Java.Lang
 
     public class RuntimeException : Exception { public RuntimeException(string message) : base(message) { } }
     public class Thread : Object { }
+    public static class JavaSystem { public static long CurrentTimeMillis() => 0; }
 }
 
 namespace Java.Util
 {
     public abstract class Calendar : Java.Lang.Object
     {
-        public const int Year = 1;
-        public const int Month = 2;
-        public const int DayOfMonth = 5;
         public static Calendar Instance => null;
         public virtual void Set(int year, int month, int date) { }
-        public virtual Date Time { get; set; }
-        public long TimeInMillis { get; set; }
+        public Date Time { get; set; }
     }
 
-    public class Date : Java.Lang.Object { public Date() { } public Date(long date) { } public long Time { get; set; } }
-    public class Locale : Java.Lang.Object { public static Locale Default => null; }
+    public class Date : Java.Lang.Object { }
 }
 
 namespace Java.Util.Functions
@@ -159,6 +149,18 @@ namespace Java.Util.Functions
 
 namespace Java.IO
 {
-    public class File : Java.Lang.Object { public File(string path) { } public string AbsolutePath => null; }
+    public class File : Java.Lang.Object
+    {
+        public File(string path) { }
+        public File(File parent, string child) { }
+        public string AbsolutePath => null;
+    }
     public class IOException : Java.Lang.Exception { public IOException(string message) : base(message) { } }
+
+    public class FileOutputStream : Java.Lang.Object
+    {
+        public FileOutputStream(File file, bool append) { }
+        public void Write(byte[] b) { }
+        public void Close() { }
+    }
 }

@@ -178,12 +178,12 @@ namespace Selnoren.Core.Models.List
 
             switch (state)
             {
-                case EConnectorState.Available:
+                case EConnectorState.AVAILABLE:
                     StatusColor = _configuration.OverridePrimaryTxt;
                     Accessory = ListAccessory.Start;
                     break;
 
-                case EConnectorState.Occupied:
+                case EConnectorState.OCCUPIED:
                 case EConnectorState.NotConnected:
                 case EConnectorState.Reserved:
                     StatusColor = _configuration.OccupiedColor;
@@ -193,7 +193,7 @@ namespace Selnoren.Core.Models.List
                     // connectors, never for reserved ones.
                     if (Connector.StateEnum != EConnectorState.Reserved)
                     {
-                        if (Connector.ServiceTypeEnum == EServiceType.Laundry ||
+                        if (Connector.ServiceTypeEnum == EServiceType.WASHING_MACHINE ||
                             Connector.ServiceTypeEnum == EServiceType.WashCenter)
                         {
                             ShouldShowRuntime = true;
@@ -202,7 +202,7 @@ namespace Selnoren.Core.Models.List
                     }
                     break;
 
-                case EConnectorState.Faulted:
+                case EConnectorState.FAULTED:
                     StatusColor = _configuration.OccupiedColor;
                     Accessory = ListAccessory.None;
                     IsFaulted = IsOccupied = true;
@@ -226,13 +226,13 @@ namespace Selnoren.Core.Models.List
             Status = Transaction.StateTranslation.Name;
             IsFaulted = false;
 
-            if (Transaction.StateTranslation.TypeEnum == ESessionState.Reserved)
+            if (Transaction.StateTranslation.TypeEnum == ESessionState.SESSION_RESERVED)
             {
                 StatusColor = _configuration.OccupiedColor;
                 Accessory = ListAccessory.Start;
                 IsOccupied = true;
             }
-            else if (Transaction.Stoppability.ValueEnum == ESessionStoppability.Stoppable)
+            else if (Transaction.Stoppability.ValueEnum == ESessionStoppability.STOPPABLE)
             {
                 Status = null;
                 Accessory = ListAccessory.Stop;
@@ -270,7 +270,7 @@ namespace Selnoren.Core.Models.List
                     Status = $"{Connector.StateDescription} 00:00";
                 }
             }
-            else if (Transaction?.StateTranslation.TypeEnum == ESessionState.Charging)
+            else if (Transaction?.StateTranslation.TypeEnum == ESessionState.SESSION_ON)
             {
                 StatusColor = _configuration.OverridePrimaryTxt;
                 Status = $"{StringExtensions.Localize("Duration")}: {Transaction.GetDuration()}";

@@ -35,12 +35,12 @@ namespace Selnoren.Core.Models.View
 
             if (transactions != null && transactions.Any())
             {
-                if (Transactions.Any(x => x.StateTranslation.TypeEnum == ESessionState.Reserved))
+                if (Transactions.Any(x => x.StateTranslation.TypeEnum == ESessionState.SESSION_RESERVED))
                 {
                     Status = ServiceStatus.Reserved;
                     TintColor = _colorService.ServiceDefaultColor;
                 }
-                else if (transactions.Count == 1 && transactions[0].StateTranslation.TypeEnum != ESessionState.Charging)
+                else if (transactions.Count == 1 && transactions[0].StateTranslation.TypeEnum != ESessionState.SESSION_ON)
                 {
                     Status = ServiceStatus.Waiting;
                     TintColor = _colorService.ServiceDefaultColor;
@@ -264,7 +264,7 @@ namespace Selnoren.Core.Models.View
                 Activelabel = firstTransaction.StateTranslation.Name;
                 ConnectorIdLabel = firstTransaction.ConnectorId;
 
-                if (firstTransaction.StateTranslation.TypeEnum == ESessionState.Charging)
+                if (firstTransaction.StateTranslation.TypeEnum == ESessionState.SESSION_ON)
                 {
                     if (Transactions.Count == 1)
                     {
@@ -280,11 +280,11 @@ namespace Selnoren.Core.Models.View
                         {
                             switch (firstTransaction.InternalTransactionStatus)
                             {
-                                case Apps.Domain.Enumeration.InternalTransactionStatus.InAcceptable:
+                                case Apps.Domain.Enumeration.InternalTransactionStatus.Red:
                                     ProductFirstDetailLabel = ProductFirstDetailLabeliOS = string.Format($"Next period starts in {firstTransaction.ExpiresInFormat()}");
                                     break;
 
-                                case Apps.Domain.Enumeration.InternalTransactionStatus.Acceptable:
+                                case Apps.Domain.Enumeration.InternalTransactionStatus.Green:
                                     ProductFirstDetailLabel = ProductFirstDetailLabeliOS = $"{"EndsAt".Localize()} {firstTransaction.ExpirationDueFormat()}";
                                     break;
 
@@ -350,7 +350,7 @@ namespace Selnoren.Core.Models.View
             {
                 var firstTransaction = Transactions[0];
 
-                if (firstTransaction.StateTranslation.TypeEnum == ESessionState.Charging && Transactions.Count == 1)
+                if (firstTransaction.StateTranslation.TypeEnum == ESessionState.SESSION_ON && Transactions.Count == 1)
                 {
                     // For phone charging only the second line changes here. The first line, usage,
                     // keeps the value from SetText, and the iOS label is rebuilt from both lines.
@@ -367,10 +367,10 @@ namespace Selnoren.Core.Models.View
                         {
                             switch (firstTransaction.InternalTransactionStatus)
                             {
-                                case Apps.Domain.Enumeration.InternalTransactionStatus.Acceptable:
+                                case Apps.Domain.Enumeration.InternalTransactionStatus.Green:
                                     ProductFirstDetailLabel = ProductFirstDetailLabeliOS = $"{"EndsAt".Localize()} {firstTransaction.ExpirationDueFormat()}";
                                     break;
-                                case Apps.Domain.Enumeration.InternalTransactionStatus.InAcceptable:
+                                case Apps.Domain.Enumeration.InternalTransactionStatus.Red:
                                     ProductFirstDetailLabel = ProductFirstDetailLabeliOS = string.Format($"Next period starts in {firstTransaction.ExpiresInFormat()}");
                                     break;
 

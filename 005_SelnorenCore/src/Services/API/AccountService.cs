@@ -54,12 +54,12 @@ namespace Selnoren.Core.Services.API
             // blank.
             if (string.IsNullOrWhiteSpace(loginModel.Email) && string.IsNullOrWhiteSpace(loginModel.Username))
             {
-                throw new RaltelorException(ExceptionCode.InvalidEmailAndUsername);
+                throw new RaltelorException(ExceptionCode.UsernameRequired);
             }
 
             if (string.IsNullOrWhiteSpace(loginModel.Password))
             {
-                throw new RaltelorException(ExceptionCode.InvalidPassword);
+                throw new RaltelorException(ExceptionCode.PasswordRequired);
             }
 
             try
@@ -229,8 +229,8 @@ namespace Selnoren.Core.Services.API
                     ValidationCode = registerModel.ValidationCode,
                     AutomaticCollection = registerModel.AutoCollection,
                     Prepaid = registerModel.Prepaid,
-                    InvoiceLanguage = LocalStorageService.Get<string>(Keys.SelectedLanguage),
-                    Language = LocalStorageService.Get<string>(Keys.SelectedLanguage),
+                    InvoiceLanguage = LocalStorageService.Get<string>(Keys.SelectedLanguageCultureInfoName),
+                    Language = LocalStorageService.Get<string>(Keys.SelectedLanguageCultureInfoName),
                     PushNotifications = true,
                     TcVersion = registerModel.TcVersion,
                     Currency = registerModel.Currency,

@@ -35,7 +35,7 @@ namespace Selnoren.Core.Services.API
 
             if (account == null)
             {
-                throw new RaltelorException(ExceptionCode.USERNOTLOGGEDIN);
+                throw new RaltelorException(ExceptionCode.NotAuthenticated);
             }
 
             try
@@ -54,7 +54,7 @@ namespace Selnoren.Core.Services.API
 
                     account.ApiToken = login.LoggedIn.Token;
                     account.ExpirationTimeStamp = DateTime.Now.AddHours(20).Ticks;
-                    await LocalStorageService.SetSecureAsync(Apps.Domain.Enumeration.Keys.CurrentUser, account);
+                    await LocalStorageService.SetSecureAsync(Apps.Domain.Enumeration.Keys.SavedAccount, account);
                 }
             }
             catch (HttpRequestException)
@@ -88,7 +88,7 @@ namespace Selnoren.Core.Services.API
                 case (int) RequestCode.TOKEN__WRONG:
                     throw new System.Security.Authentication.AuthenticationException();
                 default:
-                    throw new RaltelorException(ExceptionCode.UNKNOWN);
+                    throw new RaltelorException(ExceptionCode.UnknownError);
             }
         }
 

@@ -78,24 +78,24 @@ namespace Selnoren.Core.Services.API
 
                 switch (parameter)
                 {
-                    case EParameterName.Length:
+                    case EParameterName.OBJECT_LENGTH:
                         value = subscription?.PreviousObjectLength;
                         break;
-                    case EParameterName.NrOfPersons:
+                    case EParameterName.NR_OF_PERSONS:
                         // Person count is never prefilled from a subscription; the empty string
                         // still marks the field as present.
                         value = "";
                         break;
-                    case EParameterName.ObjectName:
+                    case EParameterName.OBJECT_NAME:
                         value = subscription?.PreviousObjectName;
                         break;
-                    case EParameterName.ObjectId:
+                    case EParameterName.OBJECT_LICENSEPLATE:
                         value = subscription?.PreviousObjectId;
                         break;
                     // The free-form label comes from the service type's own prompts in the current
                     // UI language, matched case-insensitively on the two-letter code, so it skips
                     // the shared translation table; no match gives a null label.
-                    case EParameterName.FreeFormQuestion:
+                    case EParameterName.FREEFORM_INT:
                         questions.Add(new SessionQuestion
                         {
                             Name = parameter,
@@ -149,23 +149,23 @@ namespace Selnoren.Core.Services.API
 
                     switch (parameter)
                     {
-                        case EParameterName.Length:
+                        case EParameterName.OBJECT_LENGTH:
                             // A previous subscription value wins over the reservation value; each
                             // falls through to the other only when null.
                             value = subscription?.PreviousObjectLength ?? connectorReservation?.ObjectLength;
                             break;
-                        case EParameterName.NrOfPersons:
+                        case EParameterName.NR_OF_PERSONS:
                             // Defaults to an empty string so the person count field always has a
                             // value.
                             value = connectorReservation?.NrOfPersons ?? "";
                             break;
-                        case EParameterName.ObjectName:
+                        case EParameterName.OBJECT_NAME:
                             value = subscription?.PreviousObjectName ?? connectorReservation?.ObjectName;
                             break;
-                        case EParameterName.ObjectId:
+                        case EParameterName.OBJECT_LICENSEPLATE:
                             value = subscription?.PreviousObjectId ?? connectorReservation?.ObjectId;
                             break;
-                        case EParameterName.FreeFormQuestion:
+                        case EParameterName.FREEFORM_INT:
                         {
                             // Unreachable with a null connector, since an empty parameter list has
                             // already returned.
@@ -240,21 +240,21 @@ namespace Selnoren.Core.Services.API
                     {
                         switch (parameter.Name)
                         {
-                            case EParameterName.NrOfPersons:
+                            case EParameterName.NR_OF_PERSONS:
                                 body.NumberOfPeople = int.Parse(parameter.Value);
                                 break;
-                            case EParameterName.Length:
+                            case EParameterName.OBJECT_LENGTH:
                                 // A decimal comma becomes a point, so "12,5" is sent as "12.5"
                                 // whatever the user's locale.
                                 body.ObjectLength = parameter.Value.Replace(",", ".");
                                 break;
-                            case EParameterName.ObjectId:
+                            case EParameterName.OBJECT_LICENSEPLATE:
                                 body.ObjectId = parameter.Value;
                                 break;
-                            case EParameterName.ObjectName:
+                            case EParameterName.OBJECT_NAME:
                                 body.ObjectName = parameter.Value;
                                 break;
-                            case EParameterName.FreeFormQuestion:
+                            case EParameterName.FREEFORM_INT:
                                 body.FreeFormQuestionValue = int.Parse(parameter.Value);
                                 break;
                         }
@@ -298,19 +298,19 @@ namespace Selnoren.Core.Services.API
                     {
                         switch (parameter.Name)
                         {
-                            case EParameterName.NrOfPersons:
+                            case EParameterName.NR_OF_PERSONS:
                                 body.NumberOfPeople = int.Parse(parameter.Value);
                                 break;
-                            case EParameterName.Length:
+                            case EParameterName.OBJECT_LENGTH:
                                 body.ObjectLength = parameter.Value.Replace(",", ".");
                                 break;
-                            case EParameterName.ObjectId:
+                            case EParameterName.OBJECT_LICENSEPLATE:
                                 body.ObjectId = parameter.Value;
                                 break;
-                            case EParameterName.ObjectName:
+                            case EParameterName.OBJECT_NAME:
                                 body.ObjectName = parameter.Value;
                                 break;
-                            case EParameterName.FreeFormQuestion:
+                            case EParameterName.FREEFORM_INT:
                                 body.FreeFormQuestionValue = int.Parse(parameter.Value);
                                 break;
                         }
@@ -397,19 +397,19 @@ namespace Selnoren.Core.Services.API
                     {
                         switch (question.Name)
                         {
-                            case EParameterName.NrOfPersons:
+                            case EParameterName.NR_OF_PERSONS:
                                 body.NumberOfPersons = int.Parse(question.Value);
                                 break;
-                            case EParameterName.Length:
+                            case EParameterName.OBJECT_LENGTH:
                                 body.ObjectLength = question.Value.Replace(",", ".");
                                 break;
-                            case EParameterName.ObjectId:
+                            case EParameterName.OBJECT_LICENSEPLATE:
                                 body.ObjectId = question.Value;
                                 break;
-                            case EParameterName.ObjectName:
+                            case EParameterName.OBJECT_NAME:
                                 body.ObjectName = question.Value;
                                 break;
-                            case EParameterName.FreeFormQuestion:
+                            case EParameterName.FREEFORM_INT:
                                 body.FreeFormQuestionValue = int.Parse(question.Value);
                                 break;
                         }

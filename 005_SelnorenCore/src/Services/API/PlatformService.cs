@@ -66,9 +66,9 @@ namespace Selnoren.Core.Services.API
             try
             {
                 // API errors already become an empty list inside GetPlatformTextsAsync, so that
-                // empty list is what gets stored under Keys.Texts.
+                // empty list is what gets stored under Keys.QuestionTextTranslations.
                 var response = await GetPlatformTextsAsync();
-                LocalStorageService.Set(Keys.Texts, response);
+                LocalStorageService.Set(Keys.QuestionTextTranslations, response);
             }
             catch (ApiException e)
             {

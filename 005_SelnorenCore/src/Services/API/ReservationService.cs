@@ -133,15 +133,15 @@ namespace Selnoren.Core.Services.API
                 {
                     // Comma decimal separators in ObjectLength become dots, so "2,5" is sent as
                     // "2.5".
-                    if (parameter.Name == EParameterName.NumberOfPeople)
+                    if (parameter.Name == EParameterName.NR_OF_PERSONS)
                         createDaysReservationModel.NumberOfPeople = int.Parse(parameter.Value);
-                    else if (parameter.Name == EParameterName.ObjectLength)
+                    else if (parameter.Name == EParameterName.OBJECT_LENGTH)
                         createDaysReservationModel.ObjectLength = parameter.Value.Replace(",", ".");
                     else if (parameter.Name == EParameterName.SelectedStoreUnit)
                         createDaysReservationModel.ObjectId = parameter.Value;
-                    else if (parameter.Name == EParameterName.ObjectName)
+                    else if (parameter.Name == EParameterName.OBJECT_NAME)
                         createDaysReservationModel.ObjectName = parameter.Value;
-                    else if (parameter.Name == EParameterName.FreeFormQuestion)
+                    else if (parameter.Name == EParameterName.FREEFORM_INT)
                         createDaysReservationModel.FreeFormQuestionValue = int.Parse(parameter.Value);
                 }
 

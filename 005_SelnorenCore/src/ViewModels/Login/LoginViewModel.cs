@@ -251,7 +251,7 @@ namespace Selnoren.Core.ViewModels.Login
 
                 // Written now so a saved account exists before the account and subscription
                 // requests. It is written again below once their fields are filled.
-                await LocalStorage.SetSecureAsync(Keys.CurrentUser, savedUser);
+                await LocalStorage.SetSecureAsync(Keys.SavedAccount, savedUser);
 
                 var response = await AccountService.GetAccountAsync();
                 var subscription = await AccountService.GetSubscriptionAsync();
@@ -276,9 +276,9 @@ namespace Selnoren.Core.ViewModels.Login
                 // language key.
                 CrossMultilingual.Current.CurrentCultureInfo = new System.Globalization.CultureInfo(lang);
                 Localization.Strings.Culture = CrossMultilingual.Current.CurrentCultureInfo;
-                LocalStorage.Set(Keys.Language, lang);
+                LocalStorage.Set(Keys.SelectedLanguageCultureInfoName, lang);
 
-                await LocalStorage.SetSecureAsync(Keys.CurrentUser, savedUser);
+                await LocalStorage.SetSecureAsync(Keys.SavedAccount, savedUser);
 
                 // With no subscription the flag stays false, so this branch is taken as well. Once
                 // the terms screen closes, the screen appears again and CheckLoginAsync repeats

@@ -79,7 +79,7 @@ namespace Selnoren.Core.ViewModels.Main
 
                 // Terms that are not accepted send the user to the terms page before any other
                 // start logic.
-                if (newtc.TcAcceptedAnswerEnum != ETCVersionAcceptedState.Accepted)
+                if (newtc.TcAcceptedAnswerEnum != ETCVersionAcceptedState.ACCEPTED)
                 {
                     await this.NavigateAsync<TermsConditionViewModel, Apps.Domain.API.Subscription>(newtc);
                 }
@@ -91,14 +91,14 @@ namespace Selnoren.Core.ViewModels.Main
                 }
 
                 // ANALYTICS
-                if (DeviceInfo.Platform == DevicePlatform.Android && !LocalStorage.Get<bool>(Keys.QuestionAnalyticsLogin))
+                if (DeviceInfo.Platform == DevicePlatform.Android && !LocalStorage.Get<bool>(Keys.AnalyticsFirstQuestion))
                 {
-                    LocalStorage.Set(Keys.QuestionAnalyticsLogin, true);
+                    LocalStorage.Set(Keys.AnalyticsFirstQuestion, true);
 
                     DialogService.AlertTracking("QuestionAnalyticsLogin".Localize(), async () =>
                         {
                             Mvx.IoCProvider.Resolve<IAnalyticsService>().SetEnabled(true);
-                            LocalStorage.Set(Keys.TrackingEnabled, true);
+                            LocalStorage.Set(Keys.AnalyticsEnabled, true);
                         });
                 }
             }

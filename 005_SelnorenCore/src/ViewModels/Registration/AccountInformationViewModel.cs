@@ -619,7 +619,7 @@ namespace Selnoren.Core.ViewModels.Registration
                          {
                              // Saves the credentials so the user is already logged in.
                              // RepeatPassword equals Password here because validation passed.
-                             await LocalStorage.SetSecureAsync(Keys.Login, new SavedAccount
+                             await LocalStorage.SetSecureAsync(Keys.SavedAccount, new SavedAccount
                              {
                                  Password = RepeatPassword.Value,
                                  Username = Email.Value,

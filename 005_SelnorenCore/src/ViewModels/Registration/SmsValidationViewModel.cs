@@ -474,7 +474,7 @@ namespace Selnoren.Core.ViewModels.Registration
 
                       // Error code 80 is handled as a send that happened but cannot be repeated.
                       // Sending stays disabled and contact options are shown instead of a retry.
-                      if (exception is UtiliqException ex && ex.ErrorCode == 80)
+                      if (exception is RaltelorException ex && ex.ErrorCode == 80)
                       {
                           IsSendEnabled = false;
                           ShowContact = true;
@@ -511,7 +511,7 @@ namespace Selnoren.Core.ViewModels.Registration
                    {
                        // Error code 41 marks the code field invalid. Every error still goes to the
                        // general handler.
-                       if (ex is UtiliqException utiqEx && utiqEx.ErrorCode == 41)
+                       if (ex is RaltelorException utiqEx && utiqEx.ErrorCode == 41)
                        {
                            ValidationCode.SetError("FieldInvalid".Localize());
                        }

@@ -14,7 +14,7 @@ using Syretia.BuildingBlocks.Mobile.Droid.Models;
 
 namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BindableLinearLayout
 {
-    public abstract class BindableLinearLayoutAdapter : MvxAdapter
+    public abstract class BindableLinearLayoutAdapter : MvxAdapter, IMvxAdapterWithChangedEvent
     {
 
         public List<AdapterDefinitionHolder> Definitions { get; protected set; } = new List<AdapterDefinitionHolder>();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using Selnoren.Apps.Domain.Helpers;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
 

@@ -87,9 +87,9 @@ namespace Selnoren.Core.Models.List.Rows
 				}
 			}
 
-			// A missing Stoppability counts as stoppable; only an explicit non-True value
+			// A missing Stoppability counts as stoppable; only an explicit non-STOPPABLE value
 			// downgrades Stop or Start to an Arrow.
-			bool canStopTransaction = Transaction.Stoppability != null ? Transaction.Stoppability.ValueEnum == ESessionStoppability.True : true;
+			bool canStopTransaction = Transaction.Stoppability != null ? Transaction.Stoppability.ValueEnum == ESessionStoppability.STOPPABLE : true;
 
 			if (!canStopTransaction)
 			{
@@ -99,7 +99,7 @@ namespace Selnoren.Core.Models.List.Rows
 			// Purchases replace all three details with the type name, overriding the state text
 			// set above.
 			ESessionType sessionType = Transaction.TypeTranslation.TypeEnum;
-			if (sessionType == ESessionType.StandaardPurchase || sessionType == ESessionType.AdjustmentPurchase)
+			if (sessionType == ESessionType.COUNTER_TRANSACTION || sessionType == ESessionType.CORRECTION)
 			{
 				FirstDetail = Transaction.TypeTranslation.Name;
 				SecondDetail = null;

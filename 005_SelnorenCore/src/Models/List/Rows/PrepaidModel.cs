@@ -37,7 +37,7 @@ namespace Selnoren.Core.Models.List.Rows
 				}
                 else 
 				{
-					Image = ImageHelper.GetServiceImage(EServiceType.Unknown, LocationType.Mobile);
+					Image = ImageHelper.GetServiceImage(EServiceType.OTHER, LocationType.Mobile);
 				}
 			} else
 			{

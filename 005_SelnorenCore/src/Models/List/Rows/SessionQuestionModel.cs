@@ -64,17 +64,17 @@ namespace Selnoren.Core.Models.List.Rows
             {
                 // Lengths take decimal input; whole-number and person-count questions take integer
                 // input; every other question is text.
-                case Apps.Domain.API.EParameterName._objektl_ngd:
+                case Apps.Domain.API.EParameterName.OBJECT_LENGTH:
                     {
                         InputType = InputTypeEnum.Decimal;
                         break;
                     }
-                case Apps.Domain.API.EParameterName._friform_heltal:
+                case Apps.Domain.API.EParameterName.FREEFORM_INT:
                     {
                         InputType = InputTypeEnum.Integer;
                         break;
                     }
-                case Apps.Domain.API.EParameterName._antal_ngd:
+                case Apps.Domain.API.EParameterName.NR_OF_PERSONS:
                     {
                         InputType = InputTypeEnum.Integer;
                         break;
@@ -98,7 +98,7 @@ namespace Selnoren.Core.Models.List.Rows
 
             switch (Question.Name)
             {
-                case Apps.Domain.API.EParameterName._objektl_ngd:
+                case Apps.Domain.API.EParameterName.OBJECT_LENGTH:
                     {
                         ValidatableObject.PlaceHolder = "0.0";
                         // A non-zero previous subscription length takes precedence; otherwise a
@@ -116,25 +116,25 @@ namespace Selnoren.Core.Models.List.Rows
                         ValidatableObject.Validations.Add(new ObjectLengthRule());
                         break;
                     }
-                case Apps.Domain.API.EParameterName._objekt_namn:
+                case Apps.Domain.API.EParameterName.OBJECT_NAME:
                     {
                         // The question's own value wins over the previous subscription value; with
                         // neither present the value stays null and the required rule fails.
                         ValidatableObject.Value = question.Value ?? subscription?.PreviousObjectName;
                         break;
                     }
-                case Apps.Domain.API.EParameterName._objekt_id:
+                case Apps.Domain.API.EParameterName.OBJECT_LICENSEPLATE:
                     {
                         ValidatableObject.Value = question.Value ?? subscription?.PreviousObjectId;
                         break;
                     }
-                case Apps.Domain.API.EParameterName._antal_ngd:
+                case Apps.Domain.API.EParameterName.NR_OF_PERSONS:
                     {
                         ValidatableObject.Value = question.Value;
                         ValidatableObject.Validations.Add(new NrPersonsRule());
                         break;
                     }
-                case Apps.Domain.API.EParameterName._friform_heltal:
+                case Apps.Domain.API.EParameterName.FREEFORM_INT:
                     {
                         ValidatableObject.Value = question.Value;
                         ValidatableObject.Validations.Add(new FreeFormIntRule());

@@ -17,6 +17,6 @@ namespace Selnoren.Core.Services.Interfaces.API
         /// <summary>
         /// When translate is true, messages are asked for in translated form.
         /// </summary>
-        Task<List<ApiMessageObject>> GetChatById(string chatId, bool translate);
+        Task<List<ApiMessageObject>> GetChatById(string chatId, bool translate = false);
     }
 }

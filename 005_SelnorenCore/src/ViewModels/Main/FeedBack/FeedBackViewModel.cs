@@ -54,7 +54,7 @@ namespace Selnoren.Core.ViewModels.Main.FeedBack
         public string MessageLabel
         {
             // Any type other than Positive gets the negative wording.
-            get { return FeedBackType != FeedbackType.Positive ? "FeedBackMessageLabelNegative".Localize() : "FeedBackMessageLabelPositive".Localize(); }
+            get { return FeedBackType != FeedbackType.Happy ? "FeedBackMessageLabelNegative".Localize() : "FeedBackMessageLabelPositive".Localize(); }
         }
 
         public string SendLabel => "Send".Localize();
@@ -99,7 +99,7 @@ namespace Selnoren.Core.ViewModels.Main.FeedBack
                     await AccountService.PutFeedBackAsync(new Apps.Domain.API.FeedBack()
                     {
                         FeedbackText = Message,
-                        FeedbackRating = FeedBackType == FeedbackType.Negative ? -1 : 1,
+                        FeedbackRating = FeedBackType == FeedbackType.Sad ? -1 : 1,
                     }, _sessionId);
 
                     // After a successful send, navigation goes back to wherever the feedback was

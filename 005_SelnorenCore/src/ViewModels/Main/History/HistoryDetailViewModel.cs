@@ -153,8 +153,8 @@ namespace Selnoren.Core.ViewModels.Main.History
 
             // Usage is only meaningful for energy-based and time-based services. Other service
             // types get no "Used" row.
-            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.ByEnergy
-                || _transaction.ServiceObject.ServiceTypeEnum == EServiceType.ByTime)
+            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.ELECTRICITY
+                || _transaction.ServiceObject.ServiceTypeEnum == EServiceType.TIME)
             {
                 items.Add(new DeviderRowModel());
                 items.Add(new KeyValueRowModel

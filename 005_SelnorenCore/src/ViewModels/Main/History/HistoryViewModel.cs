@@ -162,10 +162,10 @@ namespace Selnoren.Core.ViewModels.Main.History
                     // The same state filter is used in GetOldSessionsAsync. Both must change
                     // together, or paged results will differ from the first page.
                     var oldResult = old
-                        .Where(x => x.StateTranslation.TypeEnum != ESessionState.Active
-                                    && x.StateTranslation.TypeEnum != ESessionState.Activating
+                        .Where(x => x.StateTranslation.TypeEnum != ESessionState.SESSION_ON
+                                    && x.StateTranslation.TypeEnum != ESessionState.SESSION_WAIT_ON
                                     && x.StateTranslation.TypeEnum != ESessionState.Unknown
-                                    && x.StateTranslation.TypeEnum != ESessionState.Stopping
+                                    && x.StateTranslation.TypeEnum != ESessionState.SESSION_WAIT_OFF
                                     && x.StateTranslation.TypeEnum != ESessionState.Start_failed)
                         .ToList();
                     
@@ -223,10 +223,10 @@ namespace Selnoren.Core.ViewModels.Main.History
                 }
                 
                 return old
-                    .Where(x => x.StateTranslation.TypeEnum != ESessionState.Active 
-                                && x.StateTranslation.TypeEnum != ESessionState.Activating
+                    .Where(x => x.StateTranslation.TypeEnum != ESessionState.SESSION_ON 
+                                && x.StateTranslation.TypeEnum != ESessionState.SESSION_WAIT_ON
                                 && x.StateTranslation.TypeEnum != ESessionState.Unknown
-                                && x.StateTranslation.TypeEnum != ESessionState.Stopping
+                                && x.StateTranslation.TypeEnum != ESessionState.SESSION_WAIT_OFF
                                 && x.StateTranslation.TypeEnum != ESessionState.Start_failed)
                     .Select(x => new HistoryModel(x){
                         ClickCommand = ClickCommand
@@ -282,8 +282,8 @@ namespace Selnoren.Core.ViewModels.Main.History
         {
             if (obj.Transaction != null)
             {
-                if (obj.Transaction.StateTranslation.TypeEnum == ESessionState.Active
-                    || obj.Transaction.StateTranslation.TypeEnum == ESessionState.Activating)
+                if (obj.Transaction.StateTranslation.TypeEnum == ESessionState.SESSION_ON
+                    || obj.Transaction.StateTranslation.TypeEnum == ESessionState.SESSION_WAIT_ON)
                 {
                     await NavigateAsync<TransactionDetailViewModel, Transaction>(obj.Transaction);
                 }

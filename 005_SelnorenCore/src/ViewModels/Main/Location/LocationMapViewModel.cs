@@ -751,7 +751,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 Collapsed = false;
                 LocationDetail = await _locationService.GetLocationDetailsAsync(locationId);
                 PhotoModels = LocationDetail.Thumbnails.Select(x => new PhotoModel(x, GoFullscreenPhotoCommand, ShowPhotosCommand)).ToList();
-                MapPhotoModel = LocationDetail.LocationMap != null ? new PhotoModel(LocationDetail.LocationMap) : null;
+                MapPhotoModel = LocationDetail.LocationMap != null ? new PhotoModel(LocationDetail.LocationMap, null, null) : null;
                 // City and country are joined with ", " when both are present, or one is shown
                 // alone. For example, "Delft" and "NL" give "Delft, NL", while only "NL" gives
                 // "NL".
@@ -1117,7 +1117,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
         {
             // First throws when the site has no charging service. The booking button is shown only
             // when such a service exists and is digitally reserved.
-            var connector = _currentLocation.Services.First(x => x.ServiceTypeEnum == EServiceType.Charging);
+            var connector = _currentLocation.Services.First(x => x.ServiceTypeEnum == EServiceType.ELECTRICITY);
             await this.NavigateAsync<ConnectorListViewModel, ConnectorListParameters>(new ConnectorListParameters{ ServiceType = connector.ServiceTypeEnum, ServiceName = connector.Name, LocationId = _currentLocation.ExternalId, Location = _currentLocation});
         });
 
@@ -1377,8 +1377,8 @@ namespace Selnoren.Core.ViewModels.Main.Location
             // therefore lost, but they were null anyway.
             _filteredGpsLocation = new FilteredGpsLocation
             {
-                Types = _appSettings.SubLabel == ESublabelConstants.Yoreon ? new List<string>{ELocationType.Camperplaats.ToString()}: null,
-                Statuses = new List<string>{ELocationStatus.Available.ToString(), ELocationStatus.ReservedLimited.ToString(), ELocationStatus.ReservedOccupied.ToString()}
+                Types = _appSettings.SubLabel == ESublabelConstants.YOREON ? new List<string>{ELocationType.Camperplaats.ToString()}: null,
+                Statuses = new List<string>{ELocationStatus.AVAILABLE.ToString(), ELocationStatus.ReservedLimited.ToString(), ELocationStatus.ReservedOccupied.ToString()}
             };
         }
 
@@ -1714,7 +1714,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
             YoreonFilterEnabled = !YoreonFilterEnabled;
             // When enabled, occupied sites are dropped from the query. Disabling restores the same
             // three statuses set in Initialize.
-            _filteredGpsLocation.Statuses = YoreonFilterEnabled ? new List<string> { ELocationStatus.Available.ToString(), ELocationStatus.ReservedLimited.ToString() } : new List<string> { ELocationStatus.Available.ToString(), ELocationStatus.ReservedLimited.ToString(), ELocationStatus.ReservedOccupied.ToString()};
+            _filteredGpsLocation.Statuses = YoreonFilterEnabled ? new List<string> { ELocationStatus.AVAILABLE.ToString(), ELocationStatus.ReservedLimited.ToString() } : new List<string> { ELocationStatus.AVAILABLE.ToString(), ELocationStatus.ReservedLimited.ToString(), ELocationStatus.ReservedOccupied.ToString()};
             SetMapContent();
         });
         
@@ -1823,15 +1823,15 @@ namespace Selnoren.Core.ViewModels.Main.Location
             _currentLocation = await _locationService.GetSplitLocationAsync(locationId);
             // Services other than Other are shown sorted by type. All Other services are merged
             // into one trailing entry with the localized name.
-            var serviceModels = _currentLocation.Services.Where(x => x.ServiceTypeEnum != EServiceType.Other).OrderBy(x => x.ServiceTypeEnum).Select(service => new Models.View.ServiceModel(service, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == service.ServiceTypeEnum).ToList())).ToList();
-            if (_currentLocation.Services.Any(x => x.ServiceTypeEnum == EServiceType.Other))
+            var serviceModels = _currentLocation.Services.Where(x => x.ServiceTypeEnum != EServiceType.OTHER).OrderBy(x => x.ServiceTypeEnum).Select(service => new Models.View.ServiceModel(service, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == service.ServiceTypeEnum).ToList())).ToList();
+            if (_currentLocation.Services.Any(x => x.ServiceTypeEnum == EServiceType.OTHER))
             {
-                serviceModels.Add(new Models.View.ServiceModel(new Apps.Domain.API.ServiceObject{ServiceType = EServiceType.Other.ToString(), Name = StringExtensions.Localize("Other")}, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == EServiceType.Other).ToList()));
+                serviceModels.Add(new Models.View.ServiceModel(new Apps.Domain.API.ServiceObject{ServiceType = EServiceType.OTHER.ToString(), Name = StringExtensions.Localize("Other")}, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == EServiceType.OTHER).ToList()));
             }
 
             // The booking button shows only for a charging service that is reserved digitally. If
             // there are no service types or no charging service, the result is false.
-            BookingButtonVisible = _currentLocation.ServiceTypes?.FirstOrDefault(x => x.ServiceTypeEnum == EServiceType.Charging)?.ReservedTypeEnum == EReserved.Digitally;
+            BookingButtonVisible = _currentLocation.ServiceTypes?.FirstOrDefault(x => x.ServiceTypeEnum == EServiceType.ELECTRICITY)?.ReservedTypeEnum == EReserved.RESERVABLE;
             ServiceModels = serviceModels;
         }
 
@@ -1861,10 +1861,10 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 // re-enables it, since no navigation happened then.
                 NeedsRefresh = false;
                 var connectors = await _connectorService.GetLocationConnectorsV2Async(_currentLocation.ExternalId, s.ServiceObject.ServiceTypeEnum);
-                if (s.ServiceObject.ServiceTypeEnum == EServiceType.Other)
+                if (s.ServiceObject.ServiceTypeEnum == EServiceType.OTHER)
                 {
                     // For Other, the reply is narrowed to connectors of that type only.
-                    connectors = connectors.Where(x => x.ServiceTypeEnum == EServiceType.Other).ToList();
+                    connectors = connectors.Where(x => x.ServiceTypeEnum == EServiceType.OTHER).ToList();
                 }
                 // With a transaction at this site, a service that already has one opens its
                 // transaction. Accounts that support multiple transactions go straight to the
@@ -1905,7 +1905,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 {
                     // With no transaction here, a single connector opens directly only when it is
                     // not digitally reserved. Digital reservations always go through the list.
-                    if (connectors.Count() == 1 && connectors[0].EReservedStateEnum != EReserved.Digitally)
+                    if (connectors.Count() == 1 && connectors[0].EReservedStateEnum != EReserved.RESERVABLE)
                     {
                         await this.NavigateAsync<ConnectorDetailViewModel, ConnectorDetailParameters>(new ConnectorDetailParameters{Connector = connectors.First(), Location = _currentLocation});
                     }

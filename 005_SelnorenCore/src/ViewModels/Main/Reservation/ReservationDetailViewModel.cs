@@ -130,7 +130,7 @@ namespace Selnoren.Core.ViewModels.Main.Reservation
 
                     // If several entries are cancellation tariffs, the last one's price is the one
                     // kept for the confirmation text.
-                    if (item.TypeEnum == ETariffType.Cancellation)
+                    if (item.TypeEnum == ETariffType.CANCELLATION_RESERVATION)
                     {
                         _cancellationFee = item.PriceString;
                     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Selnoren.Core.Extensions;
 using Selnoren.Core.Models.UI.Menu;
-using Selnoren.Core.UI.Navigation;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.WebBrowser;
 

@@ -74,7 +74,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
 
                     // The flag is cleared only in this branch, so every later return to the screen
                     // reloads the invoice again until direct debit becomes available.
-                    if (_parameter.InvoiceObject.ReceivableStatus.ValueEnum == InvoiceReceivableStatus.DirectDebitEnabled)
+                    if (_parameter.InvoiceObject.ReceivableStatus.ValueEnum == InvoiceReceivableStatus.DIRECTDEBIT)
                     {
                         _pressedPay = false;
                         //Case when user could not set up direct debit before. Now the have the change and they will be navigated to direct debit screen.

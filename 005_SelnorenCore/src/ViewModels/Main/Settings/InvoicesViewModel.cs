@@ -198,7 +198,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                     break;
                 case FilterType.Paid:
                     result = invoice.ReceivableStatus.ValueEnum == Apps.Domain.Enumeration.InvoiceReceivableStatus.PartiallyPaid ||
-                             invoice.ReceivableStatus.ValueEnum == Apps.Domain.Enumeration.InvoiceReceivableStatus.Paid ||
+                             invoice.ReceivableStatus.ValueEnum == Apps.Domain.Enumeration.InvoiceReceivableStatus.PAID ||
                              invoice.ReceivableStatus.ValueEnum == Apps.Domain.Enumeration.InvoiceReceivableStatus.Overdue ||
                              invoice.ReceivableStatus.ValueEnum == Apps.Domain.Enumeration.InvoiceReceivableStatus.Approved;
 

@@ -44,7 +44,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                 }
                 else
                 {
-                    _oldLanguage = LocalStorage.Get<string>(Keys.CultureInfo);
+                    _oldLanguage = LocalStorage.Get<string>(Keys.SelectedLanguageCultureInfoName);
                 }
 
                 var platformResponse = await PlatformService.GetPlatformAsync();
@@ -107,7 +107,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             }
             else
             {
-                index = _languages.FindIndex(x => x.Code.Equals(LocalStorage.Get<string>(Keys.CultureInfo),
+                index = _languages.FindIndex(x => x.Code.Equals(LocalStorage.Get<string>(Keys.SelectedLanguageCultureInfoName),
                     StringComparison.OrdinalIgnoreCase));
             }
 
@@ -126,7 +126,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                     var code = ((LanguageModel)s).Code;
                     // The code is stored before anything else because Save reads the stored value,
                     // not the picked item.
-                    LocalStorage.Set(Keys.CultureInfo, code);
+                    LocalStorage.Set(Keys.SelectedLanguageCultureInfoName, code);
                     CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(code);
                     // The generated resource strings keep their own culture, so it is set as well
                     // to make Localize return text in the new language.
@@ -145,7 +145,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             {
                 // Users who are not signed in only keep the stored culture; the subscription
                 // update and text cache refresh run only for those who are signed in.
-                var code = LocalStorage.Get<string>(Keys.CultureInfo);
+                var code = LocalStorage.Get<string>(Keys.SelectedLanguageCultureInfoName);
 
                 if (_subscription != null)
                 {
@@ -169,7 +169,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             {
                 try
                 {
-                    LocalStorage.Set(Keys.CultureInfo, _oldLanguage);
+                    LocalStorage.Set(Keys.SelectedLanguageCultureInfoName, _oldLanguage);
                     CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(_oldLanguage);
                     Localization.Strings.Culture = CrossMultilingual.Current.CurrentCultureInfo;
                     ViewTitle = GetTitle();

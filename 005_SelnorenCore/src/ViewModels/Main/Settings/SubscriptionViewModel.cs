@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.Commands;
 using Selnoren.Core.Extensions;
+using Selnoren.Core.Models;
 using Selnoren.Core.Models.List;
 using Selnoren.Core.Models.List.Rows;
 using Selnoren.Core.Models.Settings;

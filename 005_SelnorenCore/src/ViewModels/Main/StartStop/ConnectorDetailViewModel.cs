@@ -85,7 +85,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 // Only lockers, washing and reserved connectors get a ticking display, because
                 // only these show a runtime or a countdown in CreateSections.
                 if (DefaultConnector.ServiceTypeEnum == EServiceType.Lockers ||
-                    DefaultConnector.ServiceTypeEnum == EServiceType.WashingClothes ||
+                    DefaultConnector.ServiceTypeEnum == EServiceType.WASHING_MACHINE ||
                     DefaultConnector.StateEnum == EConnectorState.Reserved)
                 {
                     // Any earlier timer is stopped before a new one replaces it, because
@@ -103,14 +103,14 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 }
             });
 
-            ShowStartButton = DefaultConnector.StateEnum == EConnectorState.Available ||
+            ShowStartButton = DefaultConnector.StateEnum == EConnectorState.AVAILABLE ||
                               DefaultConnector.StateEnum == EConnectorState.Reserved;
-            ShowTerminateButton = DefaultConnector.StateEnum == EConnectorState.Occupied;
+            ShowTerminateButton = DefaultConnector.StateEnum == EConnectorState.OCCUPIED;
             // Reserving is offered only for a non-parking connector that is currently available
             // and flagged as reservable.
             ShowReserveButton = DefaultConnector.ServiceTypeEnum != EServiceType.Parking &&
-                                DefaultConnector.StateEnum == EConnectorState.Available &&
-                                DefaultConnector.EReservedStateEnum == EReserved.Yes;
+                                DefaultConnector.StateEnum == EConnectorState.AVAILABLE &&
+                                DefaultConnector.EReservedStateEnum == EReserved.RESERVABLE;
 
             CreateSections();
         }
@@ -246,7 +246,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 {
                     TranslatedKey = "Status".Localize(),
                     TranslatedValue = Connector.StateDescription,
-                    ValueTextColor = Connector.StateEnum == EConnectorState.Available ? AppSettings.OverridePrimaryTxt : System.Drawing.Color.Red,
+                    ValueTextColor = Connector.StateEnum == EConnectorState.AVAILABLE ? AppSettings.OverridePrimaryTxt : System.Drawing.Color.Red,
                 };
 
                 if (Connector.StateEnum == EConnectorState.Reserved && Connector.Reservation != null)
@@ -282,7 +282,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 {
                     if (Connector.LastSessionStartDateTime.HasValue)
                     {
-                        if (Connector.ServiceTypeEnum == EServiceType.WashingClothes ||
+                        if (Connector.ServiceTypeEnum == EServiceType.WASHING_MACHINE ||
                             Connector.ServiceTypeEnum == EServiceType.Lockers)
                         {
                             keyValueRowModel.TranslatedValue = $"{Connector.StateDescription} {Connector.RunTimeText}";
@@ -318,7 +318,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                 TranslatedValue = priceObject.FullPriceString
                             });
 
-                            if (priceObject.TypeEnum == ETariffType.Booking)
+                            if (priceObject.TypeEnum == ETariffType.RESERVATION)
                             {
                                 // A booking tariff adds its price to the reserve label on a second
                                 // line. If there are several booking components, the last one
@@ -327,7 +327,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                                      priceObject.PriceString + ")";
                             }
 
-                            if (priceObject.TypeEnum == ETariffType.Expiration && priceObject.CostCents > 0)
+                            if (priceObject.TypeEnum == ETariffType.TIME_OUT_RESERVATION && priceObject.CostCents > 0)
                             {
                                 _blockText = "BlockTextExpirationFee".Localize(Connector.ServiceName, GetReserveMinutes(), Connector.ExternalId, priceObject.PriceString);
                             }
@@ -382,7 +382,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 TaskNotifier = SyterelNotifyTask.Create(async () =>
                 {
                     var subscription = await _accountService.GetSubscriptionAsync();
-                    var questions = _connectorService.GetConnectorSessionQuestions(DefaultConnector, subscription);
+                    var questions = _connectorService.GetConnectorSessionQuestions(DefaultConnector, subscription, DefaultConnector.Reservation);
                     // With no questions to ask, a connector that needs fields cannot be started,
                     // so an error is shown instead of navigating.
                     if (questions == null || !questions.Any())
@@ -457,7 +457,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             await _connectorService.StartSessionAsync(Connector);
                         }
 
-                        var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.AppSessionCount);
+                        var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.TimeForReview);
                         // On iOS the main stack is closed back to the tab first, and only then is
                         // the start/stop page shown.
                         if (DeviceInfo.Platform == DevicePlatform.iOS)
@@ -469,7 +469,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                         // The connector id is stored only when the stored flag read above is true.
                         if (showReview)
                         {
-                            await LocalStorage.SetSecureAsync(Keys.LastServiceId, Connector.ExternalId);
+                            await LocalStorage.SetSecureAsync(Keys.ConnectorForReview, Connector.ExternalId);
                         }
                     }, HandleExceptionAsync);
                 });

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Selnoren.Core.Models;
 using Selnoren.Core.Models.List;
 using Selnoren.Core.Services.Interfaces.API;
 using Selnoren.Core.ViewModels.Main.StartStop.Parameters;
@@ -279,7 +280,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 // For charging, a reservation with session questions goes to the question screen
                 // first. With no questions, it goes straight to booking with an empty question
                 // list.
-                if (_parameter.ServiceType == EServiceType.Charge)
+                if (_parameter.ServiceType == EServiceType.ELECTRICITY)
                 {
                     var subscription = (await _accountService.GetSubscriptionAsync());
 
@@ -332,7 +333,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                 // Transactions are loaded before connectors because CreateSections matches the two
                 // lists by connector id.
-                _transactions = await _accountService.GetSubscriptionTransactionsAsync(ignoreRoam: true);
+                _transactions = await _accountService.GetSubscriptionTransactionsAsync(active: true);
 
                 _connectors = await _connectorService.GetLocationConnectorsV2Async(_parameter.LocationId, _parameter.ServiceType);
 
@@ -351,8 +352,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 // back to the service name from the parameter.
                 MakeReservationLabel = "MakeReservation".Localize(platformText?.Text ?? _parameter.ServiceName);
                 // The reservation button is shown only when this location's entry for the service
-                // type is marked Implemented. A missing entry hides it.
-                MakeReservationVisible = _location.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == _parameter.ServiceType)?.ReservedTypeEnum == EReserved.Implemented;
+                // type is marked RESERVABLE. A missing entry hides it.
+                MakeReservationVisible = _location.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == _parameter.ServiceType)?.ReservedTypeEnum == EReserved.RESERVABLE;
             },
             HandleExceptionAsync);
         });

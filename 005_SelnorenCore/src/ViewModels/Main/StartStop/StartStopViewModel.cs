@@ -266,20 +266,20 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 var models = new List<ServiceModel>();
                 // Each service type other than Other gets its own model, ordered by the enum
                 // value, with the sessions of that type.
-                foreach (var service in _currentLocation.Services.Where(x => x.ServiceTypeEnum != EServiceType.Other).OrderBy(x => x.ServiceTypeEnum))
+                foreach (var service in _currentLocation.Services.Where(x => x.ServiceTypeEnum != EServiceType.OTHER).OrderBy(x => x.ServiceTypeEnum))
                 {
                     models.Add(new ServiceModel(service, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == service.ServiceTypeEnum).ToList()));
                 }
 
                 // All Other services are merged into one model named "Other", no matter how many
                 // there are.
-                if (_currentLocation.Services.Any(x => x.ServiceTypeEnum == EServiceType.Other))
+                if (_currentLocation.Services.Any(x => x.ServiceTypeEnum == EServiceType.OTHER))
                 {
                     models.Add(new ServiceModel(new ServiceObject
                     {
-                        ServiceType = EServiceType.Other.ToString(),
+                        ServiceType = EServiceType.OTHER.ToString(),
                         Name = "Other".Localize()
-                    }, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == EServiceType.Other).ToList()));
+                    }, _currentLocation.LocationTypeEnum, _transactions.Where(x => x.ServiceObject.ServiceTypeEnum == EServiceType.OTHER).ToList()));
                 }
                 ServiceModels = models;
 
@@ -302,8 +302,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                     try
                     {
-                        var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.ShowReview);
-                        var connectorIdReview = await LocalStorage.GetSecureAsync<string>(Keys.ConnectorIdReview);
+                        var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.TimeForReview);
+                        var connectorIdReview = await LocalStorage.GetSecureAsync<string>(Keys.ConnectorForReview);
 
                         if (!showReview || string.IsNullOrWhiteSpace(connectorIdReview))
                             return;
@@ -314,10 +314,10 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                         // Completed. Both flags are cleared before the dialog so a later refresh
                         // cannot show it twice. If the session is still running, the flags stay
                         // and the check repeats on each refresh.
-                        if (transaction.StateTranslation.TypeEnum == ESessionState.Completed)
+                        if (transaction.StateTranslation.TypeEnum == ESessionState.SESSION_FINISHED)
                         {
-                            await LocalStorage.SetSecureAsync(Keys.ShowReview, false);
-                            await LocalStorage.SetSecureAsync(Keys.ConnectorIdReview, string.Empty);
+                            await LocalStorage.SetSecureAsync(Keys.TimeForReview, false);
+                            await LocalStorage.SetSecureAsync(Keys.ConnectorForReview, string.Empty);
 
                             // Waits 2 s before the dialog appears.
                             await Task.Delay(2000);
@@ -330,7 +330,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                         // Waits 500 ms before sending the answer and possibly
                                         // opening the chat.
                                         await Task.Delay(500);
-                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.No);
+                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.NEGATIVE);
                                         // The chat for written feedback opens only when the
                                         // account allows messages.
                                         if (_savedAccount.ApiMessagePermission)
@@ -345,7 +345,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                 {
                                     try
                                     {
-                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.Yes);
+                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.POSITIVE);
                                     }
                                     catch (Exception) { }
                                     DialogService.ReviewDialog();
@@ -354,7 +354,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                 {
                                     try
                                     {
-                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.YesLater);
+                                        await _accountService.PutSubscriptionReviewAsync(ESubscriptionReviewAnswer.ASK_LATER);
                                     }
                                     catch (Exception) { }
                                 }
@@ -397,8 +397,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 var connectors = await _connectorService.GetLocationConnectorsV2Async(_currentLocation.ExternalId, s.ServiceObject.ServiceTypeEnum);
                 // The API call is filtered by type, yet for Other the result is filtered again so
                 // only Other connectors remain.
-                if (s.ServiceObject.ServiceTypeEnum == EServiceType.Other)
-                    connectors = connectors.Where(x => x.ServiceTypeEnum == EServiceType.Other).ToList();
+                if (s.ServiceObject.ServiceTypeEnum == EServiceType.OTHER)
+                    connectors = connectors.Where(x => x.ServiceTypeEnum == EServiceType.OTHER).ToList();
 
                 // Branches on whether the user has a running session at this site.
                 if (_transactions != null && _transactions.Any(x => x.LocationId == _currentLocation.ExternalId))
@@ -407,9 +407,9 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     if (account.IsMultipleTransactionsSupported)
                     {
                         // A single connector goes straight to the session or connector detail
-                        // unless its service type is marked Reserved1. Reserved1, or several
+                        // unless its service type is marked RESERVABLE. RESERVABLE, or several
                         // connectors, opens the list instead.
-                        if (connectors.Count() == 1 && _currentLocation.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == connectors[0].ServiceTypeEnum)?.ReservedTypeEnum != EReserved.Reserved1)
+                        if (connectors.Count() == 1 && _currentLocation.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == connectors[0].ServiceTypeEnum)?.ReservedTypeEnum != EReserved.RESERVABLE)
                         {
                             if (_transactions.Any(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum)) // Already in transaction use same service
                                 await NavigateAsync<TransactionDetailViewModel, Transaction>(_transactions.First(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum));
@@ -447,10 +447,10 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 }
                 else
                 {
-                    // With no session here, the single connector itself must also not be Reserved1
+                    // With no session here, the single connector itself must also not be RESERVABLE
                     // before skipping the list.
-                    if (connectors.Count() == 1 && _currentLocation.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == connectors[0].ServiceTypeEnum)?.ReservedTypeEnum != EReserved.Reserved1
-                    && connectors[0].EReservedStateEnum != EReserved.Reserved1)
+                    if (connectors.Count() == 1 && _currentLocation.ServiceTypes.FirstOrDefault(x => x.ServiceTypeEnum == connectors[0].ServiceTypeEnum)?.ReservedTypeEnum != EReserved.RESERVABLE
+                    && connectors[0].EReservedStateEnum != EReserved.RESERVABLE)
 
                     {
                         await NavigateAsync<ConnectorDetailViewModel, ConnectorDetailParameters>(new ConnectorDetailParameters

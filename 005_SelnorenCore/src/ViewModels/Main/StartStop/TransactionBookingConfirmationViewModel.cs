@@ -123,7 +123,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 {
                     // Dates are converted to UTC before Unix conversion, so the costs request uses
                     // the same instants as the confirm call.
-                    var costsResult = await _connectorService.RequestCostsAsync(_parameter.Questions, _startDate.ToUniversalTime().ToUnix(), _endDate.ToUniversalTime().ToUnix(), _parameter.Connector.ExternalId, Apps.Domain.API.ERequestCostsType.Connector);
+                    var costsResult = await _connectorService.RequestCostsAsync(_parameter.Questions, _startDate.ToUniversalTime().ToUnix(), _endDate.ToUniversalTime().ToUnix(), _parameter.Connector.ExternalId, Apps.Domain.API.ERequestCostsType.SESSION);
 
                     rows.Add(new Models.List.Rows.DeviderRowModel());
 
@@ -140,7 +140,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     // location; if the list is empty, a null id is sent.
                     var items = await _connectorService.GetLocationConnectorsV2Async(_parameter.Location.ExternalId, _parameter.ServiceObject.ServiceTypeEnum);
 
-                    var costsResult = await _connectorService.RequestCostsAsync(_parameter.Questions, _startDate.ToUniversalTime().ToUnix(), _endDate.ToUniversalTime().ToUnix(), items.FirstOrDefault()?.ExternalId, Apps.Domain.API.ERequestCostsType.Reservation);
+                    var costsResult = await _connectorService.RequestCostsAsync(_parameter.Questions, _startDate.ToUniversalTime().ToUnix(), _endDate.ToUniversalTime().ToUnix(), items.FirstOrDefault()?.ExternalId, Apps.Domain.API.ERequestCostsType.RESERVATION);
 
                     rows.Add(new Models.List.Rows.DeviderRowModel());
 
@@ -220,7 +220,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             // A transaction that is Blocked is resumed through its own call; any
                             // other case starts a new session on the connector.
                             if (_parameter.Transaction != null && _parameter.Transaction.StateTranslation.TypeEnum ==
-                                Apps.Domain.API.ESessionState.Blocked)
+                                Apps.Domain.API.ESessionState.SESSION_BLOCKED)
                                 await _connectorService.StartBlockedSessionAsync(_parameter.Transaction,
                                     _parameter.Questions, _endDate.ToUniversalTime().ToUnix());
                             else
@@ -229,7 +229,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                             // The flag is read after the session starts and before navigation,
                             // then used to store the connector id for the later review prompt.
-                            var showReview = await LocalStorage.GetSecureAsync<bool>(Apps.Domain.Enumeration.Keys.IsFirstConnectorSessionDone);
+                            var showReview = await LocalStorage.GetSecureAsync<bool>(Apps.Domain.Enumeration.Keys.TimeForReview);
                             
                             if (DeviceInfo.Platform == DevicePlatform.iOS)
                             {
@@ -239,7 +239,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             await ChangePresentationAsync(new MvxPagePresentationHint(typeof(StartStopViewModel)));
 
                             if (showReview)
-                                await LocalStorage.SetSecureAsync(Apps.Domain.Enumeration.Keys.IsFirstConnectorSession, _parameter.Connector.ExternalId);
+                                await LocalStorage.SetSecureAsync(Apps.Domain.Enumeration.Keys.ConnectorForReview, _parameter.Connector.ExternalId);
                         }
                     }, HandleExceptionAsync);
                 });

@@ -145,7 +145,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                     // The calendar is told to redraw once the bounds and blocked days have been
                     // assigned.
-                    _messenger.Publish(new CalendarRefreshMessageModel(this), false);
+                    _messenger.Publish(new CalendarRefreshMessageModel(this, false));
 
                     if (DeviceInfo.Platform == DevicePlatform.iOS)
                     {                        
@@ -470,7 +470,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 // set.
                 DepartureCommand.Execute();
 
-                _messenger.Publish(new CalendarRefreshMessageModel(this, true), false);
+                _messenger.Publish(new CalendarRefreshMessageModel(this, true));
                 
                 if (DeviceInfo.Platform == DevicePlatform.iOS)
                 {
@@ -516,7 +516,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                         // whole selection, so the user starts again.
                         if (ArrivalDateEnabled && DepartureDateEnabled)
                         {
-                            _messenger.Publish(new CalendarRefreshMessageModel(this, true), false);
+                            _messenger.Publish(new CalendarRefreshMessageModel(this, true));
                             SelectedDates = null;
                             ArrivalDateTxt = "";
                             DepartureDateTxt = "";
@@ -528,7 +528,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     }
                     else
                     {
-                        _messenger.Publish(new CalendarRefreshMessageModel(this), false);                        
+                        _messenger.Publish(new CalendarRefreshMessageModel(this, false));                        
                     }
                 });
             }
@@ -554,7 +554,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                     SetSelectedDates();
 
-                    _messenger.Publish(new CalendarRefreshMessageModel(this), false);
+                    _messenger.Publish(new CalendarRefreshMessageModel(this, false));
 
                     if (DeviceInfo.Platform == DevicePlatform.iOS)
                     {

@@ -5,7 +5,6 @@ using Selnoren.Apps.Domain.API;
 using Selnoren.Apps.Domain.Database;
 using Selnoren.Apps.Domain.Enumeration;
 using Selnoren.Apps.Domain.Extensions;
-using Selnoren.Core.Constants;
 using Selnoren.Core.Extensions;
 using Selnoren.Core.Models;
 using Selnoren.Core.Models.List;
@@ -169,8 +168,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
             items.Add(new DeviderRowModel());
             items.Add(new KeyValueRowModel { TranslatedKey = "StartedOn".Localize(), TranslatedValue = isSet ? startedOn : "Later".Localize()});
             
-            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.Energy ||
-                _transaction.ServiceObject.ServiceTypeEnum == EServiceType.Water)
+            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.ELECTRICITY ||
+                _transaction.ServiceObject.ServiceTypeEnum == EServiceType.WATER)
             {
                 items.Add(new DeviderRowModel());
                 items.Add(new KeyValueRowModel { TranslatedKey = "Used".Localize(), TranslatedValue = $"{_transaction.Usage} {_transaction.Unit}"});
@@ -218,12 +217,12 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     : "StartSupply".Localize(), StartServiceCommand));
 
 
-            // Terminatable and Cancellable are separate enum values, so at most one of these two
+            // STOPPABLE and CANCELLABLE are separate enum values, so at most one of these two
             // buttons is added; both use the same command, which picks the dialog.
-            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.Terminatable)
+            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.STOPPABLE)
                 items.Add(new ButtonActionRowModel("StopSupply".Localize(), TerminateOrCancelServiceCommand));
 
-            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.Cancellable)
+            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.CANCELLABLE)
                 items.Add(new ButtonActionRowModel("Cancel".Localize(), TerminateOrCancelServiceCommand));
 
             
@@ -304,8 +303,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 }
             }
 
-            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.Energy ||
-                _transaction.ServiceObject.ServiceTypeEnum == EServiceType.Water)
+            if (_transaction.ServiceObject.ServiceTypeEnum == EServiceType.ELECTRICITY ||
+                _transaction.ServiceObject.ServiceTypeEnum == EServiceType.WATER)
             {
                 items.Add(new DeviderRowModel());
                 items.Add(new KeyValueRowModel { TranslatedKey = "Used".Localize(), TranslatedValue = $"{_transaction.Usage} {_transaction.Unit}"});
@@ -351,13 +350,13 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
         {
             switch(_transaction.Stoppability.ValueEnum)
             {
-                case ESessionStoppability.Terminatable:
-                case ESessionStoppability.Cancellable:
+                case ESessionStoppability.STOPPABLE:
+                case ESessionStoppability.CANCELLABLE:
                     if(_transaction.Stoppability.ApplicableUntilUnix > 0 && _transaction.Stoppability.ApplicableUntilDate < DateTime.Now)
                     {
                         TaskNotifier = SyterelNotifyTask.Create(async () => {
                             
-                            var x = await AccountService.GetSubscriptionTransactionsAsync(sessionId: _transaction.SessionId, loadActive:true);
+                            var x = await AccountService.GetSubscriptionTransactionsAsync(transactionId: _transaction.SessionId, active:true);
                             _transaction = x.FirstOrDefault() ?? _transaction;
 
                         }, HandleExceptionAsync, CreateActiveTransactionSections);
@@ -415,7 +414,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             // only after the start succeeds.
                             await _connectorService.StartBlockedSessionAsync(_transaction);
 
-                            var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.ShowReviewPopUpAfterStopStart);
+                            var showReview = await LocalStorage.GetSecureAsync<bool>(Keys.TimeForReview);
 
                             // On iOS, the main stack is closed back to the tab before the page
                             // hint is applied.
@@ -430,7 +429,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             // prompt; this happens only when the stored flag is set.
                             if(showReview)
                             {
-                                await LocalStorage.SetSecureAsync<string>(Keys.ConnectorIDForOpenReview, connector.ExternalId);
+                                await LocalStorage.SetSecureAsync<string>(Keys.ConnectorForReview, connector.ExternalId);
                             }
 
                         }, HandleExceptionAsync);
@@ -446,7 +445,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
             {                                
                 TaskNotifier = SyterelNotifyTask.Create(async () => {
                     
-                    var x = await _accountService.GetSubscriptionTransactionsAsync(sessionId: _transaction.SessionId);
+                    var x = await _accountService.GetSubscriptionTransactionsAsync(transactionId: _transaction.SessionId);
 
                     // An empty result leaves the transaction unchanged and shows no dialog.
                     if(x.Any())
@@ -479,11 +478,11 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
         /// </summary>
         private void StopOrCancel()
         {
-            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.Terminatable)
+            if (_transaction.Stoppability.ValueEnum == ESessionStoppability.STOPPABLE)
             {
                 DialogService.Alert("StopSupply".Localize(), "StopSupplyConfirmationDescription".Localize(_transaction.ConnectorId), "Yes".Localize(), "No".Localize(), (b) => TerminateService(b));
             }
-            else if (_transaction.Stoppability.ValueEnum == ESessionStoppability.Cancellable)
+            else if (_transaction.Stoppability.ValueEnum == ESessionStoppability.CANCELLABLE)
             {
                 DialogService.Alert("Cancel".Localize(), "AreYouSureYouWantToCancel".Localize(_transaction.ConnectorId), "Yes".Localize(), "No".Localize(), (b) => TerminateService(b));
             }
@@ -533,7 +532,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
 
                 // The reloaded list is also used to count the sessions for the sticky
                 // notification.
-                var list = await AccountService.GetSubscriptionTransactionsAsync(sessionId: _transaction.SessionId);
+                var list = await AccountService.GetSubscriptionTransactionsAsync(transactionId: _transaction.SessionId);
 
                 // The entry for the same connector replaces the current transaction; if none
                 // matches, the old one is kept.

@@ -70,7 +70,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
             {
                 // Length questions get their own model type; every other parameter name falls
                 // through to the generic question model.
-                if (parameter.Name == EParameterName.LengthParameter)
+                if (parameter.Name == EParameterName.OBJECT_LENGTH)
                 {
                     questions.Add(new SessionQuestionLengthModel(parameter, _parameter.Subscription));
                     continue;
@@ -110,7 +110,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 // A bad number-of-persons answer takes priority and gets its own message; any
                 // other invalid answer gets the generic message.
                 if (selectedQuestions.Any(x =>
-                    x.GetQuestion().Name == EParameterName.NumberOfPersonsParameter && !x.IsValid()))
+                    x.GetQuestion().Name == EParameterName.NR_OF_PERSONS && !x.IsValid()))
                 {
                     DialogInteraction.Raise(new Dialog
                     {
@@ -150,7 +150,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     {
                         IsReservation = _parameter.IsReservation,
                         Connector = _parameter.Connector,
-                        ServiceObject = _parameter.Location.Services.FirstOrDefault(service => service.Type == _parameter.Connector.Service),
+                        ServiceObject = _parameter.Location.Services.FirstOrDefault(service => service.ServiceType == _parameter.Connector.ServiceType),
                         Location = _parameter.Location,
                         Questions = GetQuestions().Select(x => x.GetQuestion()).ToList()
                     });
@@ -171,7 +171,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             // A transaction that is already Blocked is resumed through the
                             // blocked-session call instead of starting a new session on the
                             // connector.
-                            if (_parameter.Transaction != null && _parameter.Transaction.StateTranslation.TypeEnum == ESessionState.Blocked)
+                            if (_parameter.Transaction != null && _parameter.Transaction.StateTranslation.TypeEnum == ESessionState.SESSION_BLOCKED)
                             {
                                 await _connectorService.StartBlockedSessionAsync(_parameter.Transaction, GetQuestions().Select(x => x.GetQuestion()).ToList());
                             }
@@ -181,7 +181,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                                 GetQuestions().Select(x => x.GetQuestion()).ToList());
                             }
                             
-                            var showReview = await LocalStorage.GetSecureAsync<bool>(Apps.Domain.Enumeration.Keys.IsReviewActive);
+                            var showReview = await LocalStorage.GetSecureAsync<bool>(Apps.Domain.Enumeration.Keys.TimeForReview);
 
                             // On iOS the stack is closed back to the main tab before switching
                             // page.
@@ -193,7 +193,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                             // later code can link a review to this session.
                             if (showReview)
                             {
-                                await LocalStorage.SetSecureAsync(Apps.Domain.Enumeration.Keys.LastTransactionId,
+                                await LocalStorage.SetSecureAsync(Apps.Domain.Enumeration.Keys.ConnectorForReview,
                                     _parameter.Connector.ExternalId);
                             }
                         },

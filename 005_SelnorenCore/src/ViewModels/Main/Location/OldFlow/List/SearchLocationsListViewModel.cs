@@ -29,17 +29,17 @@ namespace Selnoren.Core.ViewModels.Main.Location.OldFlow.List
 
             // A filter with no stored value counts as on, so with nothing saved all three location
             // types are requested.
-            if (LocalStorage.Get<bool?>(Keys.Camping) ?? true)
+            if (LocalStorage.Get<bool?>(Keys.SettingFilterCamper) ?? true)
             {
                 locationFilters.Add("CAMPING");
             }
 
-            if (LocalStorage.Get<bool?>(Keys.Harbor) ?? true)
+            if (LocalStorage.Get<bool?>(Keys.SettingFilterHarbor) ?? true)
             {
                 locationFilters.Add("HARBOR");
             }
 
-            if (LocalStorage.Get<bool?>(Keys.OtherLocationsFilter) ?? true)
+            if (LocalStorage.Get<bool?>(Keys.SettingFilterOther) ?? true)
             {
                 locationFilters.Add("OTHER");
             }

@@ -78,11 +78,11 @@ namespace Selnoren.Core.ViewModels.Main.Location.OldFlow.Map
             var arrayTypes = new List<string>() { };
 
             // A setting never stored counts as enabled, so on first use all three types are shown.
-            var camping = LocalStorage.Get<bool?>(Keys.DefaultCamping);
+            var camping = LocalStorage.Get<bool?>(Keys.SettingFilterCamper);
             if (camping ?? true) { arrayTypes.Add("CAMPING"); }
-            var harbor = LocalStorage.Get<bool?>(Keys.DefaultHarbor);
+            var harbor = LocalStorage.Get<bool?>(Keys.SettingFilterHarbor);
             if (harbor ?? true) { arrayTypes.Add("HARBOR"); }
-            var others = LocalStorage.Get<bool?>(Keys.DefaultOthers);
+            var others = LocalStorage.Get<bool?>(Keys.SettingFilterOther);
             if (others ?? true) { arrayTypes.Add("OTHER"); }
 
             var returnData = await _locationService.GetFilteredGpsLocationsAsync(new FilteredGpsLocation

@@ -146,7 +146,7 @@ namespace Selnoren.Core.ViewModels.Main.Location.OldFlow.Map
 
                 // Sessions are fetched only for a saved account; otherwise the list is empty and
                 // the nearby view is used.
-                var sessions = savedAccount != null ? await AccountService.GetSubscriptionTransactionsAsync(isConfirmed: true) : new List<Transaction>();
+                var sessions = savedAccount != null ? await AccountService.GetSubscriptionTransactionsAsync(active: true) : new List<Transaction>();
 
                 // Annotations are set up from MapItems, so this must come after MapItems is
                 // assigned.

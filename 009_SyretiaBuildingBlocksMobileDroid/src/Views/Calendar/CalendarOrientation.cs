@@ -1,0 +1,8 @@
+namespace Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar
+{
+    public enum CalendarOrientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

@@ -1,0 +1,7 @@
+namespace Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar
+{
+    public interface ISelectionMode
+    {
+        SelectionMode SelectionMode { get; }
+    }
+}
