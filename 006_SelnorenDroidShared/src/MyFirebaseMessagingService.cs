@@ -7,7 +7,6 @@ using Android.Media;
 using Firebase.Messaging;
 using Selnoren.Apps.Domain;
 using Selnoren.Core.Services.Interfaces;
-using Selnoren.Core.Services.Response.Push;
 using MvvmCross;
 using Newtonsoft.Json;
 using Xamarin.Essentials;

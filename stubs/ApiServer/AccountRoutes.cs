@@ -54,7 +54,7 @@ namespace ApiServer
                         ["emailNotification"] = body["emailNotification"]?.DeepClone(),
                         ["pushNotification"] = body["pushNotification"]?.DeepClone(),
                         ["mobile"] = body["mobile"]?.DeepClone(),
-                        ["language"] = body["language"]?.DeepClone(),
+                        ["language"] = body["language"]?.DeepClone() ?? "en",
                         ["locationExternalId"] = body["locationExternalId"]?.DeepClone(),
                         ["tcVersion"] = body["tcVersion"]?.DeepClone(),
                         ["tcAcceptedAnswer"] = body["tcAcceptedAnswer"]?.DeepClone()

@@ -258,6 +258,7 @@ namespace ApiServer
             account["externalId"] = user.AccountId;
             subscription["subscriptionId"] = user.SubscriptionId;
             subscription.Remove("password");
+            subscription["previousObjectLength"] ??= "0.0";
             Users.Add(user);
             return user;
         }

@@ -19,6 +19,9 @@ namespace ApiServer
         private static readonly string[] AvailabilityFilters =
             { "electricity", "tapwater", "gasAccess", "wifi", "wasteDisposal", "toilets", "showers", "laundry" };
 
+        /// <summary>003's EFacilityAvailability in declared order: the app sends these filters as the members' numbers.</summary>
+        private static readonly string[] FacilityAvailability = { "FREE", "NO", "PAID", "Available", "Limited" };
+
         public static void Map(WebApplication app, ApiState s)
         {
             // Photos point at this server's /api-rest/graphic/{id}, with the picture inline as thumbnail.
@@ -36,6 +39,7 @@ namespace ApiServer
                         picture["url"] = context.Request.Scheme + "://" + context.Request.Host + "/api-rest/graphic/" + id;
                         picture["thumbnail"] = Convert.ToBase64String(s.Graphics[id]);
                     }
+                    details["thumbnails"] ??= new JsonArray();
                     details["name"] = Str(location["name"]);
                     details["gps"] = location["gps"]?.DeepClone();
                     return Reply.Data(details);
@@ -70,7 +74,7 @@ namespace ApiServer
                 var filter = await Reply.BodyAsync(context) ?? new JsonObject();
                 lock (s.Gate)
                 {
-                    var found = s.Locations.Where(l => l["parent"] == null).Where(l => Matches(s, l, filter))
+                    var found = s.Locations.Where(l => Matches(s, l, filter))
                         .Skip(filter["start"]?.GetValue<int>() ?? 0).Take(filter["count"]?.GetValue<int>() ?? 1000);
                     return Reply.Data(new JsonArray(found.Select(l => (JsonNode)Render.SimpleLocation(s, l)).ToArray()));
                 }
@@ -121,7 +125,8 @@ namespace ApiServer
             var details = location["details"] as JsonObject ?? new JsonObject();
             if (!In(Strings(filter["locationType"]), Str(location["locationTypeV2"])))
                 return false;
-            if (!In(Strings(filter["statuses"]), s.Status(location)))
+            // A location is open (ACTIVE: the stand-in has no closed ones) and has its occupancy status.
+            if (!In(Strings(filter["statuses"]), s.Status(location)) && !In(Strings(filter["statuses"]), "ACTIVE"))
                 return false;
             var types = Strings(filter["types"]);
             if (types.Count > 0 && !s.Tree(location).SelectMany(l => ApiState.Objects(l["services"])).Any(x => In(types, Str(x["type"]))))
@@ -132,7 +137,7 @@ namespace ApiServer
             if (filter["nearbyGroceryStores"]?.GetValue<bool>() == true && details["NearbyGroceryStores"]?.GetValue<bool>() != true)
                 return false;
             foreach (var key in AvailabilityFilters)
-                if (!In(Strings(filter[key]), Str(details[key]?["value"])))
+                if (!In(Strings(filter[key]).Select(x => int.TryParse(x, out var i) && i >= 0 && i < FacilityAvailability.Length ? FacilityAvailability[i] : x).ToList(), Str(details[key]?["value"])))
                     return false;
             if (!In(Strings(filter["surface"]), Str(details["surface"]?["value"])))
                 return false;

@@ -29,7 +29,7 @@ namespace ApiServer
                 return AccountRoutes.WithUser(s, context, user =>
                 {
                     var topic = s.Topics.FirstOrDefault(t => Str(t["topicId"]) == Str(body["topicId"]));
-                    if (topic == null)
+                    if (topic == null && Str(body["topicId"]) != null)
                         return Reply.Error(Reply.NotFound, "Unknown topic");
                     var sessionId = Str(body["sessionId"]);
                     if (!string.IsNullOrEmpty(sessionId) && !s.Sessions.Any(x => x.SessionId == sessionId && x.User == user))

@@ -125,7 +125,7 @@ namespace ApiServer
             {
                 ["chatId"] = chat.ChatId,
                 ["sessionId"] = chat.SessionId,
-                ["topic"] = new JsonObject
+                ["topic"] = chat.Topic == null ? null : new JsonObject
                 {
                     ["topicId"] = Str(chat.Topic["topicId"]),
                     ["name"] = Str(chat.Topic["name"]),
@@ -134,7 +134,7 @@ namespace ApiServer
                 ["lastMessage"] = last == null ? null : Message(last, null),
                 ["timestamp"] = chat.Timestamp * 1000,
                 ["lastTimestamp"] = (last?.Timestamp ?? chat.Timestamp) * 1000,
-                ["serviceType"] = session != null ? Str(session.Connector["serviceType"]) : Str(chat.Topic["serviceType"])
+                ["serviceType"] = session != null ? Str(session.Connector["serviceType"]) : Str(chat.Topic?["serviceType"])
             };
         }
 

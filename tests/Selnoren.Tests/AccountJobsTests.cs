@@ -3,7 +3,13 @@ using System.Threading.Tasks;
 using MvvmCross;
 using Selnoren.Apps.Domain.Enumeration;
 using Selnoren.Apps.Domain.Services;
+using Selnoren.Core.Extensions;
 using Selnoren.Core.Helpers;
+using Selnoren.Apps.Domain;
+using Selnoren.Core.Models.List.Rows;
+using Selnoren.Core.Models.Settings;
+using Selnoren.Core.Services.Interfaces;
+using Selnoren.Core.Services.Interfaces.API;
 using Selnoren.Core.Models.Overlays;
 using Selnoren.Core.ViewModels;
 using Selnoren.Core.ViewModels.Login;
@@ -13,6 +19,7 @@ using Selnoren.Core.ViewModels.Main.Location;
 using Selnoren.Core.ViewModels.Main.Saldo;
 using Selnoren.Core.ViewModels.Main.Settings;
 using Selnoren.Core.ViewModels.Main.StartStop;
+using Selnoren.Core.ViewModels.Registration;
 using Selnoren.Host;
 using Xamarin.Essentials;
 using Xunit;
@@ -50,14 +57,12 @@ namespace Selnoren.Tests
             Assert.True(permission.Requested);
 
             Storage.Set(Keys.LatestVersion, "2");
-            app.Answer("Confirm");
-            await app.RestartAsync();
+            await RestartAsync(app, "Confirm");
             Assert.Contains("[store] market://details?id=", app.Output);
 
             Storage.Set(Keys.LatestVersion, "2");
             await app.LogInAsync(remember: true);
-            app.Answer("Cancel");
-            await app.RestartAsync();
+            await RestartAsync(app, "Cancel");
             Assert.NotNull(app.Presenter.Main);
         }
 
@@ -119,6 +124,82 @@ namespace Selnoren.Tests
             Assert.Contains("[browser] https://laundry-portal.example/nl/forgot-password", app.Output);
         }
 
+        // Job 5: terms not accepted open the terms screen; Next is enabled only with the box ticked; the accepted
+        // answer is saved on the server with its version and the log-in goes on to Main.
+        [Fact]
+        public async Task TermsAreAcceptedOnTheServer()
+        {
+            await using var app = await AppSession.StartAsync(server => server.State.Users[0].Subscription["tcAcceptedAnswer"] = "NOT_ASKED");
+            await app.LogInAsync();
+            var terms = app.TopAs<TermsConditionViewModel>();
+            Assert.False(terms.TermsAccepted);
+
+            await app.Run(terms.CheckCommand);
+            Assert.True(terms.TermsAccepted);
+            await app.Run(terms.NextCommand);
+
+            Assert.NotNull(app.Presenter.Main);
+            var subscription = app.Server.State.Users[0].Subscription;
+            Assert.Equal("ACCEPTED", subscription["tcAcceptedAnswer"].ToString());
+            Assert.Equal("3", subscription["tcVersion"].ToString());
+        }
+
+        // Job 6: SMS code, contact and direct debit, account data (once with the e-mail "a@b"), congratulations,
+        // then the new account logs in.
+        [Fact]
+        public async Task RegistrationCreatesAnAccountThatLogsIn()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.Run(app.TopAs<LoginViewModel>().RegisterCommand);
+            var sms = app.TopAs<SmsValidationViewModel>();
+            app.Answer("1");
+            await app.Run(sms.CountryClickCommand);
+            await app.Do(() => sms.PhoneNumber.Value = "06 1111 1111");
+            await app.Run(sms.SendSmsCommand, "captcha");
+            await app.Do(() => sms.ValidationCode.Value = app.Server.SmsCode("+31611111111"));
+            await app.Run(sms.VerifyCommand);
+
+            var contact = app.TopAs<ContactAndBillViewModel>();
+            app.Answer("1", "Netherlands");
+            await app.Run(contact.SalutationClickCommand);
+            await app.Run(contact.CountryClickCommand);
+            await app.Do(() =>
+            {
+                contact.FirstName.Value = "Ada";
+                contact.LastName.Value = "Boot";
+                contact.Address.Value = "Kade 2";
+                contact.ZipCode.Value = "8861 AB";
+                contact.City.Value = "Harlingen";
+                contact.IBAN.Value = "NL91ABNA0417164300";
+            });
+            await app.Run(contact.DirectlyCommand);
+            await app.Run(contact.NextCommand);
+
+            var account = app.TopAs<AccountInformationViewModel>();
+            await app.Do(() =>
+            {
+                account.Email.Value = account.RepeatEmail.Value = "a@b";
+                account.Password.Value = account.RepeatPassword.Value = "secret123";
+            });
+            Assert.False(account.NextEnabled);
+            await app.Run(account.CheckCommand);
+            Assert.True(account.NextEnabled);
+            await app.Run(account.NextCommand);
+            Assert.Contains("FieldInvalid".Localize(), app.Output);
+            Assert.Same(account, app.Top);
+
+            await app.Do(() => account.Email.Value = account.RepeatEmail.Value = "ada@example.com");
+            await app.Run(account.NextCommand);
+            await app.Run(app.TopAs<CongratulationsViewModel>().NextCommand);
+
+            Assert.NotNull(app.Presenter.Main);
+            var user = app.Server.State.FindUser("ada@example.com");
+            Assert.Equal("MALE", user.Account["salutations"].ToString());
+            Assert.Equal("ABNANL2A", user.Account["bic"].ToString());
+            Assert.True(user.Account["automatic_collection"].GetValue<bool>());
+            Assert.Equal("+31611111111", user.Account["phoneNumber"].ToString());
+        }
+
         // Job 7: the tabs in order, Saldo only where the platform allows prepaid, the first tab as the code chooses.
         [Fact]
         public async Task MainTabsFollowThePlatformAndTheAccount()
@@ -143,7 +224,7 @@ namespace Selnoren.Tests
             await using var app = await AppSession.StartAsync();
             await app.LogInAsync(remember: true);
             var settings = await SettingsTabAsync(app);
-            Assert.Equal(5, settings.Sections.Single().Items.Count());
+            Assert.Equal(6, settings.Sections.Single().Items.Count());
 
             await app.Run(settings.InformationCommand);
             var information = app.TopAs<InformationViewModel>();
@@ -159,6 +240,198 @@ namespace Selnoren.Tests
             Assert.IsType<LoginViewModel>(app.Top);
             Assert.Null(await Storage.GetSavedAccountAsync());
             Assert.Empty(app.Server.State.Tokens);
+        }
+
+        // Job 24 and 25: the account overview shows the account and the subscription; an administrator edits the
+        // personal details (an empty city is refused before any request).
+        [Fact]
+        public async Task AccountOverviewAndPersonalDetailsAreSaved()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync();
+            await app.Run((await AccountScreenAsync(app)).SubscriptionInfoCommand);
+            var overview = app.TopAs<SubscriptionInfoViewModel>();
+            var rows = overview.Sections.Select(s => s.Items.OfType<SettingsKeyValueRowModel>().Select(r => r.Value).ToList()).ToList();
+            Assert.Equal(new[] { "Demo", "User", "Havenstraat 1" }, rows[0].Take(3));
+            Assert.Contains("+31612345678", rows[1]);
+            Assert.True(overview.Sections.First().Items.OfType<SettingsEditHeaderRowModel>().Single().EditVisible);
+
+            await app.Run(overview.EditPersonalDetailsCommand);
+            var details = app.TopAs<EditPersonalDetailsViewModel>();
+            await app.Do(() => details.City.Value = "");
+            await app.Run(details.SaveCommand);
+            Assert.Contains("FieldInvalid".Localize(), app.Output);
+            Assert.Equal("Harlingen", app.Server.State.Users[0].Account["city"].ToString());
+
+            await app.Do(() => details.City.Value = "Leeuwarden");
+            await app.Run(details.SaveCommand);
+            Assert.Same(overview, app.Top);
+            Assert.Equal("Leeuwarden", app.Server.State.Users[0].Account["city"].ToString());
+            Assert.Contains("Leeuwarden", overview.Sections.First().Items.OfType<SettingsKeyValueRowModel>().Select(r => r.Value));
+        }
+
+        // Job 26: a second number is validated by SMS and saved; a number is deleted, but the last one cannot be.
+        [Fact]
+        public async Task SecondPhoneNumberIsValidatedBySms()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync();
+            await app.Run((await AccountScreenAsync(app)).SubscriptionInfoCommand);
+            await app.Run(app.TopAs<SubscriptionInfoViewModel>().EditDataCommand);
+            var edit = app.TopAs<SubscriptionInfoEditViewModel>();
+            await app.Run(edit.Sections[0].Items.OfType<AddPhoneNumberRowModel>().Single().ClickCommand);
+            var row = edit.Sections[0].Items.OfType<PhoneNumberEditRowModel>().Last();
+            app.Answer((LocalizationHelper.GetCountryList(false).FindIndex(c => c.CountryCode == "NL") + 1).ToString());
+            await app.Run(row.CountryClickCommand);
+            await app.Do(() => row.Number = "0622222222");
+            await app.Run(row.ValidateCommand, row);
+
+            var validate = app.TopAs<ValidatePhoneNumberViewModel>();
+            await app.Run(validate.SendSMSCommand, "captcha");
+            await app.Do(() => validate.ValidationCode.Value = app.Server.SmsCode("+31622222222"));
+            await app.Run(validate.ValidateCommand);
+            Assert.Same(edit, app.Top);
+            Assert.True(row.IsValid);
+
+            await app.Run(edit.Sections[0].Items.OfType<ButtonActionRowModel>().Single().ClickCommand);
+            Assert.Equal(2, app.Server.State.Users[0].Subscription["mobile"].AsArray().Count);
+
+            await app.Run(app.TopAs<SubscriptionInfoViewModel>().EditDataCommand);
+            edit = app.TopAs<SubscriptionInfoEditViewModel>();
+            var first = edit.Sections[0].Items.OfType<PhoneNumberEditRowModel>().First();
+            Assert.True(first.ShowDelete);
+            await app.Run(first.DeleteCommand, first);
+            Assert.False(edit.Sections[0].Items.OfType<PhoneNumberEditRowModel>().Single().ShowDelete);
+            await app.Run(edit.Sections[0].Items.OfType<ButtonActionRowModel>().Single().ClickCommand);
+            Assert.Equal("+31622222222", app.Server.State.Users[0].Subscription["mobile"].AsArray().Single()["mobile"].ToString());
+        }
+
+        // Job 27: the current password must match; the new one is used by the next start's log-in.
+        [Fact]
+        public async Task ChangedPasswordWorksAtTheNextLogIn()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync(remember: true);
+            await app.Run((await AccountScreenAsync(app)).SubscriptionInfoCommand);
+            await app.Run(app.TopAs<SubscriptionInfoViewModel>().EditPasswordCommand);
+            var change = app.TopAs<ChangePasswordViewModel>();
+            await app.Do(() =>
+            {
+                change.CurrentPassword.Value = "nope12345";
+                change.NewPassword.Value = change.NewPasswordRepeat.Value = "harbour2024";
+            });
+            await app.Run(change.SaveCommand);
+            Assert.Contains("FieldInvalid".Localize(), app.Output);
+            Assert.Equal("demo1234", app.Server.State.Users[0].Password);
+
+            await app.Do(() => change.CurrentPassword.Value = "demo1234");
+            await app.Run(change.SaveCommand);
+            Assert.Equal("harbour2024", app.Server.State.Users[0].Password);
+
+            await app.RestartAsync();
+            Assert.NotNull(app.Presenter.Main);
+            Assert.Equal("harbour2024", (await Storage.GetSavedAccountAsync()).Password);
+        }
+
+        // Job 28: new bank details are refused without the direct-debit consent and saved with it.
+        [Fact]
+        public async Task PaymentDetailsNeedTheConsent()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync();
+            await app.Run((await SettingsTabAsync(app)).EditPaymentDetailsCommand);
+            var payment = app.TopAs<EditPaymentDetailsViewModel>();
+            Assert.True(payment.AgreeAutoCollect);
+            await app.Run(payment.AgreeAutoCollectCommand);
+            await app.Do(() => payment.IBAN.Value = "NL44RABO0123456789");
+            await app.Run(payment.SaveCommand);
+            Assert.Contains("PleaseSelectAutoCollect".Localize(), app.Output);
+            Assert.Equal("NL91ABNA0417164300", app.Server.State.Users[0].Account["iban"].ToString());
+
+            await app.Run(payment.AgreeAutoCollectCommand);
+            await app.Run(payment.SaveCommand);
+            var account = app.Server.State.Users[0].Account;
+            Assert.Equal("NL44RABO0123456789", account["iban"].ToString());
+            Assert.Equal("RABONL2U", account["bic"].ToString());
+            Assert.True(account["automatic_collection"].GetValue<bool>());
+        }
+
+        // Job 32: the language chosen is saved on the subscription and sent as the language header, so the
+        // server's texts and the web links follow it.
+        [Fact]
+        public async Task LanguageIsSavedAndFollowedByTextsAndLinks()
+        {
+            await using var app = await AppSession.StartAsync();
+            try
+            {
+                await app.LogInAsync();
+                await app.Run((await AccountScreenAsync(app)).LanguageCommand);
+                var language = app.TopAs<LanguageViewModel>();
+                app.Answer("Nederlands");
+                await app.Run(language.LanguageClickCommand);
+                await app.Run(language.SaveCommand);
+
+                Assert.IsType<SubscriptionViewModel>(app.Top);
+                Assert.Equal("nl", app.Server.State.Users[0].Subscription["language"].ToString());
+                Assert.Equal("Stroom", Mvx.IoCProvider.Resolve<IPlatformService>().GetCachedText("EServiceType.ELECTRICITY").Text);
+                Assert.Equal("nl", Localization.Strings.Culture.Name);
+                Assert.Contains("/nl/", Mvx.IoCProvider.Resolve<IAppSettings>().PrivacyUrl);
+            }
+            finally
+            {
+                Localization.Strings.Culture = null;
+                Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = System.Globalization.CultureInfo.InvariantCulture;
+            }
+        }
+
+        // Job 33: the analytics answer at the first log-in is stored and read back at the next start; the
+        // account screen's switch changes it.
+        [Fact]
+        public async Task AnalyticsConsentIsReadBackAtTheNextStart()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync(remember: true);
+            Assert.True(Storage.Get<bool>(Keys.AnalyticsEnabled));
+
+            await app.RestartAsync();
+            var account = await AccountScreenAsync(app);
+            var box = account.Sections.Single().Items.OfType<CheckBoxRowModel>().Single();
+            Assert.True(box.Checked);
+            await app.Run(account.AnalyticsCommand, box);
+
+            await app.RestartAsync();
+            account = await AccountScreenAsync(app);
+            Assert.False(account.Sections.Single().Items.OfType<CheckBoxRowModel>().Single().Checked);
+        }
+
+        // Job 34: the account is ended on the server and the app is back at log-in, where it is unknown.
+        [Fact]
+        public async Task DeletedAccountIsGoneFromTheServer()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync(remember: true);
+            await app.Run((await AccountScreenAsync(app)).DeleteAccountCommand);
+            await app.Run(app.TopAs<DeleteAccountViewModel>().ConfirmCommand);
+
+            Assert.IsType<LoginViewModel>(app.Top);
+            Assert.Null(app.Server.State.FindUser("demo"));
+            Assert.Null(await Storage.GetSavedAccountAsync());
+            await app.LogInAsync();
+            Assert.Contains("Unknown user name or e-mail address", app.Output);
+        }
+
+        private static async Task<SubscriptionViewModel> AccountScreenAsync(AppSession app)
+        {
+            await app.Run((await SettingsTabAsync(app)).SubscriptionCommand);
+            return app.TopAs<SubscriptionViewModel>();
+        }
+
+        /// <summary>A new launch on the same data, with answers for the dialogs it asks.</summary>
+        private static Task RestartAsync(AppSession app, params string[] answers)
+        {
+            HostSetup.Initialize();
+            app.Answer(answers);
+            return HostSetup.StartAsync();
         }
 
         private static async Task<SettingsViewModel> SettingsTabAsync(AppSession app)

@@ -8,7 +8,6 @@ using Google.Android.Material.TextField;
 using Selnoren.Core.Enums;
 using Selnoren.Core.ViewModels.Main.Location;
 using Selnoren.Droid.Shared.Adapters.Recycler;
-using Selnoren.Droid.Shared.Adapters.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding;

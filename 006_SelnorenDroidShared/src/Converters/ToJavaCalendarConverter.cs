@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 
 using Java.Util;
+using Calendar = Java.Util.Calendar;
 
 using Microsoft.Extensions.Logging;
 

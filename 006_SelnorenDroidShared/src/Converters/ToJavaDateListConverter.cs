@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 
 using Java.Util;
+using Calendar = Java.Util.Calendar;
 
 using Microsoft.Extensions.Logging;
 

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Views;
 using AndroidX.CoordinatorLayout.Widget;
 using MvvmCross.Plugin.Messenger;
-using Selnoren.Core.ViewModels.Base;
 using Syretia.BuildingBlocks.Mobile.Droid.Views;
 
 namespace Selnoren.Droid.Shared.Extensions

@@ -15,6 +15,7 @@ namespace Android.App
         public string Label { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public bool MainLauncher { get; set; }
+        public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public string Theme { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }

@@ -13,7 +13,8 @@
 // - CloseMainTillTabPresentationHint is not handled (AndroidPresenter leaves it to the base presenter);
 // - Close of the last screen is refused, as BuildingBlockAndroidPresenter keeps the last fragment.
 // The main screen runs ShowInitialViewModelsCommand when it is created, as MainActivity.OnCreate does. Overlays,
-// dialog requests and toolbar items are bound as 006's BaseFragment binds them.
+// dialog requests and toolbar items are bound as 006's BaseFragment binds them. The invoice PDF screen prints on a
+// PrintMessageModel until it is destroyed, as InvoicePdfActivity does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,10 +23,12 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross;
 using MvvmCross.Base;
+using MvvmCross.Plugin.Messenger;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Hints;
 using MvvmCross.ViewModels;
 using Selnoren.Core.Enums;
+using Selnoren.Core.Messages;
 using Selnoren.Core.Models.Overlays;
 using Selnoren.Core.Models.UI;
 using Selnoren.Core.PresentationHints;
@@ -69,6 +72,7 @@ namespace Selnoren.Host
         private readonly HashSet<IMvxViewModel> _created = new HashSet<IMvxViewModel>();
         private readonly HashSet<IMvxViewModel> _bound = new HashSet<IMvxViewModel>();
         private readonly List<Task> _pending = new List<Task>();
+        private readonly Dictionary<IMvxViewModel, IDisposable> _printTokens = new Dictionary<IMvxViewModel, IDisposable>();
         private IMvxViewModel _selectedTab;
         private BaseOverlay _overlay;
         private int _version;
@@ -376,6 +380,17 @@ namespace Selnoren.Host
             }
         }
 
+        /// <summary>
+        /// The shown screens opened for a result (ValidatePhoneNumberViewModel): the command that opened each one waits
+        /// for it until it closes, which is the user's turn, not the app's work.
+        /// </summary>
+        private int AwaitedResults()
+        {
+            lock (_gate)
+                return _stack.Count(e => e.ViewModel.GetType().GetProperty("CloseCompletionSource")?.GetValue(e.ViewModel) is TaskCompletionSource<object> result
+                                         && !result.Task.IsCompleted);
+        }
+
         /// <summary>Waits until the app has settled: no async void method running, no queued continuation, no pending task.</summary>
         public async Task WaitForIdleAsync(TimeSpan? timeout = null)
         {
@@ -384,7 +399,7 @@ namespace Selnoren.Host
             while (true)
             {
                 var tasks = PendingTasks();
-                if (tasks.Count == 0 && !Context.IsBusy)
+                if (tasks.Count == 0 && !Context.IsBusyBesides(AwaitedResults()))
                 {
                     if (++quiet >= 3)
                     {
@@ -495,6 +510,10 @@ namespace Selnoren.Host
                 {
                     Context.Run(() => viewModel.ViewDestroy(true));
                 }
+                IDisposable printToken;
+                lock (_gate)
+                    _printTokens.Remove(viewModel, out printToken);
+                printToken?.Dispose();
             }
 
             OnChanged();
@@ -643,6 +662,15 @@ namespace Selnoren.Host
             baseViewModel.OverlayInteraction.Requested += (sender, args) => OnOverlay(viewModel, args.Value);
             baseViewModel.DialogInteraction.Requested += (sender, args) => OnDialog(args.Value);
             baseViewModel.LanguageInteraction.Requested += (sender, args) => HostDevice.WriteLine("[language] the tab titles are translated again");
+
+            if (viewModel is InvoicePdfViewModel invoicePdf)
+            {
+                // InvoicePdfActivity: the shown PDF goes to the printer when a PrintMessageModel arrives.
+                var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<PrintMessageModel>(
+                    message => HostDevice.WriteLine($"[print] {invoicePdf.GetTitle()} ({invoicePdf.Pdf?.Length ?? 0} bytes)"));
+                lock (_gate)
+                    _printTokens[viewModel] = token;
+            }
         }
 
         private void OnOverlay(IMvxViewModel viewModel, BaseOverlay overlay)

@@ -17,6 +17,9 @@ namespace Selnoren.Host
         /// <summary>True while an async void method started in this context runs, or a continuation is queued.</summary>
         public bool IsBusy => Volatile.Read(ref _operations) > 0 || Volatile.Read(ref _posts) > 0;
 
+        /// <summary>As IsBusy, not counting the given number of async void methods that wait for the user (a screen's result).</summary>
+        public bool IsBusyBesides(int waiting) => Volatile.Read(ref _operations) > waiting || Volatile.Read(ref _posts) > 0;
+
         public override SynchronizationContext CreateCopy()
         {
             return this;

@@ -72,6 +72,11 @@ namespace MvvmCross.Platforms.Android.Views
         public IMvxViewModel ViewModel { get; set; }
     }
 
+    public abstract class MvxSplashScreenActivity : MvxActivity
+    {
+        protected MvxSplashScreenActivity() { }
+    }
+
     public abstract class MvxAndroidApplication : global::Android.App.Application
     {
         protected MvxAndroidApplication() { }

@@ -1,7 +1,5 @@
 using Android.Runtime;
 using Android.Views;
-using Selnoren.Core.ViewModels.Account.AddPhoneNumber;
-using Selnoren.Core.ViewModels.Account.EditPhoneNumber;
 using Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System;

@@ -1,10 +1,8 @@
 using System;
 using Android.Media;
-using Selnoren.Core.ViewModels.Base;
 using Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions;
 using Selnoren.Droid.Shared.Helpers;
 using Syretia.BuildingBlocks.Mobile.Droid.Models;
-using Syretia.BuildingBlocks.Mobile.Droid.Models.Interfaces;
 using Selnoren.Core.Enums;
 using Selnoren.Core.Models.List;
 using MvvmCross.Binding.BindingContext;
@@ -13,7 +11,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Selnoren.Core.Interfaces.Base;
 using Selnoren.Core.Models.List.Rows;
 using Selnoren.Core.Models.Settings;
 using Selnoren.Core.ViewModels.Main;

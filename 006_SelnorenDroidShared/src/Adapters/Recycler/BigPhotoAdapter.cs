@@ -17,6 +17,7 @@ using Selnoren.Core.ViewModels.Main.Location;
 using Syretia.BuildingBlocks.Mobile.Droid.Extensions;
 using IRequestListener = Bumptech.Glide.Request.IRequestListener;
 using RecyclerViewHolder = AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder;
+using Android.Widget;
 
 namespace Selnoren.Droid.Shared.Adapters.Recycler
 {

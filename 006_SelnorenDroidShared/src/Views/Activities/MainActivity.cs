@@ -83,7 +83,7 @@ namespace Selnoren.Droid.Shared.Views.Activities
                 {
                     var data = JsonConvert.DeserializeObject<MyFirebaseMessagingService.ApiNotification>(content);
 
-                    Mvx.IoCProvider.Resolve<IDialogService>().PushNotification(data.Title, data.Body, action: data.Action, chatId: data.ChatId);
+                    Mvx.IoCProvider.Resolve<IDialogService>().PushNotification(data.Title, data.Body, action: data.Action, data: data.ChatId);
                 }
             }
         }

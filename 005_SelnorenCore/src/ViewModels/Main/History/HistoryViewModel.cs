@@ -320,9 +320,8 @@ namespace Selnoren.Core.ViewModels.Main.History
                 var item = Sections.FirstOrDefault(x => x.Title == section.Title);
                 if (item != null)
                 {
-                    // Insert data into existing section (count-1 to insert them before the "Load More" button)
                     var existingItems = item.Items.ToList();
-                    existingItems.InsertRange(existingItems.Count - 1, section.Items);
+                    existingItems.AddRange(section.Items);
                     item.Items = existingItems;
                 }
                 else

@@ -210,6 +210,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 new FilterLocationModel(FilterOptions.Electricity, StringExtensions.Localize("Electricity"), _imageService.FilterElectricityDefault, _imageService.FilterElectricityEnabled, FacilityFilterSelectedCommand),
                 new FilterLocationModel(FilterOptions.Water, StringExtensions.Localize("Water"), _imageService.FilterWaterDefault, _imageService.FilterWaterEnabled, FacilityFilterSelectedCommand)
             };
+            FacilitiyFilterModels.ForEach(AddPropToFilter);
         }
 
         private void SetTerrainFilters()
@@ -223,6 +224,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 new FilterLocationModel(FilterOptions.TerrainGrassHardened, StringExtensions.Localize("TerrainGrassHardened"), _imageService.FilterTerrainGrassHardenedDefault, _imageService.FilterTerrainGrassHardenedEnabled, TerrainFilterSelectedCommand),
                 new FilterLocationModel(FilterOptions.TerrainHardened, StringExtensions.Localize("TerrainHardened"), _imageService.FilterTerrainHardenedDefault, _imageService.FilterTerrainHardenedEnabled, TerrainFilterSelectedCommand)
             };
+            TerrainFilterModels.ForEach(AddPropToFilter);
             // A terrain reset also clears the three numeric limits and the stay duration, since
             // they appear on the terrain tab. On the first call from Initialize these writes land
             // in the field-initialized filter, which is then replaced.
@@ -240,6 +242,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                 new FilterLocationModel(FilterOptions.SurroundingGroceryStores, StringExtensions.Localize("NearbyGroceryStores"), _imageService.FilterSurroundingGroceryStoresDefault, _imageService.FilterSurroundingGroceryStoresEnabled, SurroundingsFilterSelectedCommand),
                 new FilterLocationModel(FilterOptions.SurroundingRestaurants, StringExtensions.Localize("NearbyRestaurants"), _imageService.FilterSurroundingRestaurantsDefault, _imageService.FilterSurroundingRestaurantsEnabled, SurroundingsFilterSelectedCommand)
             };
+            SurroundingsFilterModels.ForEach(AddPropToFilter);
         }
 
         private void AddPropToFilter(FilterLocationModel filter)

@@ -50,6 +50,8 @@ namespace Selnoren.Core.ViewModels.Main.Reservation
 
         public string CancelLabel => "Cancel".Localize();
 
+        public bool CanCancel => _parameter?.StateEnum == EReservationState.Reserved;
+
         private string _cancellationFee;
 
         private List<Section> _sections;
@@ -153,6 +155,7 @@ namespace Selnoren.Core.ViewModels.Main.Reservation
                     Items = items
                 }
             };
+            RaisePropertyChanged(nameof(CanCancel));
         }
 
         public IMvxCommand CancelCommand

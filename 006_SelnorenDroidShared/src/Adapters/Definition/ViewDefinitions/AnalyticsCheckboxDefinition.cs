@@ -5,6 +5,7 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 using Selnoren.Core.Models.Settings;
 using Selnoren.Droid.Shared.Converters;
+using MvvmCross.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Adapters.Definition.ViewDefinitions
 {

@@ -15,7 +15,7 @@ namespace Selnoren.Droid.Shared.Adapters.Definition.ViewDefinitions
 	{
 		public ConnectorHeaderDefinition(global::Android.Views.View itemView, IMvxAndroidBindingContext context) : base(itemView, context)
 		{
-			var name = itemView.FindViewById<TextView>(global::Resource.Id.Label);
+			var name = itemView.FindViewById<TextView>(Resource.Id.Label);
 
 			this.DelayBind(delegate
 			{

@@ -15,7 +15,7 @@ namespace Selnoren.Droid.Shared.Adapters.Definition.ViewDefinitions
 	{
 		public SettingsHeaderDefinition(global::Android.Views.View itemView, IMvxAndroidBindingContext context) : base(itemView, context)
 		{
-			var label = itemView.FindViewById<TextView>(global::Resource.Id.Label);
+			var label = itemView.FindViewById<TextView>(Resource.Id.Label);
 
 			this.DelayBind(delegate
 			{

@@ -5,6 +5,7 @@ using Selnoren.Droid.Shared.Services;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Adapters.Definition.ViewDefinitions
 {

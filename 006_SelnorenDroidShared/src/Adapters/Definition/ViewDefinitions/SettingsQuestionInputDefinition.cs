@@ -2,7 +2,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Selnoren.Apps.Domain.API;
-using Selnoren.Apps.Domain.Base;
 using Selnoren.Core.Models.Settings;
 using Selnoren.Droid.Shared.Converters;
 using MvvmCross.Binding.BindingContext;

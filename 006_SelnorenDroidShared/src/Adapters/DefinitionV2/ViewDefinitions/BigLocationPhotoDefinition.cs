@@ -5,7 +5,6 @@ using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
 using MvvmCross;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
-using Selnoren.Core.Interfaces.Base;
 using Selnoren.Core.ViewModels.Main.Location;
 using System;
 using Selnoren.Core.Models;

@@ -7,6 +7,7 @@ using System;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
 using Selnoren.Core.Models.List.Rows;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Plugin.Color;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 {

@@ -62,7 +62,7 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 
                 // Posted so the message is published after the expanded layout is queued; it
                 // carries this holder.
-                _tvDescription.Post(() => Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new ShowMoreTextViewMessageModel(this), false));
+                _tvDescription.Post(() => Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new ShowMoreTextViewMessageModel(this)));
             }
             else
             {

@@ -5,6 +5,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
 using Syretia.BuildingBlocks.Mobile.Droid.Views.ImageViews;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 {

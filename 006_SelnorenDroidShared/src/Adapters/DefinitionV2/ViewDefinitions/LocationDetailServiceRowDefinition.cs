@@ -4,6 +4,7 @@ using Selnoren.Core.Models.List.Rows;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 {

@@ -5,6 +5,7 @@ using Selnoren.Droid.Shared.Views.Components;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
+using MvvmCross.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 {

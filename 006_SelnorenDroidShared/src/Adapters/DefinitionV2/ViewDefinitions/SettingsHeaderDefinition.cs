@@ -2,6 +2,7 @@ using Android.Views;
 using Selnoren.Core.Models.List;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
+using MvvmCross.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions;
 

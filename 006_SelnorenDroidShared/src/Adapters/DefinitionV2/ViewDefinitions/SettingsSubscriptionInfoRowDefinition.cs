@@ -3,6 +3,7 @@ using Selnoren.Core.Models.List.Rows;
 using Selnoren.Droid.Shared.Converters;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
+using MvvmCross.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions;
 

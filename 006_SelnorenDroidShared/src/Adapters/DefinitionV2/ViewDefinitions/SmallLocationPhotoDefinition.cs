@@ -3,6 +3,7 @@ using Selnoren.Core.Models;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
+using MvvmCross.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions;
 

@@ -33,7 +33,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Login
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            var bindings = CreateBindingSet<LoginFragment, LoginViewModel>();
+            var bindings = this.CreateBindingSet<LoginFragment, LoginViewModel>();
             bindings.Bind(view.FindViewById<Android.Widget.TextView>(Resource.Id.tvEmail)).For(x => x.Text).To(vm => vm.UserNameLabel).OneWay();
             bindings.Bind(view.FindViewById<TextInputEditText>(Resource.Id.tietEmail)).For(x => x.Text).To(vm => vm.UserName);
             // The input type follows IsUserNameLogin, so the same field switches between user name

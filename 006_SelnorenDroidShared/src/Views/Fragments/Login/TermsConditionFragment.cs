@@ -3,6 +3,7 @@ using Android.Widget;
 using Selnoren.Core.ViewModels.Login;
 using Selnoren.Droid.Shared.Views.Activities.ActivityViewModels;
 using MvvmCross.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding;
 using Serilog;
 using Syretia.BuildingBlocks.Mobile.Droid.Extensions;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
@@ -46,9 +47,9 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Login
             // The checkbox state comes only from TermsAccepted; a tap goes through CheckCommand,
             // and the view model decides the resulting state.
             set.Bind(cbTerms).For(x => x.Checked).To(vm => vm.TermsAccepted).OneWay();
-            set.Bind(cbTerms).For(x => x.Click()).To(vm => vm.CheckCommand);
+            set.Bind(cbTerms).For(x => x.BindClick()).To(vm => vm.CheckCommand);
             set.Bind(btnNext).For(x => x.Text).To(vm => vm.NextLabel);
-            set.Bind(btnNext).For(x => x.Click()).To(vm => vm.NextCommand);
+            set.Bind(btnNext).For(x => x.BindClick()).To(vm => vm.NextCommand);
             // Next stays disabled until TermsAccepted is true.
             set.Bind(btnNext).For(x => x.Enabled).To(vm => vm.TermsAccepted).OneWay();
             set.Apply();

@@ -9,10 +9,10 @@ using Selnoren.Core.ViewModels.Registration;
 using Selnoren.Droid.Shared.Views.Activities.ActivityViewModels;
 using Syretia.BuildingBlocks.Mobile.Droid.Extensions;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
-using Syretia.BuildingBlocks.Mobile.Droid.Views.Fragments.Base;
 
 using System;
 using System.Linq;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Registration
 {

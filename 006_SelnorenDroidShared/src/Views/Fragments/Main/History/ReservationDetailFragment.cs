@@ -9,6 +9,7 @@ using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Reservation;
 using Selnoren.Droid.Shared.Adapters.Definition;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.History
 {

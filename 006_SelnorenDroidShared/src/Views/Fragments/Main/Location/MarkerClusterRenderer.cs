@@ -89,7 +89,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
             // Twelve items with three lacking services give ClusterMarkerDrawable(12, 3), labelled
             // "12".
             int count = cluster.Items.Cast<MarkerClusterItem>().Count(x => !x.Model.SimpleLocation.IsLocationWithServices);
-            _iconGenerator.SetBackground(new ClusterMarkerDrawable(cluster.Items.Count(), count));
+            _iconGenerator.SetBackground(new ClusterMarkerDrawable(cluster.Items.Count, count));
             markerOptions.SetIcon(BitmapDescriptorFactory.FromBitmap(_iconGenerator.MakeIcon(cluster.Size.ToString())));
         }
 
@@ -100,7 +100,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
         protected override void OnClusterUpdated(ICluster cluster, Marker marker)
         {
             int count = cluster.Items.Cast<MarkerClusterItem>().Count(x => !x.Model.SimpleLocation.IsLocationWithServices);
-            _iconGenerator.SetBackground(new ClusterMarkerDrawable(cluster.Items.Count(), count));
+            _iconGenerator.SetBackground(new ClusterMarkerDrawable(cluster.Items.Count, count));
             marker.SetIcon(BitmapDescriptorFactory.FromBitmap(_iconGenerator.MakeIcon(cluster.Size.ToString())));
         }
     }

@@ -9,8 +9,6 @@ using Google.Android.Material.TextField;
 using Selnoren.Core.Models.List;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Settings;
-using Selnoren.Core.ViewModels.Main.Settings.Definition;
-using Selnoren.Core.ViewModels.Main.Settings.List;
 using Selnoren.Droid.Shared.Adapters.Definition;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;

@@ -7,8 +7,6 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
 using AndroidX.RecyclerView.Widget;
-using Selnoren.Core.ViewModels.CheckOut;
-using Selnoren.Droid.Shared.Adapters.CheckOut;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings;
     

@@ -2,7 +2,6 @@ using Android.Views;
 using Android.OS;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Settings;
-using Selnoren.Droid.Shared.Activities;
 using Selnoren.Droid.Shared.Adapters.Definition;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;

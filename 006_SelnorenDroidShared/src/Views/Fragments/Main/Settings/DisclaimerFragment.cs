@@ -7,6 +7,7 @@ using Selnoren.Droid.Shared.Converters;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Settings;
+using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings
 {

@@ -10,7 +10,6 @@ using MvvmCross.Plugin.Color.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Plugin.Visibility;
 using MvvmCross.ViewModels;
-using SpannyXamarin;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings

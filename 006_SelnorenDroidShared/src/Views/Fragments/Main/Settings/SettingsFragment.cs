@@ -8,6 +8,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using Syretia.BuildingBlocks.Mobile.Droid.Views;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Settings;
 using Selnoren.Droid.Shared.Adapters.DefinitionV2;
@@ -30,7 +31,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings
             // switching back to this tab.
             ActivityToolbar?.SetDisplayHomeAsUpEnabled(false);
             // Forces the toolbar visible again in case another screen hid it.
-            Activity.Toolbar.Visibility = ViewStates.Visible;
+            ((BuildingBlockActivity)Activity).Toolbar.Visibility = ViewStates.Visible;
 
             // Only on API 23 and later: restores normal window insets and an opaque status bar
             // that other screens may have changed.

@@ -5,6 +5,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using Syretia.BuildingBlocks.Mobile.Droid.Views;
 using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.Settings;
 using Selnoren.Droid.Shared.Adapters.DefinitionV2;
@@ -26,7 +27,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings
             ActivityToolbar?.SetDisplayHomeAsUpEnabled(true);
             // Registered on every resume so this fragment again receives back presses after
             // another screen took the listener.
-            this.Activity.OnBackPressedListener = this;
+            ((BuildingBlockActivity)this.Activity).OnBackPressedListener = this;
         }
 
         /// <summary>

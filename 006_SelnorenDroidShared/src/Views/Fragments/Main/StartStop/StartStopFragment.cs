@@ -4,20 +4,15 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Selnoren.Core;
-using Selnoren.Core.Core;
+using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.StartStop;
 using Selnoren.Droid.Shared.Adapters.Recycler;
 using Selnoren.Droid.Shared.Services;
 using Selnoren.Droid.Shared.Views.Decorations;
 using MvvmCross;
-using MvvmCross.Binding.ExtensionMethods;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.ViewModels;
-using Syretia.BuildingBlocks.Mobile.Core;
-using Syretia.BuildingBlocks.Mobile.Core.Services.Crash;
-using Syretia.BuildingBlocks.Mobile.Core.ViewModel;
 using Syretia.BuildingBlocks.Mobile.Droid.Views;
-using Syretia.BuildingBlocks.Mobile.Droid.Views.Dialogs;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop
 {
@@ -91,7 +86,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop
             {
                 // Opened with a location parameter, the screen is pushed onto the back stack so it
                 // can be left with the back button.
-                return new Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes.BuildingBlockFragmentPresentationAttribute(typeof(MainViewModel), true);
+                return new Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes.BuildingBlockFragmentPresentationAttribute(typeof(MainViewModel)) { AddToBackStack = true };
 
             }
             else

@@ -41,6 +41,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow
             #endregion
 
             #region BINDINGS
+            var BindingSet = CreateBindingSet();
             // Each card is the tap target for its search mode. Its two texts come from the view
             // model one way, so edits never flow back.
             BindingSet?.Bind(cvSearchList).For(x => x.BindClick()).To(vm => vm.GoListCommand).OneWay();
@@ -50,6 +51,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow
             BindingSet?.Bind(cvSearchMap).For(x => x.BindClick()).To(vm => vm.GoMapCommand).OneWay();
             BindingSet?.Bind(txtMapMain).For(x => x.Text).To(vm => vm.SearchMapTitle).OneWay();
             BindingSet?.Bind(txtMapDescription).For(x => x.Text).To(vm => vm.SearchMapSubTitle).OneWay();
+            BindingSet.Apply();
             #endregion
         }
     }

@@ -10,6 +10,7 @@ using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Plugin.Visibility;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using Syretia.BuildingBlocks.Mobile.Droid.Views;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop.Connector
 {
@@ -26,7 +27,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop.Connector
         {
             base.OnResume();
 
-            Activity.Toolbar.Visibility = ViewStates.Visible;
+            ((BuildingBlockActivity)Activity).Toolbar.Visibility = ViewStates.Visible;
 
             // SetFitsSystemWindows on a view is available on every API level, but this branch only
             // runs from API 23 up, where the translucent status bar is also cleared so content

@@ -24,7 +24,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop.Connector
             base.OnResume();
             // The toolbar is forced visible on every resume because another screen may have hidden
             // it.
-            Activity.Toolbar.Visibility = ViewStates.Visible;
+            ((BuildingBlockActivity)Activity).Toolbar.Visibility = ViewStates.Visible;
 
             // SetFitsSystemWindows and clearing TranslucentStatus run only on API 23 and above, so
             // older devices keep the activity's own window flags.

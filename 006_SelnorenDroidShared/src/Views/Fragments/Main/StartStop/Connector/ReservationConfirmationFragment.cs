@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
-using Selnoren.Core.Managers.Interfaces;
 using Selnoren.Core.ViewModels.Main;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using Selnoren.Core.ViewModels.Main.StartStop;

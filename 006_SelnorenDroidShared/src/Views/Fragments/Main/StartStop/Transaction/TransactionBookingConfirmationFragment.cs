@@ -2,16 +2,11 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Com.Syncfusion.Pdfviewer;
 using Selnoren.Core;
-using Selnoren.Core.Core;
+using Selnoren.Core.ViewModels.Main;
 using Selnoren.Core.ViewModels.Main.StartStop;
 using Selnoren.Droid.Shared.Adapters.DefinitionV2;
-using MvvmCross.Binding.ExtensionMethods;
 using MvvmCross.DroidX.RecyclerView;
-using Syretia.BuildingBlocks.Mobile.Core;
-using Syretia.BuildingBlocks.Mobile.Core.Services.Crash;
-using Syretia.BuildingBlocks.Mobile.Core.ViewModel;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
 using Syretia.BuildingBlocks.Mobile.Droid.Views;
 

@@ -11,6 +11,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using Syretia.BuildingBlocks.Mobile.Droid.Views;
 
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop.Transaction
@@ -30,7 +31,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.StartStop.Transaction
 
             // Made visible here because other screens may hide the toolbar; this line dereferences
             // Activity without a null check, unlike the lines below.
-            Activity.Toolbar.Visibility = ViewStates.Visible;
+            ((BuildingBlockActivity)Activity).Toolbar.Visibility = ViewStates.Visible;
 
             // SetFitsSystemWindows and clearing the translucent status flag only run from API 23
             // (M) upward; older devices keep the window as it was.

@@ -11,6 +11,7 @@ using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using System.Collections.Generic;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.List
 {

@@ -11,6 +11,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Syretia.BuildingBlocks.Mobile.Droid.PresentationAttributes;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.Map
 {
