@@ -102,7 +102,8 @@ namespace ApiServer
                 });
             });
 
-            // Price quote: startSessionType, numberOfUnits or startTs/endTs, objectLength, nrOfPersons.
+            // Price quote: startSessionType, numberOfUnits or startTs/endTs, objectLength, nrOfPersons. A RESERVATION
+            // quotes a stay (ReservationRoutes.StayType).
             app.MapPost("/api-rest/connector/{connectorId}/costs", async (HttpContext context, string connectorId) =>
             {
                 var body = await Reply.BodyAsync(context) ?? new JsonObject();
@@ -111,14 +112,15 @@ namespace ApiServer
                     var connector = s.Connector(connectorId);
                     if (connector == null)
                         return Reply.Error(Reply.NotFound, "Unknown connector");
-                    var serviceType = Str(connector["serviceType"]);
+                    var reservation = Str(body["startSessionType"]) == "RESERVATION";
+                    var serviceType = reservation ? ReservationRoutes.StayType : Str(connector["serviceType"]);
                     var start = (long)ApiState.Number(body["startTs"]);
                     var end = (long)ApiState.Number(body["endTs"]);
                     var units = ApiState.Number(body["numberOfUnits"]);
                     if (units <= 0)
                         units = end > start && start > 0 ? s.Units(serviceType, start, end) : 1;
                     return Reply.Top(s.Costs(s.LocationOf(connector), serviceType, units, ApiState.Number(body["objectLength"]),
-                        (int)ApiState.Number(body["nrOfPersons"]), Str(body["startSessionType"]) == "RESERVATION"));
+                        (int)ApiState.Number(body["nrOfPersons"]), reservation));
                 }
             });
 

@@ -125,8 +125,11 @@ namespace ApiServer
             var details = location["details"] as JsonObject ?? new JsonObject();
             if (!In(Strings(filter["locationType"]), Str(location["locationTypeV2"])))
                 return false;
-            // A location is open (ACTIVE: the stand-in has no closed ones) and has its occupancy status.
-            if (!In(Strings(filter["statuses"]), s.Status(location)) && !In(Strings(filter["statuses"]), "ACTIVE"))
+            // A location is open (ACTIVE: the stand-in has no closed ones), has its occupancy status, and is BOOKED
+            // while not every connector is free.
+            var statuses = Strings(filter["statuses"]);
+            var status = s.Status(location);
+            if (!In(statuses, status) && !In(statuses, "ACTIVE") && !(In(statuses, "BOOKED") && status is Names.LocationLimited or Names.LocationOccupied))
                 return false;
             var types = Strings(filter["types"]);
             if (types.Count > 0 && !s.Tree(location).SelectMany(l => ApiState.Objects(l["services"])).Any(x => In(types, Str(x["type"]))))

@@ -15,11 +15,19 @@ namespace ApiServer
         {
             var json = connector.DeepClone().AsObject();
             json["location"] = Str(s.LocationOf(connector)["name"]);
+            json["pricing"] = new JsonArray(new JsonObject
+            {
+                ["serviceType"] = Str(connector["serviceType"]),
+                ["componentPriceObjects"] = new JsonArray(s.Components(s.LocationOf(connector), Str(connector["serviceType"])).Select(c => c.DeepClone()).ToArray())
+            });
             var session = s.ActiveOn(connector);
             var last = s.Sessions.Where(x => x.Connector == connector && x.Start > 0).OrderBy(x => x.Start).LastOrDefault();
             json["lastSessionStartDateTime"] = last?.Start ?? 0;
             if (Str(connector["state"]) == Names.ConnectorFaulted)
+            {
+                json["stateDescription"] = s.Text(null, "EConnectorState." + Names.ConnectorFaulted);
                 return json;
+            }
             if (session == null)
             {
                 json["state"] = Names.ConnectorAvailable;

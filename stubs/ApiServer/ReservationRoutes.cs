@@ -15,6 +15,12 @@ namespace ApiServer
         /// <summary>Stays can be booked this many days ahead.</summary>
         public const int DaysAhead = 365;
 
+        /// <summary>
+        /// The app books days as DayRental stays (its ReservationService.ReserveDaysAsync), whichever service it reserves
+        /// them for: the free days and the quote of a stay are those of the location's DayRental places.
+        /// </summary>
+        public const string StayType = "DayRental";
+
         private static string Str(JsonNode node) => ApiState.Str(node);
 
         private static JsonObject Slot(long start, long end) => new JsonObject { ["reservationStart"] = start, ["reservationEnd"] = end };
@@ -98,7 +104,7 @@ namespace ApiServer
                     DateTime? runStart = null;
                     for (var night = today; night <= today.AddDays(DaysAhead); night = night.AddDays(1))
                     {
-                        var full = s.NightFull(location, serviceType, night);
+                        var full = s.NightFull(location, StayType, night);
                         if (full && runStart == null)
                             runStart = night;
                         if (!full && runStart != null)
@@ -122,7 +128,7 @@ namespace ApiServer
                         return Reply.Error(Reply.NotFound, "Unknown location");
                     var arrival = ApiState.LocalDay(startTs);
                     long latest = -1;
-                    foreach (var connector in s.ConnectorsIn(location, serviceType))
+                    foreach (var connector in s.ConnectorsIn(location, StayType))
                     {
                         var next = s.DayReservationsOn(connector).Where(r => r.End > ApiState.Unix(arrival.AddDays(1)))
                             .Select(r => ApiState.LocalDay(r.Start)).DefaultIfEmpty(DateTime.MaxValue).Min();

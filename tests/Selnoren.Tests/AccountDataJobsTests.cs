@@ -1,18 +1,24 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ApiServer;
+using MvvmCross;
+using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
+using Selnoren.Apps.Domain.API;
 using Selnoren.Core.Extensions;
 using Selnoren.Core.Models.List;
 using Selnoren.Core.Models.List.Rows;
+using Selnoren.Core.Models.Settings;
+using Selnoren.Core.ViewModels.Main.FeedBack;
 using Selnoren.Core.ViewModels.Main.History;
 using Selnoren.Core.ViewModels.Main.Reservation;
 using Selnoren.Core.ViewModels.Main.Saldo;
 using Selnoren.Core.ViewModels.Main.Settings;
-using Selnoren.Core.Models.Settings;
 using Selnoren.Core.ViewModels.Main.StartStop;
+using Selnoren.Core.ViewModels.Main.StartStop.Parameters;
 using Selnoren.Host;
 using Xunit;
 
@@ -24,10 +30,14 @@ namespace Selnoren.Tests
         [Fact]
         public async Task ReserveATimeSlotOffersNoTakenSlotAndBooksOnTheServer()
         {
-            await using var app = await AppSession.StartAsync(s => s.State.FindUser("demo").Subscription["locationExternalId"] = "LAUNDRY-1");
+            await using var app = await AppSession.StartAsync();
             await app.LogInAsync();
-            var startStop = await ShowTab<StartStopViewModel>(app);
-            await app.Run(startStop.ConnectorListCommand, startStop.ServiceModels.Single());
+            // The laundrette becomes the preferred location, by one of its machines.
+            await app.Run((await ShowTab<StartStopViewModel>(app)).GoToPreferredLocationsCommand);
+            var preferred = app.TopAs<LocationViewModel>();
+            await app.Do(() => preferred.ConnectorId = "L-W1");
+            await app.Run(preferred.CheckCommand);
+            await app.Run(preferred.SaveCommand);
             var period = await OpenPeriod(app);
             var day = period.DayModels[1];
             await app.Run(period.DaySelectedCommand, day);
@@ -48,6 +58,11 @@ namespace Selnoren.Tests
             Assert.False(taken.Selectable);
             await app.Run(period.TimeSelectedCommand, taken);
             Assert.False(period.NextEnabled);
+            await app.Run(period.TimeSelectedCommand, period.TimeModels.First(t => t.From.Hour == 12 && t.From.Minute == 0));
+            await app.Run(period.NextCommand);
+            await app.Run(app.TopAs<ReservationConfirmationViewModel>().ConfirmCommand);
+            Assert.Equal(2, app.Server.State.Reservations.Count);
+            Assert.Equal(2, app.TopAs<HistoryViewModel>().Sections.Single(x => x.Title == "Reservations".Localize()).Items.Count());
         }
 
         [Fact]
@@ -63,14 +78,14 @@ namespace Selnoren.Tests
             });
             await app.LogInAsync();
             var history = await ShowTab<HistoryViewModel>(app);
-            Assert.Equal(new[] { "Active", "Reservations" }, history.Sections.Take(2).Select(x => x.Title));
+            Assert.Equal(new[] { "Active".Localize(), "Reservations".Localize() }, history.Sections.Take(2).Select(x => x.Title));
             Assert.True(history.CanLoadMore);
 
-            await Do(app, () => history.LoadMoreAsync());
+            await DoAsync(app, () => history.LoadMoreAsync());
             var past = history.Sections.Skip(2).SelectMany(x => x.Items).Cast<HistoryModel>().ToList();
             Assert.Equal(52, past.Count);
             Assert.Equal(past.OrderByDescending(x => x.UnixStartDate).Select(x => x.Transaction.SessionId), past.Select(x => x.Transaction.SessionId));
-            await Do(app, () => history.LoadMoreAsync());
+            await DoAsync(app, () => history.LoadMoreAsync());
             Assert.False(history.CanLoadMore);
 
             await app.Run(history.ClickCommand, past.First(x => x.Transaction.ConnectorId == "C-P1"));
@@ -90,7 +105,7 @@ namespace Selnoren.Tests
             await using var app = await AppSession.StartAsync(s => reservation = AddReservation(s.State, s.State.FindUser("demo"), 2));
             await app.LogInAsync();
             var history = await ShowTab<HistoryViewModel>(app);
-            await app.Run(history.ClickCommand, history.Sections.Single(x => x.Title == "Reservations").Items.Single());
+            await app.Run(history.ClickCommand, history.Sections.Single(x => x.Title == "Reservations".Localize()).Items.Single());
             var detail = app.TopAs<ReservationDetailViewModel>();
             Assert.True(detail.CanCancel);
 
@@ -128,8 +143,8 @@ namespace Selnoren.Tests
                 await app.Run(saldo.PlusCommand);
             Assert.Equal("EUR 100.00", saldo.SaldoTopupText);
             await app.Run(saldo.TopupCommand);
-            Assert.Contains("[browser] ", app.Output);
-            Assert.Contains("/mollie/topup?token=" + app.Server.State.Tokens.Single(t => t.Value == demo).Key + "&amount=10000&platform=", app.Output);
+            var token = Regex.Match(app.Output, @"\[browser\] \S*/mollie/topup\?token=(\w+)&amount=10000&platform=appwash").Groups[1].Value;
+            Assert.Same(demo, app.Server.State.Tokens[token]);
         }
 
         [Fact]
@@ -275,6 +290,28 @@ namespace Selnoren.Tests
             Assert.Equal(2, overview.Sections.Skip(2).SelectMany(x => x.Items).Count());
         }
 
+        [Fact]
+        public async Task FeedbackOnASessionIsSavedWhenItHasAMessage()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync();
+            var demo = app.Server.State.FindUser("demo");
+            var sessionId = app.Server.State.Sessions.First(x => x.User == demo).SessionId;
+            // Nothing in the app navigates to the feedback screen; it is shown directly.
+            await DoAsync(app, () => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FeedBackViewModel, FeedBackParameters>(
+                new FeedBackParameters { SessionId = sessionId, FeedbackType = FeedbackType.Sad, FromHistoryView = true }));
+            var feedback = app.TopAs<FeedBackViewModel>();
+
+            await app.Run(feedback.SaveCommand); // no message: refused
+            Assert.Contains("[dialog] " + "FillInFeedback".Localize(), app.Output);
+            Assert.Empty(demo.Feedback);
+            await app.Do(() => feedback.Message = "The tap was slow");
+            await app.Run(feedback.SaveCommand);
+            var saved = demo.Feedback[sessionId];
+            Assert.Equal(("The tap was slow", -1), (saved["feedbackText"].ToString(), (int)saved["feedbackRating"]));
+            Assert.IsType<HistoryViewModel>(app.Top);
+        }
+
         private static async Task<ReservationPeriodViewModel> OpenPeriod(AppSession app)
         {
             if (!(app.Top is ConnectorListViewModel))
@@ -307,7 +344,7 @@ namespace Selnoren.Tests
             return reservation;
         }
 
-        private static async Task Do(AppSession app, Func<Task> action)
+        private static async Task DoAsync(AppSession app, Func<Task> action)
         {
             Task task = null;
             await app.Do(() => task = action());

@@ -1,6 +1,9 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross;
+using Plugin.Multilingual;
 using Selnoren.Apps.Domain.Enumeration;
 using Selnoren.Apps.Domain.Services;
 using Selnoren.Core.Extensions;
@@ -27,8 +30,17 @@ using Xunit;
 namespace Selnoren.Tests
 {
     /// <summary>Issue 6: start checks, log in, guest, terms, registration, main tabs, settings and account screens.</summary>
-    public class AccountJobsTests
+    public class AccountJobsTests : IDisposable
     {
+        // Choosing a language sets the process' culture (Plugin.Multilingual); it is put back after each test.
+        private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
+
+        public void Dispose()
+        {
+            CrossMultilingual.Current.CurrentCultureInfo = _culture;
+            Localization.Strings.Culture = null;
+        }
+
         private class DeniedPermission : Permissions.BasePlatformPermission, INotificationPermission
         {
             public bool Requested;
@@ -362,26 +374,20 @@ namespace Selnoren.Tests
         public async Task LanguageIsSavedAndFollowedByTextsAndLinks()
         {
             await using var app = await AppSession.StartAsync();
-            try
-            {
-                await app.LogInAsync();
-                await app.Run((await AccountScreenAsync(app)).LanguageCommand);
-                var language = app.TopAs<LanguageViewModel>();
-                app.Answer("Nederlands");
-                await app.Run(language.LanguageClickCommand);
-                await app.Run(language.SaveCommand);
+            await app.LogInAsync("jan", "jan12345");
+            var texts = Mvx.IoCProvider.Resolve<IPlatformService>();
+            Assert.Equal("Stroom", texts.GetCachedText("EServiceType.ELECTRICITY").Text);
+            await app.Run((await AccountScreenAsync(app)).LanguageCommand);
+            var language = app.TopAs<LanguageViewModel>();
+            app.Answer("English");
+            await app.Run(language.LanguageClickCommand);
+            await app.Run(language.SaveCommand);
 
-                Assert.IsType<SubscriptionViewModel>(app.Top);
-                Assert.Equal("nl", app.Server.State.Users[0].Subscription["language"].ToString());
-                Assert.Equal("Stroom", Mvx.IoCProvider.Resolve<IPlatformService>().GetCachedText("EServiceType.ELECTRICITY").Text);
-                Assert.Equal("nl", Localization.Strings.Culture.Name);
-                Assert.Contains("/nl/", Mvx.IoCProvider.Resolve<IAppSettings>().PrivacyUrl);
-            }
-            finally
-            {
-                Localization.Strings.Culture = null;
-                Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = System.Globalization.CultureInfo.InvariantCulture;
-            }
+            Assert.IsType<SubscriptionViewModel>(app.Top);
+            Assert.Equal("en", app.Server.State.Users[1].Subscription["language"].ToString());
+            Assert.Equal("Electricity", texts.GetCachedText("EServiceType.ELECTRICITY").Text);
+            Assert.Equal("en", Localization.Strings.Culture.Name);
+            Assert.Contains("/en/", Mvx.IoCProvider.Resolve<IAppSettings>().PrivacyUrl);
         }
 
         // Job 33: the analytics answer at the first log-in is stored and read back at the next start; the

@@ -11,10 +11,6 @@ namespace Selnoren.Apps.Domain.API
         OBJECT_NAME,
         OBJECT_LICENSEPLATE,
         FREEFORM_INT,
-        SelectedStoreUnit,
-        Paret,
-        ParentLab,
-        InvoiceReference,
         EMAIL,
     }
 }

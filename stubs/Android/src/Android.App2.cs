@@ -22,6 +22,9 @@ namespace Android.App
     }
 
     [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute { public bool Exported { get; set; } }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -120,7 +120,7 @@ namespace Xamarin.Spanny
 
 namespace Plugin.CurrentActivity
 {
-    public interface ICurrentActivity { Activity Activity { get; set; } }
+    public interface ICurrentActivity { Activity Activity { get; set; } void Init(Application application); }
     public static class CrossCurrentActivity { public static ICurrentActivity Current => null; }
 }
 

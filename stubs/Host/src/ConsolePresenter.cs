@@ -6,7 +6,8 @@
 //   that (AndroidPresenter.ShowActivity), except in LoginType.Portal (its own container) and LoginType.Back, whose
 //   log-in closes itself to return to the screen below (LoginViewModel), which therefore stays;
 // - the tab view models (BottomNavigationPresentation in 006) become tabs of the main screen, as the bottom
-//   navigation items; the navigated instance is kept as the tab;
+//   navigation items; the navigated instance is kept as the tab (StartStop with a location and NearbySearchMap with
+//   preloaded locations are pushed as pages instead, as their fragments choose);
 // - MvxPagePresentationHint on the main screen drops what is stacked on it and selects the tab of that type, as
 //   BottomNavigation.SetCurrentItem and BuildingBlockActivity.OnTabSelected; elsewhere it is not handled;
 // - CloseStackPresentationHint finishes the current activity (all its screens);
@@ -165,7 +166,10 @@ namespace Selnoren.Host
             Transition transition;
             lock (_gate)
             {
-                if (TabTitles.ContainsKey(type) && MainIndex() >= 0)
+                // StartStopFragment and NearbySearchMapFragment pick their presentation per request: with a location
+                // parameter or preloaded locations they are pushed as a page in the main screen, else they fill the tab.
+                var page = viewModel is StartStopViewModel { LocationFromParameter: true } || viewModel is NearbySearchMapViewModel { PreloadedLocations: not null };
+                if (TabTitles.ContainsKey(type) && MainIndex() >= 0 && !page)
                 {
                     // A bottom navigation item; it is shown when selected.
                     var same = _tabs.FindIndex(t => t.GetType() == type);

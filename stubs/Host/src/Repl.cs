@@ -5,7 +5,8 @@
 //   set <Property> <value>     set a property (string, bool, numbers, DateTime yyyy-MM-dd[ HH:mm], enum name, null,
 //                              #n for a list item); a path reaches deeper: Email.Value, #3.Value
 //   run <Command> [value|#n]   run a command, with a value or a list item as its parameter; #n.Command runs a list
-//                              item's command; "run overlay" presses the overlay's button
+//                              item's command, Model.Command a model's own command, each with that item or model as
+//                              its parameter; "run overlay" presses the overlay's button
 //   tap #n [Command]           run a list item's command (its first one when none is named) with the item as its
 //                              parameter, as a tap on the row
 //   menu <n>                   press a toolbar item
@@ -147,6 +148,12 @@ namespace Selnoren.Host
                     {
                         // A row's own command gets the row, as a list adapter's click does.
                         parameter = row;
+                    }
+                    else if (parameter == null && string.IsNullOrWhiteSpace(text) && path.Contains('.') && parameterType != typeof(object)
+                             && Resolve(path, out var commandOwner, out _, out _) && parameterType.IsInstanceOfType(commandOwner))
+                    {
+                        // A model's own command gets the model, as 006's FilterTypeButtonBinding passes its chip's model.
+                        parameter = commandOwner;
                     }
                     if (!await HostSetup.RunAsync(command, parameter).ConfigureAwait(false))
                     {

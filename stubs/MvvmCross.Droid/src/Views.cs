@@ -1,4 +1,4 @@
-// Plain stand-in of MvvmCross's Android platform (MvvmCross.Platforms.Android: setup, application, activities,
+// Plain stand-in of MvvmCross's Android platform (MvvmCross.Platforms.Android: setup and its registration (MvvmCross.Core), application, activities,
 // fragments, presenter and its attributes; MvvmCross.DroidX.RecyclerView): compile-only, never runs here.
 using System;
 using System.Collections;
@@ -34,7 +34,17 @@ namespace MvvmCross.Platforms.Android.Core
         protected virtual ILoggerFactory CreateLogFactory() => null;
         protected virtual void InitializeFirstChance(IMvxIoCProvider iocProvider) { }
         public virtual IEnumerable<Assembly> GetViewModelAssemblies() => new[] { typeof(TApplication).Assembly };
+        public virtual IEnumerable<Assembly> GetViewAssemblies() => new[] { GetType().Assembly };
         protected virtual void FillTargetFactories(IMvxTargetBindingFactoryRegistry registry) { }
+    }
+}
+
+namespace MvvmCross.Core
+{
+    public static class MvxSetupExtensions
+    {
+        // The platform application names its setup here; the non-generic MvxSplashScreenActivity creates and runs that one.
+        public static void RegisterSetupType<TMvxSetup>(this object platformApplication, params Assembly[] assemblies) where TMvxSetup : class, new() { }
     }
 }
 

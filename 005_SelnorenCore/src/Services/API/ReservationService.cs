@@ -137,7 +137,7 @@ namespace Selnoren.Core.Services.API
                         createDaysReservationModel.NumberOfPeople = int.Parse(parameter.Value);
                     else if (parameter.Name == EParameterName.OBJECT_LENGTH)
                         createDaysReservationModel.ObjectLength = parameter.Value.Replace(",", ".");
-                    else if (parameter.Name == EParameterName.SelectedStoreUnit)
+                    else if (parameter.Name == EParameterName.OBJECT_LICENSEPLATE)
                         createDaysReservationModel.ObjectId = parameter.Value;
                     else if (parameter.Name == EParameterName.OBJECT_NAME)
                         createDaysReservationModel.ObjectName = parameter.Value;

@@ -57,7 +57,7 @@ namespace Selnoren.Droid.Shared.Views.Activities
                 ViewModel.ShowInitialViewModelsCommand.Execute();
             }
 
-            if (Intent != null && Intent.Action == Intent.ActionView && Intent.Data != null && Intent.Data.Host.Equals("prepaid"))
+            if (Intent != null && Intent.Action == Intent.ActionView && Intent.Data != null && Intent.Data.Host.Equals("invoicepaid"))
             {
                 BottomNavigation.SetCurrentItem(3, true);
             }

@@ -38,7 +38,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             // The leading spacer is always present, so the list has more than one entry only once
             // a question has been added.
             List<BaseModel> models = new List<BaseModel> {new SpaceRowModel()};
-            var sessionQuestion1 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.Paret}_SHORT");
+            var sessionQuestion1 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.OBJECT_LICENSEPLATE}_SHORT");
 
             // A question is shown only when its cached label has text; with no label the question
             // is left out.
@@ -46,30 +46,30 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             {
                 models.Add(new SessionQuestionModel(new SessionQuestion
                 {
-                    Name = EParameterName.Paret,
+                    Name = EParameterName.OBJECT_LICENSEPLATE,
                     Value = _subscription.PreviousObjectId,
                     QuestionLabel = sessionQuestion1.Text
                 }, _subscription));
             }
             
-            var sessionQuestion2 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.ParentLab}_SHORT");
+            var sessionQuestion2 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.OBJECT_NAME}_SHORT");
             if (!string.IsNullOrWhiteSpace(sessionQuestion2?.Text))
             {
                 models.Add(new SessionQuestionModel(new SessionQuestion
                 {
-                    Name = EParameterName.ParentLab,
+                    Name = EParameterName.OBJECT_NAME,
                     Value = _subscription.PreviousObjectName,
                     QuestionLabel = sessionQuestion2.Text
                 }, _subscription));
             }
             
-            var sessionQuestion3 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.InvoiceReference}_SHORT");
+            var sessionQuestion3 = PlatformService.GetCachedText($"EParameterQuestions.{EParameterName.OBJECT_LENGTH}_SHORT");
             if (!string.IsNullOrWhiteSpace(sessionQuestion3?.Text))
             {
-                // The invoice reference uses the length model, unlike the other two questions.
+                // The object length uses the length model, unlike the other two questions.
                 models.Add(new SessionQuestionLengthModel(new SessionQuestion()
                 {
-                    Name = EParameterName.InvoiceReference,
+                    Name = EParameterName.OBJECT_LENGTH,
                     Value = _subscription.PreviousObjectLength,
                     QuestionLabel = sessionQuestion3.Text
                 }, _subscription));
@@ -135,13 +135,13 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                             // in SetModels; keep the two mappings in step.
                             switch (question.GetQuestion().Name)
                             {
-                                case EParameterName.Paret:
+                                case EParameterName.OBJECT_LICENSEPLATE:
                                     _subscription.PreviousObjectId = question.GetQuestion().Value;
                                     break;
-                                case EParameterName.ParentLab:
+                                case EParameterName.OBJECT_NAME:
                                     _subscription.PreviousObjectName = question.GetQuestion().Value;    
                                     break;
-                                case EParameterName.InvoiceReference:
+                                case EParameterName.OBJECT_LENGTH:
                                     _subscription.PreviousObjectLength = question.GetQuestion().Value;
                                     break;
                             }

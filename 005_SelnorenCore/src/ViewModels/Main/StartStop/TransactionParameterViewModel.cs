@@ -150,7 +150,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                     {
                         IsReservation = _parameter.IsReservation,
                         Connector = _parameter.Connector,
-                        ServiceObject = _parameter.Location.Services.FirstOrDefault(service => service.ServiceType == _parameter.Connector.ServiceType),
+                        // A reservation comes without a connector: ConnectorList asks its questions only for ELECTRICITY.
+                        ServiceObject = _parameter.Location.Services.FirstOrDefault(service => service.ServiceType == (_parameter.Connector?.ServiceType ?? EServiceType.ELECTRICITY.ToString())),
                         Location = _parameter.Location,
                         Questions = GetQuestions().Select(x => x.GetQuestion()).ToList()
                     });
