@@ -4,16 +4,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross;
 using Plugin.Multilingual;
+using Selnoren.Apps.Domain;
 using Selnoren.Apps.Domain.Enumeration;
 using Selnoren.Apps.Domain.Services;
 using Selnoren.Core.Extensions;
 using Selnoren.Core.Helpers;
-using Selnoren.Apps.Domain;
 using Selnoren.Core.Models.List.Rows;
+using Selnoren.Core.Models.Overlays;
 using Selnoren.Core.Models.Settings;
 using Selnoren.Core.Services.Interfaces;
 using Selnoren.Core.Services.Interfaces.API;
-using Selnoren.Core.Models.Overlays;
 using Selnoren.Core.ViewModels;
 using Selnoren.Core.ViewModels.Login;
 using Selnoren.Core.ViewModels.Main;
@@ -68,12 +68,11 @@ namespace Selnoren.Tests
             await HostSetup.StartAsync();
             Assert.True(permission.Requested);
 
+            await app.LogInAsync(remember: true);
             Storage.Set(Keys.LatestVersion, "2");
             await RestartAsync(app, "Confirm");
             Assert.Contains("[store] market://details?id=", app.Output);
-
-            Storage.Set(Keys.LatestVersion, "2");
-            await app.LogInAsync(remember: true);
+            Assert.Null(app.Presenter.Main);
             await RestartAsync(app, "Cancel");
             Assert.NotNull(app.Presenter.Main);
         }

@@ -8,6 +8,7 @@ using MvvmCross;
 using MvvmCross.Plugin.Messenger;
 using Selnoren.Apps.Domain;
 using Selnoren.Apps.Domain.API;
+using Selnoren.Apps.Domain.Enumeration;
 using Selnoren.Apps.Domain.Services;
 using Selnoren.Core;
 using Selnoren.Core.Enums;
@@ -49,7 +50,6 @@ namespace Selnoren.Tests
             await using var app = await AppSession.StartAsync();
             await app.LogInAsync();
             var map = await TabAsync<LocationMapViewModel>(app);
-            await Publish(app, new MapInitMessageModel(this));
             await app.Run(map.SearchInAreaCommand, Netherlands);
             Assert.Equal(new[] { "CAMP-1", "HARBOR-1", "HARBOR-1-A", "HARBOR-1-B", "LAUNDRY-1" }, map.Locations.Select(l => l.ExternalId).OrderBy(x => x));
 
@@ -102,7 +102,6 @@ namespace Selnoren.Tests
             await app.Do(() => Mvx.IoCProvider.RegisterSingleton<IAppSettings>(Mvx.IoCProvider.IoCConstruct<OldFlowSettings>()));
             await app.LogInAsync();
             var nearby = await TabAsync<NearbySearchMapViewModel>(app);
-            await Publish(app, new MapInitMessageModel(this));
             Assert.Equal(5, nearby.MapItems.Count);
 
             await app.Run(nearby.GoSearchLocationCommand);
@@ -118,7 +117,6 @@ namespace Selnoren.Tests
             await app.Do(() => { app.Presenter.Back(); app.Presenter.Back(); app.Presenter.Back(); });
             await app.Run(app.TopAs<SearchLocationViewModel>().GoMapCommand);
             var search = app.TopAs<SearchMapViewModel>();
-            await Publish(app, new MapInitMessageModel(this));
             await app.Do(() => search.SearchTerm = "camp");
             await app.Run(search.LocationSelectedCommand, search.SearchItems.Single());
             Assert.Equal("Camping De Duinen", app.TopAs<StartStopViewModel>().SubTitle);
@@ -177,7 +175,6 @@ namespace Selnoren.Tests
         private static async Task<ConnectorDetailViewModel> ConnectorFromMapAsync(AppSession app, string locationId, EServiceType type, string connectorId)
         {
             var map = await TabAsync<LocationMapViewModel>(app);
-            await Publish(app, new MapInitMessageModel(app));
             await app.Run(map.SearchInAreaCommand, Netherlands);
             await app.Run(map.GoLocationDetailCommand, map.Locations.Single(l => l.ExternalId == locationId));
             await app.Run(map.ConnectorListCommand, map.ServiceModels.Single(x => x.ServiceObject.ServiceTypeEnum == type));
@@ -366,7 +363,6 @@ namespace Selnoren.Tests
             Stay(state, "B-02", full);
             await app.LogInAsync();
             var map = await TabAsync<LocationMapViewModel>(app);
-            await Publish(app, new MapInitMessageModel(this));
             await app.Run(map.SearchInAreaCommand, Netherlands);
             await app.Run(map.GoLocationDetailCommand, map.Locations.Single(l => l.ExternalId == "HARBOR-1"));
             Assert.True(map.BookingButtonVisible);
@@ -392,6 +388,74 @@ namespace Selnoren.Tests
             Assert.Equal((true, "B-01", ApiState.Unix(DateTime.Today.AddDays(1).AddHours(22)), ApiState.Unix(DateTime.Today.AddDays(3).AddHours(2))), (stay.Days, stay.ConnectorId, stay.Start, stay.End));
             Assert.Equal($"{stay.CostCents / 100m:N2}", quote);
             Assert.Equal(("9.50", 3), (Str(stay.Request["objectLength"]), (int)stay.Request["nrOfPersons"]));
+        }
+
+        [Fact]
+        public async Task PreferredLocationByConnectorIdIsSavedAndUsedByTheStartStopTab()
+        {
+            await using var app = await AppSession.StartAsync();
+            var subscription = app.Server.State.FindUser("demo").Subscription;
+            await app.LogInAsync();
+            var startStop = app.TopAs<StartStopViewModel>();
+            await app.Run(startStop.GoToPreferredLocationsCommand);
+            var preferred = app.TopAs<Selnoren.Core.ViewModels.Main.Settings.LocationViewModel>();
+            await app.Run(preferred.CheckCommand);
+            Assert.Contains("FieldInvalid".Localize(), app.Output);
+            Assert.False(preferred.SaveEnabled);
+
+            await app.Do(() => preferred.ConnectorId = "A-W1");
+            await app.Run(preferred.CheckCommand);
+            Assert.Equal(("Harbour Noordkaap", "Jetty A"), (preferred.TopLevelName, preferred.LocationName));
+            Assert.Equal("HARBOR-1", Str(subscription["locationExternalId"]));
+            Assert.True(preferred.SaveEnabled);
+            await app.Run(preferred.SaveCommand);
+            Assert.Equal("HARBOR-1-A", Str(subscription["locationExternalId"]));
+            await TabAsync<StartStopViewModel>(app);
+            Assert.Equal("Jetty A", startStop.SubTitle);
+        }
+
+        [Fact]
+        public async Task DefaultAnswersAreSavedAndOfferedAtTheNextStart()
+        {
+            await using var app = await AppSession.StartAsync();
+            var subscription = app.Server.State.FindUser("demo").Subscription;
+            await app.LogInAsync();
+            var settings = await TabAsync<Selnoren.Core.ViewModels.Main.Settings.SettingsViewModel>(app);
+            await app.Run(settings.SubscriptionCommand);
+            await app.Run(app.TopAs<Selnoren.Core.ViewModels.Main.Settings.SubscriptionViewModel>().AdditionalInformationCommand);
+            var defaults = app.TopAs<Selnoren.Core.ViewModels.Main.Settings.QuestionsSettingsViewModel>();
+            var answers = defaults.Models.OfType<SessionQuestionModel>().ToDictionary(x => x.GetQuestion().Name, x => x.ValidatableObject);
+            Assert.Equal((null, "Zeemeeuw"), (answers[EParameterName.OBJECT_LICENSEPLATE].Value, answers[EParameterName.OBJECT_NAME].Value));
+            await app.Run(defaults.SaveCommand);
+            Assert.Contains("InvalidValue".Localize().ToLower(), app.Output);
+            Assert.Null(subscription["previousObjectId"]);
+
+            await app.Do(() => { answers[EParameterName.OBJECT_LICENSEPLATE].Value = "HL-42"; answers[EParameterName.OBJECT_NAME].Value = "Zeemeeuw 2"; });
+            app.Answer("11");
+            await app.Run(defaults.Models.OfType<SessionQuestionLengthModel>().Single().MeterClickCommand);
+            await app.Run(defaults.SaveCommand);
+            Assert.Equal(("HL-42", "Zeemeeuw 2", "11.50"), (Str(subscription["previousObjectId"]), Str(subscription["previousObjectName"]), Str(subscription["previousObjectLength"])));
+
+            await app.Run((await ConnectorFromMapAsync(app, "CAMP-1", EServiceType.ELECTRICITY, "C-E1")).StartCommand);
+            var form = app.TopAs<TransactionParameterViewModel>();
+            var offered = form.Models.OfType<SessionQuestionModel>().ToDictionary(x => x.GetQuestion().Name, x => x.ValidatableObject.Value);
+            Assert.Equal(("HL-42", "Zeemeeuw 2"), (offered[EParameterName.OBJECT_LICENSEPLATE], offered[EParameterName.OBJECT_NAME]));
+            Assert.Equal(11, form.Models.OfType<SessionQuestionLengthModel>().Single().Meters.Value);
+        }
+
+        [Fact]
+        public async Task ReviewPromptIsArmedAtLogInAndPointedAtTheStartedConnector()
+        {
+            await using var app = await AppSession.StartAsync();
+            await app.LogInAsync();
+            var storage = Mvx.IoCProvider.Resolve<ILocalStorageService>();
+            Assert.True(await storage.GetSecureAsync<bool>(Keys.TimeForReview));
+            var list = await ConnectorsAsync(app, EServiceType.ELECTRICITY);
+            await app.Run(list.ShowDetailCommand, list.Sections.Last().Items.Cast<ConnectorModel>().First());
+            app.Answer("1");
+            await app.Run(app.TopAs<ConnectorDetailViewModel>().StartCommand);
+            Assert.IsType<StartStopViewModel>(app.Top);
+            Assert.Equal("A-E1", await storage.GetSecureAsync<string>(Keys.ConnectorForReview));
         }
     }
 }

@@ -503,6 +503,9 @@ namespace Selnoren.Host
                     Context.Run(() => viewModel.ViewDisappeared());
                 foreach (var viewModel in appearing)
                     Context.Run(() => viewModel.ViewAppeared());
+                // The map fragments (LocationMapFragment, BaseMapFragment) announce their map once it is ready (OnMapReady).
+                foreach (var viewModel in appearing.Where(v => v is LocationMapViewModel || v is BaseMapViewModel))
+                    Context.Run(() => Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new MapInitMessageModel(viewModel)));
             }
 
             foreach (var viewModel in transition.Removed.Select(e => e.ViewModel).Concat(transition.RemovedTabs))

@@ -12,6 +12,7 @@
 //   menu <n>                   press a toolbar item
 //   tab <n|name>               pick a tab of the main screen
 //   back                       the phone's back button
+//   date <yyyy-MM-dd>          a tap on that day of the shown calendar (TransactionBookingFragment's date selection)
 //   wait [seconds]             let time pass (timers), then wait until the app has settled
 //   help, quit
 using System;
@@ -37,7 +38,7 @@ namespace Selnoren.Host
         }
 
         public const string Help =
-            "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | wait [seconds] | help | quit";
+            "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | date <yyyy-MM-dd> | wait [seconds] | help | quit";
 
         /// <summary>Reads and runs lines until "quit" or the end of the input.</summary>
         public async Task RunAsync()
@@ -191,6 +192,18 @@ namespace Selnoren.Host
                         return false;
                     }
                     await _presenter.WaitForIdleAsync().ConfigureAwait(false);
+                    return true;
+                }
+
+                case "date":
+                {
+                    if (!DateTime.TryParse(rest.Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var day))
+                    {
+                        HostDevice.WriteLine($"[host] no date {rest.Trim()}");
+                        return false;
+                    }
+                    await HostSetup.InvokeAsync(() => MvvmCross.Mvx.IoCProvider.Resolve<MvvmCross.Plugin.Messenger.IMvxMessenger>()
+                        .Publish(new Selnoren.Core.Messages.CalendarDateSelectionMessageModel(this) { DateTime = day })).ConfigureAwait(false);
                     return true;
                 }
 

@@ -117,6 +117,10 @@ namespace Selnoren.Host
                 {
                     HostDevice.WriteLine($"  {member.Name} = <{error}>");
                 }
+                else if (value is byte[] bytes)
+                {
+                    HostDevice.WriteLine($"  {member.Name} = ({bytes.Length} bytes)");
+                }
                 else if (value is IEnumerable list && !(value is string))
                 {
                     PrintList(member.Name, list, "  ", 0);
