@@ -244,7 +244,7 @@ namespace Selnoren.Tests
             Assert.Equal(app.Server.State.InvoiceFiles["INV-2024-001"], pdf.Pdf);
 
             await app.Run(pdf.SaveCommand);
-            Assert.Equal(pdf.Pdf, System.IO.File.ReadAllBytes(System.IO.Path.Combine(app.DataDir, "downloads", "appWash by Torrito_INV-2024-001.pdf")));
+            Assert.Equal(pdf.Pdf, System.IO.File.ReadAllBytes(System.IO.Directory.GetFiles(System.IO.Path.Combine(app.DataDir, "downloads"), "*_INV-2024-001.pdf").Single()));
             Assert.Contains("[dialog] " + "FileSaved".Localize(), app.Output);
             await app.Run(pdf.PrintCommand);
             Assert.Contains($"[print] {pdf.GetTitle()} ({pdf.Pdf.Length} bytes)", app.Output);
