@@ -181,8 +181,6 @@ namespace Selnoren.Core.ViewModels
         /// </summary>
         protected void HandleExceptionAsync(Exception exception)
         {
-            Console.WriteLine(exception);
-
             switch (exception)
             {
                 case AuthenticationException _:

@@ -9,12 +9,6 @@ namespace Xamarin.Essentials
         public static DevicePlatform Platform => DevicePlatform.Android;
 
         public static Version Version => new Version(13, 0);
-
-        public static string Model => "Console";
-
-        public static string Manufacturer => "Selnoren";
-
-        public static string Name => Environment.MachineName;
     }
 
     public readonly struct DevicePlatform : IEquatable<DevicePlatform>

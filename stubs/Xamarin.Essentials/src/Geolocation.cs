@@ -12,8 +12,6 @@ namespace Xamarin.Essentials
 
         public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(DeviceLocation());
 
-        public static Task<Location> GetLocationAsync() => Task.FromResult(DeviceLocation());
-
         static Location DeviceLocation()
         {
             var value = Environment.GetEnvironmentVariable(Variable);

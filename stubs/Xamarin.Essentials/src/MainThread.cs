@@ -10,13 +10,5 @@ namespace Xamarin.Essentials
         public static bool IsMainThread => true;
 
         public static void BeginInvokeOnMainThread(Action action) => action();
-
-        public static Task InvokeOnMainThreadAsync(Action action)
-        {
-            action();
-            return Task.CompletedTask;
-        }
-
-        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => funcTask();
     }
 }
