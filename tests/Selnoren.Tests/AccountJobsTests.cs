@@ -85,7 +85,7 @@ namespace Selnoren.Tests
             await using var app = await AppSession.StartAsync();
             var tokens = app.Server.State.Tokens.Count;
             Assert.Null(await app.LogInAsync(password: ""));
-            Assert.Contains("PasswordRequired", app.Output);
+            Assert.Contains("Please enter your password", app.Output);
             Assert.Equal(tokens, app.Server.State.Tokens.Count);
 
             Assert.Null(await app.LogInAsync(password: "wrong"));
