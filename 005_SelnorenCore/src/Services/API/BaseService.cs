@@ -25,7 +25,7 @@ namespace Selnoren.Core.Services.API
         }
 
         /// <summary>
-        /// With no saved account this throws USERNOTLOGGEDIN, outside the try so it isn't wrapped.
+        /// With no saved account this throws NotAuthenticated, outside the try so it isn't wrapped.
         /// After the expiry it logs in again with the stored credentials and saves the new token
         /// with a fresh 20-hour expiry.
         /// </summary>
@@ -73,7 +73,7 @@ namespace Selnoren.Core.Services.API
         /// <summary>
         /// A description wins and is thrown with the server's code. Otherwise UNKNOWN returns
         /// without throwing, a wrong token throws AuthenticationException, and any other code
-        /// throws a generic UNKNOWN.
+        /// throws a generic UnknownError.
         /// </summary>
         public void CheckApiError(ApiException e)
         {

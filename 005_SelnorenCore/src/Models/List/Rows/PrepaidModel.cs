@@ -28,7 +28,7 @@ namespace Selnoren.Core.Models.List.Rows
 		public void SetInformation()
 		{
 			// An empty service type shows the balance icon; a service type that does not parse to
-			// a known enum value shows the Unknown service icon.
+			// a known enum value shows the OTHER service icon.
 			if (!string.IsNullOrEmpty(PrepaidMutation.ServiceType))
 			{
                 if (Enum.TryParse(PrepaidMutation.ServiceType, out EServiceType serviceType))

@@ -53,7 +53,7 @@ namespace Selnoren.Core.ViewModels.Main.FeedBack
 
         public string MessageLabel
         {
-            // Any type other than Positive gets the negative wording.
+            // Any type other than Happy gets the negative wording.
             get { return FeedBackType != FeedbackType.Happy ? "FeedBackMessageLabelNegative".Localize() : "FeedBackMessageLabelPositive".Localize(); }
         }
 
@@ -95,7 +95,7 @@ namespace Selnoren.Core.ViewModels.Main.FeedBack
             TaskNotifier = SyterelNotifyTask.Create(
                 async () =>
                 {
-                    // Any rating other than Negative is sent as +1.
+                    // Any rating other than Sad is sent as +1.
                     await AccountService.PutFeedBackAsync(new Apps.Domain.API.FeedBack()
                     {
                         FeedbackText = Message,
