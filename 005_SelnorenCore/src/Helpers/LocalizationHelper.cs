@@ -25,7 +25,7 @@ namespace Selnoren.Core.Helpers
                 .Select(group => group.First())
                 .Select(region => new { Region = region, PhoneCode = phoneNumberUtil.GetCountryCodeForRegion(region.TwoLetterISORegionName) })
                 .Where(x => x.PhoneCode != 0)
-                .Select(x => new Country(x.Region.TwoLetterISORegionName, x.PhoneCode.ToString(), x.Region.DisplayName))
+                .Select(x => new Country(x.Region.TwoLetterISORegionName, x.PhoneCode.ToString(), x.Region.EnglishName))
                 .OrderBy(x => x.CountryName)
                 .ToList();
 
