@@ -49,8 +49,8 @@ namespace Selnoren.Tests
         {
             await using var app = await AppSession.StartAsync();
             await app.LogInAsync();
+            // The map asks its view to search the visible area as soon as it is ready.
             var map = await TabAsync<LocationMapViewModel>(app);
-            await app.Run(map.SearchInAreaCommand, Netherlands);
             Assert.Equal(new[] { "CAMP-1", "HARBOR-1", "HARBOR-1-A", "HARBOR-1-B", "LAUNDRY-1" }, map.Locations.Select(l => l.ExternalId).OrderBy(x => x));
 
             await app.Run(map.GoLocationDetailCommand, map.Locations.Single(l => l.ExternalId == "HARBOR-1"));

@@ -8,20 +8,16 @@ namespace Selnoren.Core.Enums
         AnimateInfoOption,
         CenterAnnotations,
         CenterUserLocation,
-        ClearLocations,
         Collapse,
         CurrentLocation,
         InitializeAnnotations,
         LocationDetail,
-        MoveMarker,
         Pan,
         RemoveAllMarkers,
         SearchArea,
-        ShowAreaSearch,
         TableUpdate,
         UpdateMarkers,
         Zoom,
-        ZoomInToLocationWithGps,
-        ZoomOwnLocation
+        ZoomInToLocationWithGps
     }
 }

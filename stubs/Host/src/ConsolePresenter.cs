@@ -15,7 +15,8 @@
 // - Close of the last screen is refused, as BuildingBlockAndroidPresenter keeps the last fragment.
 // The main screen runs ShowInitialViewModelsCommand when it is created, as MainActivity.OnCreate does. Overlays,
 // dialog requests and toolbar items are bound as 006's BaseFragment binds them. The invoice PDF screen prints on a
-// PrintMessageModel until it is destroyed, as InvoicePdfActivity does.
+// PrintMessageModel until it is destroyed, as InvoicePdfActivity does; the map of the locations tab searches its
+// visible area when asked, as LocationMapFragment does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,7 +74,7 @@ namespace Selnoren.Host
         private readonly HashSet<IMvxViewModel> _created = new HashSet<IMvxViewModel>();
         private readonly HashSet<IMvxViewModel> _bound = new HashSet<IMvxViewModel>();
         private readonly List<Task> _pending = new List<Task>();
-        private readonly Dictionary<IMvxViewModel, IDisposable> _printTokens = new Dictionary<IMvxViewModel, IDisposable>();
+        private readonly Dictionary<IMvxViewModel, IDisposable> _messageTokens = new Dictionary<IMvxViewModel, IDisposable>();
         private IMvxViewModel _selectedTab;
         private BaseOverlay _overlay;
         private int _version;
@@ -519,7 +520,7 @@ namespace Selnoren.Host
                 }
                 IDisposable printToken;
                 lock (_gate)
-                    _printTokens.Remove(viewModel, out printToken);
+                    _messageTokens.Remove(viewModel, out printToken);
                 printToken?.Dispose();
             }
 
@@ -676,7 +677,27 @@ namespace Selnoren.Host
                 var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<PrintMessageModel>(
                     message => HostDevice.WriteLine($"[print] {invoicePdf.GetTitle()} ({invoicePdf.Pdf?.Length ?? 0} bytes)"));
                 lock (_gate)
-                    _printTokens[viewModel] = token;
+                    _messageTokens[viewModel] = token;
+            }
+
+            if (viewModel is LocationMapViewModel locationMap)
+            {
+                // LocationMapFragment: a SearchArea message searches the map's visible area, here around the device's
+                // position (SELNOREN_DEVICE_LOCATION), or the whole world when the device knows none.
+                var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<MapDelegateMessageModel>(message =>
+                {
+                    if (message.Sender == locationMap && message.Type == MapDelegateType.SearchArea)
+                    {
+                        var position = Xamarin.Essentials.Geolocation.GetLastKnownLocationAsync().Result;
+                        var center = position == null ? new SearchInAreaParam.LatLng(0, 0) : new SearchInAreaParam.LatLng(position.Latitude, position.Longitude);
+                        var span = position == null ? 180 : 0.5;
+                        locationMap.SearchInAreaCommand.Execute(new SearchInAreaParam(center,
+                            new SearchInAreaParam.LatLng(center.Lat + span / 2, center.Lng + span),
+                            new SearchInAreaParam.LatLng(center.Lat - span / 2, center.Lng - span)));
+                    }
+                });
+                lock (_gate)
+                    _messageTokens[viewModel] = token;
             }
         }
 

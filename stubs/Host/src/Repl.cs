@@ -332,7 +332,7 @@ namespace Selnoren.Host
         private bool TryItem(string text, out object item)
         {
             item = null;
-            if (text.Length > 1 && int.TryParse(text.Substring(1), out var number) && number >= 1 && number <= _screen.Items.Count)
+            if (text.Length > 1 && text[0] == '#' && int.TryParse(text.Substring(1), out var number) && number >= 1 && number <= _screen.Items.Count)
             {
                 item = _screen.Items[number - 1];
                 return true;

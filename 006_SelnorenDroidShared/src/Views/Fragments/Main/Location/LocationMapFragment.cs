@@ -567,7 +567,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
 
                 switch (message.Type)
                 {
-                    case MapDelegateType.MoveMarker:
+                    case MapDelegateType.ZoomInToLocationWithGps:
                         // The marker offset is based on the map height below the status bar.
                         // _statusBarHeight stays 0 until the post in OnViewCreated has run.
                         var height = (int)(_mapView.Height - _statusBarHeight);
@@ -596,7 +596,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
                         }
 
                         break;
-                    case MapDelegateType.ZoomOwnLocation:
+                    case MapDelegateType.CenterUserLocation:
                         // The last known fix can be null, for example before any fix or with
                         // location off; the camera is then left as it is.
                         var location = await Geolocation.GetLastKnownLocationAsync();
@@ -616,7 +616,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
 
                         _googleMap.MoveCamera(update);
                         break;
-                    case MapDelegateType.ClearLocations:
+                    case MapDelegateType.InitializeAnnotations:
                         _googleMap?.Clear();
                         _markers.Clear();
                         _clusterManager?.ClearItems();
@@ -628,7 +628,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
                         foreach (var locationModel in ViewModel.Locations)
                         {
                             // Locations without coordinates get no marker and no dictionary entry,
-                            // so MoveMarker for them finds no info window to open.
+                            // so ZoomInToLocationWithGps for them finds no info window to open.
                             if (locationModel.Location == null)
                             {
                                 continue;
@@ -641,7 +641,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
 
                         _clusterManager?.Cluster();
                         break;
-                    case MapDelegateType.ShowAreaSearch:
+                    case MapDelegateType.SearchArea:
                         BtnSearchAreaOnClick(null, null);
                         break;
                 }
