@@ -326,7 +326,7 @@ namespace ApiServer
                 foreach (var message in Objects(chat["messages"]))
                 {
                     var own = message["own"]?.GetValue<bool>() ?? false;
-                    AddMessage(rec, own ? user.Name : "Support", own ? user.Name : null, Str(message["text"]),
+                    AddMessage(rec, own ? user.SubscriptionId : "Support", own ? user.Name : null, Str(message["text"]),
                         now - (long)(message["hoursAgo"].GetValue<double>() * 3600));
                 }
                 rec.Timestamp = rec.Messages.First().Timestamp;

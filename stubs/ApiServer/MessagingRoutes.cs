@@ -36,7 +36,7 @@ namespace ApiServer
                         return Reply.Error(Reply.NotFound, "Unknown session");
                     var chat = new ChatRec { ChatId = s.NextId("CH-"), User = user, SessionId = sessionId, Topic = topic, Timestamp = ApiState.Now };
                     if (!string.IsNullOrWhiteSpace(Str(body["contentMessage"])))
-                        s.AddMessage(chat, user.Name, user.Name, Str(body["contentMessage"]), chat.Timestamp);
+                        s.AddMessage(chat, user.SubscriptionId, user.Name, Str(body["contentMessage"]), chat.Timestamp);
                     s.Chats.Add(chat);
                     return Reply.Data(Render.Chat(s, chat));
                 });
@@ -52,7 +52,7 @@ namespace ApiServer
                         return Reply.Error(Reply.NotFound, "Unknown chat");
                     if (string.IsNullOrWhiteSpace(Str(body["contentMessage"])))
                         return Reply.Error(Reply.BadRequest, "Empty message");
-                    s.AddMessage(chat, user.Name, user.Name, Str(body["contentMessage"]), ApiState.Now);
+                    s.AddMessage(chat, user.SubscriptionId, user.Name, Str(body["contentMessage"]), ApiState.Now);
                     return Reply.Ok();
                 });
             });
@@ -63,7 +63,7 @@ namespace ApiServer
                     .OrderByDescending(c => c.Messages.LastOrDefault()?.Timestamp ?? c.Timestamp)
                     .Select(c => (JsonNode)Render.Chat(s, c)).ToArray()))));
 
-            // The messages of a chat; translate=true marks each text as translated: "[<language>] ".
+            // The messages of a chat, newest first; translate=true marks each text as translated: "[<language>] ".
             app.MapGet("/api-rest/chat/{chatId}", (HttpContext context, string chatId, bool? translate) => AccountRoutes.WithUser(s, context, user =>
             {
                 var chat = s.Chats.FirstOrDefault(c => c.ChatId == chatId && c.User == user);
@@ -71,7 +71,7 @@ namespace ApiServer
                     return Reply.Error(Reply.NotFound, "Unknown chat");
                 var language = context.Request.Headers["language"].ToString();
                 var to = translate == true ? string.IsNullOrEmpty(language) ? "en" : language : null;
-                return Reply.Data(new JsonArray(chat.Messages.Select(m => (JsonNode)Render.Message(m, to)).ToArray()));
+                return Reply.Data(new JsonArray(chat.Messages.OrderByDescending(m => m.Timestamp).Select(m => (JsonNode)Render.Message(m, to)).ToArray()));
             }));
         }
     }

@@ -38,7 +38,7 @@ namespace Selnoren.Host
         }
 
         public const string Help =
-            "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | date <yyyy-MM-dd> | wait [seconds] | help | quit";
+            "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | date <yyyy-MM-dd> | more | wait [seconds] | help | quit";
 
         /// <summary>Reads and runs lines until "quit" or the end of the input.</summary>
         public async Task RunAsync()
@@ -142,6 +142,14 @@ namespace Selnoren.Host
                         }
                     }
 
+                    // A button that the Android screen enables through a binding to <Name>Enabled can't be pressed while it is false.
+                    var enabled = _presenter.Top?.GetType().GetProperty(path.Replace("Command", "") + "Enabled");
+                    if (!path.Contains('.') && enabled?.PropertyType == typeof(bool) && !(bool)enabled.GetValue(_presenter.Top))
+                    {
+                        HostDevice.WriteLine($"[host] {path} is disabled on the screen");
+                        return false;
+                    }
+
                     var parameterType = ParameterType(command);
                     var parameter = string.IsNullOrWhiteSpace(text) ? null : Convert(Unquote(text), parameterType);
                     if (parameter == null && string.IsNullOrWhiteSpace(text) && path.StartsWith("#", StringComparison.Ordinal)
@@ -204,6 +212,20 @@ namespace Selnoren.Host
                     }
                     await HostSetup.InvokeAsync(() => MvvmCross.Mvx.IoCProvider.Resolve<MvvmCross.Plugin.Messenger.IMvxMessenger>()
                         .Publish(new Selnoren.Core.Messages.CalendarDateSelectionMessageModel(this) { DateTime = day })).ConfigureAwait(false);
+                    return true;
+                }
+
+                case "more":
+                {
+                    // A list scrolled to its end loads more, as HistoryFragment calls LoadMoreAsync.
+                    if (!(_presenter.Top?.GetType().GetMethod("LoadMoreAsync", Type.EmptyTypes) is { } loadMore))
+                    {
+                        HostDevice.WriteLine("[host] this screen's list loads nothing more");
+                        return false;
+                    }
+                    var top = _presenter.Top;
+                    await _presenter.Context.Run(() => (Task)loadMore.Invoke(top, null)).ConfigureAwait(false);
+                    await _presenter.WaitForIdleAsync().ConfigureAwait(false);
                     return true;
                 }
 
