@@ -17,6 +17,7 @@
 //   help, quit
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -39,6 +40,14 @@ namespace Selnoren.Host
 
         public const string Help =
             "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | date <yyyy-MM-dd> | more | wait [seconds] | help | quit";
+
+        /// <summary>Buttons whose Enabled the fragments bind to a property of another name than &lt;Name&gt;Enabled.</summary>
+        private static readonly Dictionary<string, string> EnabledBy = new Dictionary<string, string>
+        {
+            ["TermsConditionViewModel.NextCommand"] = "TermsAccepted",
+            ["SmsValidationViewModel.SendSmsCommand"] = "IsSendEnabled",
+            ["SmsValidationViewModel.VerifyCommand"] = "IsValidationEnabled",
+        };
 
         /// <summary>Reads and runs lines until "quit" or the end of the input.</summary>
         public async Task RunAsync()
@@ -142,8 +151,10 @@ namespace Selnoren.Host
                         }
                     }
 
-                    // A button that the Android screen enables through a binding to <Name>Enabled can't be pressed while it is false.
-                    var enabled = _presenter.Top?.GetType().GetProperty(path.Replace("Command", "") + "Enabled");
+                    // A button that the Android screen enables through a binding (to <Name>Enabled, or to the property the
+                    // fragment names) can't be pressed while it is false.
+                    var enabled = _presenter.Top?.GetType().GetProperty(
+                        EnabledBy.TryGetValue($"{_presenter.Top.GetType().Name}.{path}", out var enabledBy) ? enabledBy : path.Replace("Command", "") + "Enabled");
                     if (!path.Contains('.') && enabled?.PropertyType == typeof(bool) && !(bool)enabled.GetValue(_presenter.Top))
                     {
                         HostDevice.WriteLine($"[host] {path} is disabled on the screen");
