@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Essentials (working replacement): Preferences kept in a JSON file in the folder named by
-// SELNOREN_DATA_DIR: "preferences.json", or "preferences.<sharedName>.json" for a shared name. Values keep their type.
+// SELNOREN_DATA_DIR: "preferences.json", or "preferences.<sharedName>.json" for a shared name.
 using System;
 using System.Text.Json;
 
@@ -44,34 +44,14 @@ namespace Xamarin.Essentials
         }
 
         public static string Get(string key, string defaultValue) => Read(key, defaultValue, null);
-        public static bool Get(string key, bool defaultValue) => Read(key, defaultValue, null);
-        public static int Get(string key, int defaultValue) => Read(key, defaultValue, null);
-        public static long Get(string key, long defaultValue) => Read(key, defaultValue, null);
-        public static double Get(string key, double defaultValue) => Read(key, defaultValue, null);
-        public static DateTime Get(string key, DateTime defaultValue) => Read(key, defaultValue, null);
 
         public static string Get(string key, string defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
-        public static bool Get(string key, bool defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
-        public static int Get(string key, int defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
-        public static long Get(string key, long defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
-        public static double Get(string key, double defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
-        public static DateTime Get(string key, DateTime defaultValue, string sharedName) => Read(key, defaultValue, sharedName);
 
         public static void Set(string key, string value) => Write(key, value, null);
-        public static void Set(string key, bool value) => Write(key, value, null);
-        public static void Set(string key, int value) => Write(key, value, null);
-        public static void Set(string key, long value) => Write(key, value, null);
-        public static void Set(string key, double value) => Write(key, value, null);
-        public static void Set(string key, DateTime value) => Write(key, value, null);
 
         public static void Set(string key, string value, string sharedName) => Write(key, value, sharedName);
-        public static void Set(string key, bool value, string sharedName) => Write(key, value, sharedName);
-        public static void Set(string key, int value, string sharedName) => Write(key, value, sharedName);
-        public static void Set(string key, long value, string sharedName) => Write(key, value, sharedName);
-        public static void Set(string key, double value, string sharedName) => Write(key, value, sharedName);
-        public static void Set(string key, DateTime value, string sharedName) => Write(key, value, sharedName);
 
-        static T Read<T>(string key, T defaultValue, string sharedName)
+        static string Read(string key, string defaultValue, string sharedName)
         {
             lock (DataFolder.Gate)
             {
@@ -79,7 +59,7 @@ namespace Xamarin.Essentials
                     return defaultValue;
                 try
                 {
-                    return element.Deserialize<T>();
+                    return element.Deserialize<string>();
                 }
                 catch (Exception)
                 {
@@ -89,7 +69,7 @@ namespace Xamarin.Essentials
             }
         }
 
-        static void Write<T>(string key, T value, string sharedName)
+        static void Write(string key, string value, string sharedName)
         {
             lock (DataFolder.Gate)
             {
