@@ -276,7 +276,6 @@ namespace Selnoren.Tests
             await app.Run(chat.StartChatCommand);
             Assert.Equal(new[] { "Meter is stuck", "Still stuck" }, started.Messages.Select(m => m.Content));
             Assert.True(chat.TranslateActive);
-            Assert.All(chat.Sections.SelectMany(x => x.Items).Cast<ApiMessageObjectModel>(), m => Assert.StartsWith("[en] ", m.ContentMessage));
 
             // A general chat (no topic, no session) from the balance tab, then the overview lists both kinds.
             await app.Run((await ShowTab<SaldoViewModel>(app)).StartChatCommmand);

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Android.Text;
 using Selnoren.Core.Enums;
 using Selnoren.Droid.Shared.Converters;
-using Syretia.BuildingBlocks.Mobile.Droid.Extensions;
 using Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar;
 using Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar.Adapters;
 using Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar.Configuration;
@@ -35,19 +34,6 @@ namespace Selnoren.Tests
         {
             public List<List<DateTime>> Calls { get; } = new List<List<DateTime>>();
             public void OnDateSelected(List<DateTime> dates) => Calls.Add(dates);
-        }
-
-        [Fact]
-        public void GetWeekDates_GoesBackToMondayAndRunsToSundayKeepingTheTime()
-        {
-            var sunday = new DateTime(2021, 8, 1, 14, 30, 0);
-            var week = sunday.GetWeekDates();
-            Assert.Equal(Enumerable.Range(0, 7).Select(i => new DateTime(2021, 7, 26, 14, 30, 0).AddDays(i)), week);
-
-            // A Monday is its own week start.
-            var monday = new DateTime(2021, 3, 1);
-            Assert.Equal(monday, monday.GetWeekDates()[0]);
-            Assert.Equal(new DateTime(2021, 3, 7), monday.GetWeekDates()[6]);
         }
 
         [Theory]

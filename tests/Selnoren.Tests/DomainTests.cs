@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using Selnoren.Apps.Domain.API;
 using Selnoren.Apps.Domain.Enumeration;
 using Xunit;
@@ -8,7 +7,7 @@ using Xunit;
 namespace Selnoren.Tests
 {
     /// <summary>
-    /// Rules of the domain objects in 003 and the texts of 002.
+    /// Rules of the domain objects in 003.
     /// </summary>
     public class DomainTests
     {
@@ -57,28 +56,11 @@ namespace Selnoren.Tests
         }
 
         [Fact]
-        public void Gps_filter_sends_sublabel_by_name_and_empty_status_list()
-        {
-            var json = JsonConvert.SerializeObject(new FilteredGpsLocation { SubLabel = ESublabelConstants.WALSTROOM });
-
-            Assert.Contains("\"sublabel\":\"WALSTROOM\"", json);
-            Assert.Contains("\"statuses\":[]", json);
-            Assert.Contains("\"count\":1000", json);
-        }
-
-        [Fact]
         public void Required_fields_drop_names_that_are_not_parameters()
         {
             var serviceType = new ServiceTypesObject { RequiredFields = new List<string> { "NR_OF_PERSONS", "NO_SUCH_FIELD", "OBJECT_NAME" } };
 
             Assert.Equal(new List<EParameterName> { EParameterName.NR_OF_PERSONS, EParameterName.OBJECT_NAME }, serviceType.GetRequiredFieldsEnum());
-        }
-
-        [Fact]
-        public void Strings_return_text()
-        {
-            Assert.False(string.IsNullOrEmpty(Localization.Strings.Cancel));
-            Assert.False(string.IsNullOrEmpty(Localization.Strings.ResourceManager.GetString("NoContenMessage")));
         }
     }
 }

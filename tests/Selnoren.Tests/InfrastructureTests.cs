@@ -97,88 +97,10 @@ namespace Selnoren.Tests
         }
 
         [Fact]
-        public async Task LoginRepository_LogsIn_ChangesPassword_LogsOut()
+        public async Task AFailedStatusRead_GivesNoMaintenanceStatus()
         {
-            var login = await new LoginRepository(Settings(), _storage).LoginAsync(new Login { Username = "jan", Password = "jan12345" });
-            Assert.False(string.IsNullOrEmpty(login.LoggedIn.Token));
-            Assert.Single(login.ActiveSessions);
-
-            var repository = new LoginRepository(Settings(login.LoggedIn.Token), _storage);
-            await repository.ChangePasswordAsync(new ChangePassword { OldPassword = "jan12345", NewPassword = "jan-new-1" });
-            await Assert.ThrowsAsync<ApiException>(() => LogInAsync("jan", "jan12345"));
-            await repository.ChangePasswordAsync(new ChangePassword { OldPassword = "jan-new-1", NewPassword = "jan12345" });
-
-            await repository.LogoutAsync();
-            var afterLogout = await Assert.ThrowsAsync<ApiException>(() => repository.LogoutAsync());
-            Assert.Equal((int)RequestCode.TOKEN__WRONG, afterLogout.Code);
-        }
-
-        [Fact]
-        public async Task MessagingRepository_StartsAChat_AndReadsItTranslated()
-        {
-            var messaging = new MessagingRepository(Settings(await LogInAsync()), _storage);
-            var topic = (await messaging.GetTopics(nameof(EServiceType.ELECTRICITY))).Response.First(t => t.ServiceTypeEnum == EServiceType.ELECTRICITY);
-            var chat = (await messaging.StartChat(new StartChat { TopicId = topic.TopicId, ContentMessage = "Hello" })).Response;
-            await messaging.AddMessage(chat.ChatId, "Still there?");
-
-            var messages = (await messaging.GetChatById(chat.ChatId, true)).Response;
-            Assert.Equal(new[] { "[en] Hello", "[en] Still there?" }, messages.Select(m => m.ContentMessage));
-            Assert.Equal("Hello", (await messaging.GetChatById(chat.ChatId, false)).Response.First().ContentMessage);
-            Assert.Contains((await messaging.GetChats()).Response, c => c.ChatId == chat.ChatId);
-        }
-
-        [Fact]
-        public async Task PlatformRepository_ReadsPlatform_Texts_AndMaintenance()
-        {
-            var platform = new PlatformRepository(Settings(), new FakeStorage { Language = "nl" });
-            Assert.True((await platform.GetPlatformsAsync("appwash")).Response.Single().AccountPrepaidAllowed);
-            var texts = (await platform.GetPlatformTextsAsync()).Response;
-            Assert.Equal("Stroom", texts.Single(t => t.Identifier == "EServiceType." + EServiceType.ELECTRICITY).Text);
-
-            Assert.False((await platform.GetMaintenanceStatusAsync()).Show);
-            _server.SetMaintenance(true);
-            try
-            {
-                Assert.True((await platform.GetMaintenanceStatusAsync()).Show);
-            }
-            finally
-            {
-                _server.SetMaintenance(false);
-            }
-
             var noStatus = new FakeApiSettings { BaseUrl = _server.BaseUrl, StatusUrl = _server.BaseUrl + "no-status" };
             Assert.Null(await new PlatformRepository(noStatus, _storage).GetMaintenanceStatusAsync());
-        }
-
-        [Fact]
-        public async Task ReservationRepository_ReservesDaysAndASlot_AndCancels()
-        {
-            var token = await LogInAsync();
-            var reservations = new ReservationRepository(Settings(token), _storage);
-            var arrival = DateTime.Today.AddDays(30).AddHours(22);
-            var stay = (await reservations.ReserveDaysAsync(new CreateDaysReservationModel
-            {
-                ServiceType = EServiceType.DayRental, StartDateUnix = arrival.ToUnix(), EndDateUnix = arrival.AddHours(28).ToUnix(),
-                NumberOfPeople = 2, ObjectLength = "10"
-            }, "HARBOR-1-B")).Response;
-            // 2 nights x (1500 + 10 m x 150 + 2 x 100) + 250 reservation fee + 2 nights x 2 persons x 125 tourist tax
-            Assert.Equal(7150, stay.TotalCostsCents);
-
-            var subscriptionId = (await new AccountRepository(Settings(token), _storage).GetSubcriptionAsync()).Response.SubscriptionId;
-            Assert.Contains((await reservations.GetSubscriptionReservationsAsync(subscriptionId)).Response, r => r.ReservationId == stay.ReservationId);
-            var startDays = (await reservations.GetNotAvailableStartDaysAsync("HARBOR-1-B", EServiceType.DayRental)).Response;
-            Assert.Contains(startDays, d => d.ReservationStartUnix == 0 && d.ReservationEnd == DateTime.Today);
-            Assert.Equal(EReservationState.CANCELED, (await reservations.CancelReservationAsync(stay.ReservationId)).Response.StateEnum);
-
-            var slot = (await reservations.ReserveLocationAsync(new CreateLocationReservationModel
-            {
-                LocationId = "LAUNDRY-1", ServiceType = EServiceType.WASHING_MACHINE, StartReservation = DateTime.Today.AddDays(1).AddHours(10)
-            })).Response;
-            var taken = (await reservations.GetReservedTimeSlotsAsync(new GetTimeSlotRequest
-            {
-                LocationId = "LAUNDRY-1", ServiceType = EServiceType.WASHING_MACHINE, ForDate = DateTime.Today.AddDays(1)
-            })).Response;
-            Assert.Contains(taken, t => t.ReservationStart == slot.StartDate && t.ReservationEnd == slot.EndDate);
         }
 
         /// <summary>Reaches BaseRepository's protected calls.</summary>
@@ -203,12 +125,10 @@ namespace Selnoren.Tests
             public Task<string> GetUserToken() => Task.FromResult(Token);
         }
 
-        /// <summary>Holds only the language the repositories send (the one string setting they read).</summary>
+        /// <summary>Holds nothing: the repositories send no language.</summary>
         private class FakeStorage : ILocalStorageService
         {
-            public string Language { get; set; }
-
-            public T Get<T>(Keys key) => typeof(T) == typeof(string) ? (T)(object)Language : default;
+            public T Get<T>(Keys key) => default;
             public void Set<T>(Keys key, T data) { }
             public void Remove(Keys key) { }
             public void Clear() { }

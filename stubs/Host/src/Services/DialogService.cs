@@ -2,7 +2,7 @@
 // printed on one line; where it waits for an answer (two or more buttons, a picker, the filter), the answer is read
 // from HostDevice.Input: a button's number or text, a row's number or text. An empty line or the end of the input
 // presses the default button: the negative ("no"/"cancel") one, or cancels a picker. A dialog with a single button
-// is printed and its button pressed at once.
+// is printed and its button pressed at once. The date picker and the alert with a button dictionary do nothing, as 006's.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -89,16 +89,6 @@ namespace Selnoren.Host.Services
 
         public void Alert(string title, string message, bool isAlert, Dictionary<string, DialogButton> keys)
         {
-            if (keys == null || keys.Count == 0)
-            {
-                Ask(title, message, new List<string>(), -1);
-                return;
-            }
-
-            var labels = keys.Keys.ToList();
-            var cancel = labels.FindIndex(k => keys[k]?.ButtonType == DialogButtonType.Cancel);
-            var chosen = Ask(title, message, labels, cancel >= 0 ? cancel : labels.Count - 1);
-            keys[labels[chosen]]?.Action?.Invoke();
         }
 
         public bool CloseDialog()
@@ -169,31 +159,6 @@ namespace Selnoren.Host.Services
 
         public void DatePicker(DialogDatePicker model)
         {
-            var range = model.MaxDate.HasValue
-                ? $"{model.MinDate:yyyy-MM-dd} to {model.MaxDate.Value:yyyy-MM-dd}"
-                : $"from {model.MinDate:yyyy-MM-dd}";
-            var head = string.IsNullOrEmpty(model.Title) ? model.Description : $"{model.Title}: {model.Description}";
-            HostDevice.WriteLine($"[date] {HostDevice.OneLine(head)} (yyyy-MM-dd, {range}; empty line = Cancel)");
-
-            while (true)
-            {
-                var answer = HostDevice.ReadAnswer("date> ");
-                if (string.IsNullOrWhiteSpace(answer))
-                {
-                    return;
-                }
-
-                if (DateTime.TryParseExact(answer.Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
-                    && date.Date >= model.MinDate.Date
-                    && (!model.MaxDate.HasValue || date.Date <= model.MaxDate.Value.Date)
-                    && (model.BlackOutDates == null || !model.BlackOutDates.Any(d => d.Date == date.Date)))
-                {
-                    model.Action?.Invoke(date);
-                    return;
-                }
-
-                HostDevice.WriteLine($"  (\"{answer}\" is not a date that can be picked)");
-            }
         }
 
         public void KnownCommunicationIssuesDialog(DialogKnownCommunicationIssues model)

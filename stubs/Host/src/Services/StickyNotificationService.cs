@@ -9,9 +9,6 @@ namespace Selnoren.Host.Services
     {
         private static string _message = null;
 
-        /// <summary>The notification shown now (title and message), or null when none is.</summary>
-        public static string Current { get; private set; }
-
         public void Show(string title, string message, int badgeCount)
         {
             if (_message == message)
@@ -20,13 +17,11 @@ namespace Selnoren.Host.Services
             }
             _message = message;
 
-            Current = $"{title}: {message}";
-            HostDevice.WriteLine($"[notification] {HostDevice.OneLine(Current)} (badge {badgeCount})");
+            HostDevice.WriteLine($"[notification] {HostDevice.OneLine($"{title}: {message}")} (badge {badgeCount})");
         }
 
         public void ClearAll()
         {
-            Current = null;
             HostDevice.WriteLine("[notification] cleared");
         }
     }

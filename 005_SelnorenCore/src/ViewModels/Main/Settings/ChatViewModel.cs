@@ -366,7 +366,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                 }
 
                 IsExistingChatWithTitle = true;
-                var chats = await _messagingService.GetChatById(Chat.ChatId, _translateActive);
+                var chats = await _messagingService.GetChatById(Chat.ChatId);
                 chats.Reverse();
                 _apiMessageObjects = chats.Select(x => new ApiMessageObjectModel(x)).ToList();
                 // The feedback note is only shown until the user sends something. It is cleared
