@@ -50,7 +50,6 @@ namespace Android.Content
         public virtual string PackageName => null;
         public virtual Java.Lang.Object GetSystemService(string name) => null;
         public string GetText(int resId) => null;
-        public string GetString(int resId) => null;
         public TypedArray ObtainStyledAttributes(Util.IAttributeSet set, int[] attrs) => null;
         public TypedArray ObtainStyledAttributes(Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => null;
         public TypedArray ObtainStyledAttributes(int[] attrs) => null;
@@ -173,7 +172,6 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         public virtual bool OnCreateOptionsMenu(IMenu menu) => false;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
-        public virtual MenuInflater MenuInflater => null;
         public virtual void Finish() { }
         public virtual LayoutInflater LayoutInflater => null;
         public bool MoveTaskToBack(bool nonRoot) => false;
@@ -265,10 +263,8 @@ namespace Android.OS
     public class BaseBundle : Java.Lang.Object
     {
         public int GetInt(string key) => 0;
-        public string GetString(string key) => null;
         public void PutInt(string key, int value) { }
         public void PutString(string key, string value) { }
-        public bool ContainsKey(string key) => false;
         public Java.Lang.Object Get(string key) => null;
     }
 
@@ -295,9 +291,7 @@ namespace Android.OS
     public class Handler : Java.Lang.Object
     {
         public Handler(Looper looper) { }
-        public bool Post(Action action) => false;
         public bool Post(IRunnable r) => false;
-        public bool PostDelayed(Action action, long delayMillis) => false;
     }
 
     public class HandlerThread : Java.Lang.Thread

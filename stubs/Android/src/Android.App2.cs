@@ -12,12 +12,10 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public bool Exported { get; set; }
-        public string Label { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public string Theme { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
     }
 
@@ -30,7 +28,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : Attribute
     {
-        public bool Enabled { get; set; }
         public bool Exported { get; set; }
         public string Permission { get; set; }
     }
@@ -52,7 +49,6 @@ namespace Android.App
     public sealed class NotificationChannel : Java.Lang.Object
     {
         public NotificationChannel(string id, string name, NotificationImportance importance) { }
-        public string Description { get; set; }
         public void SetShowBadge(bool showBadge) { }
         public void EnableLights(bool lights) { }
         public void EnableVibration(bool vibration) { }
@@ -64,7 +60,6 @@ namespace Android.App
     {
         public static NotificationManager FromContext(Context context) => null;
         public void Notify(int id, Notification notification) { }
-        public void Cancel(int id) { }
         public void CancelAll() { }
         public void CreateNotificationChannel(NotificationChannel channel) { }
         public NotificationChannel GetNotificationChannel(string channelId) => null;

@@ -10,7 +10,6 @@ namespace Android.Graphics
         public Color(int argb) { _argb = argb; }
         public Color(int r, int g, int b) : this(r, g, b, 255) { }
         public Color(int r, int g, int b, int a) { _argb = (a << 24) | (r << 16) | (g << 8) | b; }
-        public int ToArgb() => _argb;
         public static implicit operator int(Color color) => color._argb;
         public static Color ParseColor(string colorString) => default;
         public static Color Black => new Color(unchecked((int)0xFF000000));
@@ -26,11 +25,7 @@ namespace Android.Graphics
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
     [Flags] public enum PaintFlags { AntiAlias = 1 }
 
-    public class Typeface : Java.Lang.Object
-    {
-        public static Typeface Create(Typeface family, TypefaceStyle style) => null;
-        public static Typeface Default => null;
-    }
+    public class Typeface : Java.Lang.Object { }
 
     public class Point : Java.Lang.Object
     {
@@ -43,13 +38,11 @@ namespace Android.Graphics
         public int Left, Top, Right, Bottom;
         public Rect() { }
         public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-        public int Width() => Right - Left;
-        public int Height() => Bottom - Top;
     }
 
     public class RectF : Java.Lang.Object
     {
-        public float Left, Top, Right, Bottom;
+        public float Left, Top, Right;
         public RectF() { }
         public RectF(Rect r) { }
         public RectF(float left, float top, float right, float bottom) { }
@@ -94,7 +87,6 @@ namespace Android.Graphics
 
         public sealed class Style : Java.Lang.Object
         {
-            public static Style Fill => null;
             public static Style FillAndStroke => null;
         }
     }
@@ -102,8 +94,6 @@ namespace Android.Graphics
     public sealed class Bitmap : Java.Lang.Object
     {
         public static Bitmap CreateBitmap(int width, int height, Config config) => null;
-        public int Width => 0;
-        public int Height => 0;
 
         public sealed class Config : Java.Lang.Object { public static Config Argb8888 => null; }
     }
@@ -144,7 +134,6 @@ namespace Android.Graphics.Drawables
         public virtual Drawable Mutate() => this;
         public void ClearColorFilter() { }
         public virtual void InvalidateSelf() { }
-        public virtual void SetTint(int tintColor) { }
         public virtual ConstantState GetConstantState() => null;
 
         public abstract class ConstantState : Java.Lang.Object { public abstract Drawable NewDrawable(); }
@@ -234,7 +223,6 @@ namespace Android.Util
     public static class Log
     {
         public static int Debug(string tag, string msg) => 0;
-        public static int Error(string tag, string msg) => 0;
     }
 }
 

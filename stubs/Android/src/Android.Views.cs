@@ -35,9 +35,7 @@ namespace Android.Views
     {
         int ItemId { get; }
         IMenuItem SetIcon(int iconRes);
-        IMenuItem SetShowAsActionFlags(ShowAsAction actionEnum);
         void SetShowAsAction(ShowAsAction actionEnum);
-        IMenuItem SetVisible(bool visible);
     }
 
     public class MenuInflater : Java.Lang.Object { public virtual void Inflate(int menuRes, IMenu menu) { } }
@@ -82,7 +80,6 @@ namespace Android.Views
         public ViewPropertyAnimator Rotation(float value) => this;
         public ViewPropertyAnimator ScaleX(float value) => this;
         public ViewPropertyAnimator ScaleY(float value) => this;
-        public ViewPropertyAnimator TranslationX(float value) => this;
         public ViewPropertyAnimator TranslationY(float value) => this;
         public ViewPropertyAnimator SetDuration(long duration) => this;
         public ViewPropertyAnimator SetInterpolator(ITimeInterpolator interpolator) => this;
@@ -114,7 +111,6 @@ namespace Android.Views
         public virtual float Alpha { get; set; }
         public virtual float ScaleX { get; set; }
         public virtual float ScaleY { get; set; }
-        public virtual float TranslationX { get; set; }
         public virtual float TranslationY { get; set; }
         public virtual float Elevation { get; set; }
         public virtual StatusBarVisibility SystemUiVisibility { get; set; }
@@ -125,9 +121,7 @@ namespace Android.Views
         public virtual int PaddingTop => 0;
         public virtual int PaddingRight => 0;
         public virtual int PaddingBottom => 0;
-        public int Left => 0;
         public int Top => 0;
-        public int Bottom => 0;
         public View RootView => null;
         public ViewTreeObserver ViewTreeObserver => null;
         public IBinder WindowToken => null;
@@ -152,7 +146,6 @@ namespace Android.Views
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { }
         public float GetY() => 0;
         public bool Post(Action action) => false;
-        public bool PostDelayed(Action action, long delayMillis) => false;
         public void GetDrawingRect(Rect outRect) { }
         public void GetWindowVisibleDisplayFrame(Rect outRect) { }
         public virtual void SetOnClickListener(IOnClickListener l) { }
@@ -193,7 +186,6 @@ namespace Android.Views
         public int ChildCount => 0;
         public View GetChildAt(int index) => null;
         public virtual void AddView(View child) { }
-        public virtual void AddView(View child, int index) { }
         public virtual void AddView(View child, LayoutParams @params) { }
         public virtual void RemoveAllViews() { }
         public void OffsetDescendantRectToMyCoords(View descendant, Rect rect) { }
@@ -204,7 +196,6 @@ namespace Android.Views
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { }
             public LayoutParams(LayoutParams source) { }
-            public int Width { get; set; }
             public int Height { get; set; }
         }
 
@@ -256,7 +247,6 @@ namespace Android.Widget
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(int width, int height, float weight) : base(width, height) { }
-            public float Weight { get; set; }
             public GravityFlags Gravity { get; set; }
         }
     }
@@ -292,7 +282,6 @@ namespace Android.Widget
         public virtual InputTypes InputType { get; set; }
         public virtual ITransformationMethod TransformationMethod { get; set; }
         public virtual Drawable TextCursorDrawable { get; set; }
-        public virtual int MaxLines { get; set; }
         public virtual int LineCount => 0;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
@@ -308,14 +297,12 @@ namespace Android.Widget
         public virtual void SetIncludeFontPadding(bool includepad) { }
         public virtual void SetTextAppearance(int resId) { }
         public virtual void SetCursorVisible(bool visible) { }
-        public virtual void SetText(Java.Lang.ICharSequence text, BufferType type) { }
         public virtual bool OnTextContextMenuItem(int id) => false;
         public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
         public virtual void OnEditorAction(Views.InputMethods.ImeAction actionCode) { }
         protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
 
         public class EditorActionEventArgs : EventArgs { public Views.InputMethods.ImeAction ActionId => 0; public bool Handled { get; set; } }
-        public sealed class BufferType : Java.Lang.Object { public static BufferType Normal => null; }
     }
 
     public class EditText : TextView
@@ -375,14 +362,6 @@ namespace Android.Widget
     public class Switch : CompoundButton { public Switch(Context context) : base(context) { } }
     public class HorizontalScrollView : FrameLayout { public HorizontalScrollView(Context context) : base(context) { } }
     public class ProgressBar : View { public ProgressBar(Context context) : base(context) { } }
-
-    public class Toast : Java.Lang.Object
-    {
-        public static Toast MakeText(Context context, string text, ToastLength duration) => null;
-        public virtual void Show() { }
-    }
-
-    public enum ToastLength { Short = 0, Long = 1 }
 
     public class DatePicker : FrameLayout
     {

@@ -15,7 +15,6 @@ namespace AndroidX.Core.Content
     public static class ContextCompat
     {
         public static int GetColor(Context context, int id) => 0;
-        public static Drawable GetDrawable(Context context, int id) => null;
     }
 }
 
@@ -107,7 +106,6 @@ namespace AndroidX.Fragment.App
         protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public FragmentActivity Activity => null;
         public Context Context => null;
-        public virtual Android.Views.View View => null;
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnViewCreated(Android.Views.View view, Bundle savedInstanceState) { }
@@ -314,7 +312,6 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class OnScrollListener : Java.Lang.Object
         {
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
 
         public abstract class LayoutManager : Java.Lang.Object
@@ -446,7 +443,6 @@ namespace AndroidX.CoordinatorLayout.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public Behavior Behavior { get; set; }
         }
 
         public abstract class Behavior : Java.Lang.Object

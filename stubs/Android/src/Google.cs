@@ -28,7 +28,6 @@ namespace Google.Android.Flexbox
     {
         public FlexboxLayoutManager(Context context) { }
         public virtual int FlexDirection { get; set; }
-        public virtual int FlexWrap { get; set; }
         public virtual int JustifyContent { get; set; }
     }
 
@@ -57,7 +56,6 @@ namespace Google.Android.Material.TextField
         public TextInputLayout(Context context) : base(context) { }
         public virtual string Error { get; set; }
         public virtual bool ErrorEnabled { get; set; }
-        public virtual string Hint { get; set; }
         public virtual void SetEndIconOnClickListener(View.IOnClickListener listener) { }
     }
 
@@ -75,7 +73,6 @@ namespace Google.Android.Material.Button
     public class MaterialButton : AndroidX.AppCompat.Widget.AppCompatButton
     {
         public MaterialButton(Context context) : base(context) { }
-        public virtual global::Android.Graphics.Drawables.Drawable Icon { get; set; }
     }
 }
 
@@ -166,9 +163,7 @@ namespace Android.Gms.Maps.Model
     public sealed class Marker : Java.Lang.Object
     {
         public string Title { get; set; }
-        public string Snippet { get; set; }
         public LatLng Position { get; set; }
-        public Java.Lang.Object Tag { get; set; }
         public void SetIcon(BitmapDescriptor iconDescriptor) { }
         public bool IsInfoWindowShown => false;
         public string Id => null;
@@ -255,14 +250,10 @@ namespace Android.Gms.Maps
 namespace Android.Gms.Tasks
 {
     public interface IOnSuccessListener : IJavaObject { void OnSuccess(Java.Lang.Object result); }
-    public interface IOnCompleteListener : IJavaObject { void OnComplete(Task task); }
 
     public abstract class Task : Java.Lang.Object
     {
-        public abstract bool IsSuccessful { get; }
-        public abstract Java.Lang.Object Result { get; }
         public abstract Task AddOnSuccessListener(IOnSuccessListener listener);
-        public abstract Task AddOnCompleteListener(IOnCompleteListener listener);
     }
 }
 
@@ -317,6 +308,5 @@ namespace Firebase.Analytics
     {
         public static FirebaseAnalytics GetInstance(Context context) => null;
         public void SetAnalyticsCollectionEnabled(bool enabled) { }
-        public void LogEvent(string name, global::Android.OS.Bundle parameters) { }
     }
 }

@@ -19,7 +19,6 @@ namespace Android.Runtime
     public class RaiseThrowableEventArgs : EventArgs
     {
         public Exception Exception { get; }
-        public bool Handled { get; set; }
     }
 
     public static class AndroidEnvironment
@@ -28,11 +27,6 @@ namespace Android.Runtime
     }
 
     public static class ResourceIdManager { public static void UpdateIdValues() { } }
-
-    public static class Extensions
-    {
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => instance as TResult;
-    }
 }
 
 namespace Java.Interop
@@ -56,7 +50,6 @@ namespace Java.Lang
         public Object() { }
         public Object(IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer) { }
         public IntPtr Handle => IntPtr.Zero;
-        public Class Class => null;
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
         public void DisposeUnlessReferenced() { }
@@ -90,9 +83,7 @@ namespace Java.Lang
 
     public sealed class String : Object, ICharSequence
     {
-        private readonly string _value;
-        public String(string value) { _value = value; }
-        public override string ToString() => _value;
+        public String(string value) { }
     }
 
     public sealed class Integer : Number
@@ -100,7 +91,6 @@ namespace Java.Lang
         private readonly int _value;
         public Integer(int value) { _value = value; }
         public int IntValue() => _value;
-        public static Integer ValueOf(int value) => new Integer(value);
     }
 
     public abstract class Number : Object { }

@@ -23,7 +23,6 @@ namespace Bumptech.Glide
 
     public class RequestBuilder : Java.Lang.Object
     {
-        public RequestBuilder Load(string url) => this;
         public RequestBuilder Load(byte[] model) => this;
         public RequestBuilder Placeholder(int resourceId) => this;
         public RequestBuilder Placeholder(Android.Graphics.Drawables.Drawable drawable) => this;

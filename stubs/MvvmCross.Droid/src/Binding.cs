@@ -34,9 +34,7 @@ namespace MvvmCross.Binding.BindingContext
 {
     public interface IMvxBindingContext : MvvmCross.Base.IMvxDataConsumer
     {
-        event EventHandler DataContextChanged;
         void DelayBind(Action action);
-        void ClearAllBindings();
     }
 
     public interface IMvxBindingContextOwner { IMvxBindingContext BindingContext { get; set; } }
@@ -68,7 +66,6 @@ namespace MvvmCross.Binding.BindingContext
         public MvxFluentBindingDescription<TTarget, TSource> CommandParameter(object parameter) => this;
         public MvxFluentBindingDescription<TTarget, TSource> OneWay() => this;
         public MvxFluentBindingDescription<TTarget, TSource> TwoWay() => this;
-        public MvxFluentBindingDescription<TTarget, TSource> OneTime() => this;
     }
 }
 
@@ -145,7 +142,6 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
     public interface IMvxAndroidBindingContext : IMvxBindingContext
     {
         IMvxLayoutInflaterHolder LayoutInflaterHolder { get; set; }
-        View BindingInflate(int resourceId, ViewGroup viewGroup);
         View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot);
     }
 
@@ -154,10 +150,7 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
         public MvxAndroidBindingContext(Context droidContext, IMvxLayoutInflaterHolder layoutInflaterHolder, object source = null) { DataContext = source; }
         public object DataContext { get; set; }
         public IMvxLayoutInflaterHolder LayoutInflaterHolder { get; set; }
-        public event EventHandler DataContextChanged;
         public void DelayBind(Action action) { }
-        public void ClearAllBindings() { }
-        public View BindingInflate(int resourceId, ViewGroup viewGroup) => null;
         public View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot) => null;
     }
 
@@ -189,10 +182,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     {
         public MvxAdapter(Context context, IMvxAndroidBindingContext bindingContext) { }
         protected MvxAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        protected IMvxAndroidBindingContext BindingContext => null;
         protected Context Context => null;
         public virtual IEnumerable ItemsSource { get; set; }
-        public virtual int ItemTemplateId { get; set; }
         public override int Count => 0;
         public override View GetView(int position, View convertView, ViewGroup parent) => null;
         public virtual int GetPosition(object item) => -1;

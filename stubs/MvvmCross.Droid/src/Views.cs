@@ -149,7 +149,6 @@ namespace MvvmCross.Platforms.Android.Presenters.Attributes
         public int FragmentContentId { get; set; }
         public bool AddToBackStack { get; set; }
         public bool IsCacheableFragment { get; set; }
-        public string Tag { get; set; }
     }
 
     public static class MvxFragmentPresentationExtensions
@@ -207,7 +206,6 @@ namespace MvvmCross.DroidX.RecyclerView
         protected MvxRecyclerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         protected IMvxAndroidBindingContext BindingContext { get; }
         public virtual IEnumerable ItemsSource { get; set; }
-        public virtual int ItemTemplateId { get; set; }
         public ICommand ItemClick { get; set; }
         public override int ItemCount => 0;
         public virtual object GetItem(int viewPosition) => null;
@@ -222,7 +220,6 @@ namespace MvvmCross.DroidX.RecyclerView
         protected MvxRecyclerViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public IMvxBindingContext BindingContext { get; set; }
         public object DataContext { get; set; }
-        public ICommand Click { get; set; }
         protected virtual void OnItemViewClick(object sender, EventArgs e) { }
     }
 }
