@@ -292,7 +292,7 @@ namespace Selnoren.Tests
             var edit = app.TopAs<SubscriptionInfoEditViewModel>();
             await app.Run(edit.Sections[0].Items.OfType<AddPhoneNumberRowModel>().Single().ClickCommand);
             var row = edit.Sections[0].Items.OfType<PhoneNumberEditRowModel>().Last();
-            app.Answer((LocalizationHelper.GetCountryList(false).FindIndex(c => c.CountryCode == "NL") + 1).ToString());
+            app.Answer("Netherlands +31"); // the picker's row text
             await app.Run(row.CountryClickCommand);
             await app.Do(() => row.Number = "0622222222");
             await app.Run(row.ValidateCommand, row);
@@ -368,7 +368,7 @@ namespace Selnoren.Tests
         }
 
         // Job 32: the language chosen is saved on the subscription and sent as the language header, so the
-        // server's texts and the web links follow it.
+        // server's texts and the web links follow it; the app's own labels follow it too.
         [Fact]
         public async Task LanguageIsSavedAndFollowedByTextsAndLinks()
         {
@@ -378,8 +378,10 @@ namespace Selnoren.Tests
             Assert.Equal("Stroom", texts.GetCachedText("EServiceType.ELECTRICITY").Text);
             await app.Run((await AccountScreenAsync(app)).LanguageCommand);
             var language = app.TopAs<LanguageViewModel>();
+            Assert.Equal("Opslaan", language.SaveLabel);
             app.Answer("English");
             await app.Run(language.LanguageClickCommand);
+            Assert.Equal("Save", language.SaveLabel);
             await app.Run(language.SaveCommand);
 
             Assert.IsType<SubscriptionViewModel>(app.Top);

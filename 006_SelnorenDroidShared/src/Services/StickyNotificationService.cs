@@ -68,7 +68,7 @@ namespace Selnoren.Droid.Shared.Services
                 intent.SetAction("IVT9999");
                 // Request code 9999 with UpdateCurrent reuses one PendingIntent and replaces its
                 // title and message extras on each call.
-                PendingIntent pendingIntent = PendingIntent.GetActivity(global::Android.App.Application.Context, 9999, intent, PendingIntentFlags.UpdateCurrent);
+                PendingIntent pendingIntent = PendingIntent.GetActivity(global::Android.App.Application.Context, 9999, intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
                 var builder = new NotificationCompat.Builder(global::Android.App.Application.Context, channelId)
                     .SetSmallIcon(Resource.Mipmap.ic_launcher)

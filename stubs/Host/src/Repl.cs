@@ -41,12 +41,13 @@ namespace Selnoren.Host
         public const string Help =
             "commands: show | set <Property> <value> | run <Command> [value|#n] | tap #n [Command] | menu <n> | tab <n|name> | back | date <yyyy-MM-dd> | more | wait [seconds] | help | quit";
 
-        /// <summary>Buttons whose Enabled the fragments bind to a property of another name than &lt;Name&gt;Enabled.</summary>
+        /// <summary>Buttons whose Enabled (or Visible) the fragments bind to a property of another name than &lt;Name&gt;Enabled.</summary>
         private static readonly Dictionary<string, string> EnabledBy = new Dictionary<string, string>
         {
             ["TermsConditionViewModel.NextCommand"] = "TermsAccepted",
             ["SmsValidationViewModel.SendSmsCommand"] = "IsSendEnabled",
             ["SmsValidationViewModel.VerifyCommand"] = "IsValidationEnabled",
+            ["LocationMapViewModel.BookingCommand"] = "BookingButtonVisible",
         };
 
         /// <summary>Reads and runs lines until "quit" or the end of the input.</summary>

@@ -125,7 +125,7 @@ namespace Selnoren.Core.Models.List.Rows
 					 IsValid = false;
 
 					 SetSelectedCountry(country);
-				 });
+				 }, SelectedCountry, "DisplayPopup");
 		});
 
 		public bool IsValid

@@ -170,7 +170,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
             var btnBook = view.FindViewById<MaterialButton>(Resource.Id.btnBook);
             set.Bind((TextView)btnBook).For(x => x.Text).To(x => x.BookingLabel);
             set.Bind((TextView)btnBook).For(x => x.BindClick()).To(x => x.BookingCommand);
-            set.Bind(btnBook).For(x => x.BindVisible()).To(x => x.BookingCommand);
+            set.Bind(btnBook).For(x => x.BindVisible()).To(x => x.BookingButtonVisible);
         }
 
         private void AnimateDetailView(bool show)
