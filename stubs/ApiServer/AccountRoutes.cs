@@ -178,7 +178,8 @@ namespace ApiServer
                 });
             });
 
-            // The user's sessions, newest first, filtered by active / transactionId, paged by start / count.
+            // The user's sessions, running first, then newest first, filtered by active (running or just ended) /
+            // transactionId, paged by start / count.
             app.MapPost("/api-rest/usertransactions", async (HttpContext context) =>
             {
                 var body = await Reply.BodyAsync(context) ?? new JsonObject();
@@ -189,7 +190,7 @@ namespace ApiServer
                         return Reply.Error(Reply.NotAllowed, "This is not your subscription");
                     var sessions = s.Sessions.Where(x => x.User == user);
                     if (body["active"] != null)
-                        sessions = sessions.Where(x => x.Active == body["active"].GetValue<bool>());
+                        sessions = sessions.Where(x => x.Listed == body["active"].GetValue<bool>());
                     if (Str(body["transactionId"]) is string id)
                         sessions = sessions.Where(x => x.SessionId == id);
                     sessions = sessions.OrderByDescending(x => x.Active).ThenByDescending(x => Math.Max(x.Start, x.End))

@@ -78,6 +78,8 @@ namespace ApiServer
         public double Usage;
         public List<string> PinCodes = new List<string>();
         public bool Active => End == 0;
+        /// <summary>In the account's active list: running, or ended less than two minutes ago (with its end state).</summary>
+        public bool Listed => End == 0 || ApiState.Now - End < 120;
     }
 
     public class ReservationRec
@@ -103,6 +105,8 @@ namespace ApiServer
         public string Sender;
         public string SubscriptionName;
         public string Content;
+        /// <summary>When the app first fetched the chat with this message in it (seconds; 0 = not yet).</summary>
+        public long RetrieveTs;
     }
 
     public class ChatRec

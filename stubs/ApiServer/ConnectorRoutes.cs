@@ -80,7 +80,7 @@ namespace ApiServer
                     var session = new SessionRec
                     {
                         SessionId = s.NextId("S-"), User = user, Connector = connector, Blocked = true, State = Names.SessionBlocked,
-                        Expiration = ApiState.Now + (connector["blockTimeSeconds"]?.GetValue<int>() ?? 900), Request = body
+                        Expiration = ApiState.Now + connector["blockTimeSeconds"].GetValue<int>(), Request = body
                     };
                     s.Sessions.Add(session);
                     return Reply.Data(new JsonObject { ["sessionId"] = session.SessionId });

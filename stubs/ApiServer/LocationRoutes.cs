@@ -131,8 +131,7 @@ namespace ApiServer
             var status = s.Status(location);
             if (!In(statuses, status) && !In(statuses, "ACTIVE") && !(In(statuses, "BOOKED") && status is Names.LocationLimited or Names.LocationOccupied))
                 return false;
-            var types = Strings(filter["types"]);
-            if (types.Count > 0 && !s.Tree(location).SelectMany(l => ApiState.Objects(l["services"])).Any(x => In(types, Str(x["type"]))))
+            if (!In(Strings(filter["types"]), Str(location["locationTypeV2"])))
                 return false;
             foreach (var key in YesNoFilters)
                 if (filter[key]?.GetValue<bool>() == true && details[key]?.GetValue<bool>() != true)

@@ -63,7 +63,8 @@ namespace ApiServer
                     .OrderByDescending(c => c.Messages.LastOrDefault()?.Timestamp ?? c.Timestamp)
                     .Select(c => (JsonNode)Render.Chat(s, c)).ToArray()))));
 
-            // The messages of a chat, newest first; translate=true marks each text as translated: "[<language>] ".
+            // The messages of a chat, newest first (ties by message id), now marked retrieved; translate=true marks each
+            // text as translated: "[<language>] ".
             app.MapGet("/api-rest/chat/{chatId}", (HttpContext context, string chatId, bool? translate) => AccountRoutes.WithUser(s, context, user =>
             {
                 var chat = s.Chats.FirstOrDefault(c => c.ChatId == chatId && c.User == user);
@@ -71,7 +72,10 @@ namespace ApiServer
                     return Reply.Error(Reply.NotFound, "Unknown chat");
                 var language = context.Request.Headers["language"].ToString();
                 var to = translate == true ? string.IsNullOrEmpty(language) ? "en" : language : null;
-                return Reply.Data(new JsonArray(chat.Messages.OrderByDescending(m => m.Timestamp).Select(m => (JsonNode)Render.Message(m, to)).ToArray()));
+                foreach (var message in chat.Messages.Where(m => m.RetrieveTs == 0))
+                    message.RetrieveTs = ApiState.Now;
+                return Reply.Data(new JsonArray(chat.Messages.OrderByDescending(m => m.Timestamp).ThenByDescending(m => m.MessageId)
+                    .Select(m => (JsonNode)Render.Message(m, to)).ToArray()));
             }));
         }
     }

@@ -115,14 +115,15 @@ namespace ApiServer
             };
         }
 
-        /// <summary>A chat message; chat times are in milliseconds.</summary>
+        /// <summary>A chat message; chat times are in milliseconds, retrieveTs in seconds (the app reads it as an int).</summary>
         public static JsonObject Message(MessageRec m, string translateTo) => new JsonObject
         {
             ["messageId"] = m.MessageId,
             ["timestamp"] = m.Timestamp * 1000,
             ["sender"] = m.Sender,
             ["subscriptionName"] = m.SubscriptionName,
-            ["contentMessage"] = translateTo == null ? m.Content : "[" + translateTo + "] " + m.Content
+            ["contentMessage"] = translateTo == null ? m.Content : "[" + translateTo + "] " + m.Content,
+            ["retrieveTs"] = m.RetrieveTs
         };
 
         public static JsonObject Chat(ApiState s, ChatRec chat)

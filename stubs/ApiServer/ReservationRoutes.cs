@@ -53,14 +53,16 @@ namespace ApiServer
                     var serviceType = Str(body["serviceType"]);
                     if (!TryTime(body["startReservation"], out var start))
                         return Reply.Error(Reply.BadRequest, "No start time");
-                    var length = ApiState.Objects(location["serviceTypes"]).FirstOrDefault(t => Str(t["serviceType"]) == serviceType)?["reservationTimeSlotLength"]?.GetValue<int>() ?? 3600;
-                    var end = start + length;
+                    var length = ApiState.Objects(location["serviceTypes"]).FirstOrDefault(t => Str(t["serviceType"]) == serviceType)?["reservationTimeSlotLength"]?.GetValue<int>();
+                    if (length == null)
+                        return Reply.Error(Reply.BadRequest, "This service has no time slots");
+                    var end = start + length.Value;
                     if (SlotReservations(s, locationId, serviceType).Count(r => r.Start < end && r.End > start) >= Capacity(s, location, serviceType))
                         return Reply.Error(Reply.NotAvailable, "This time slot is taken");
                     var reservation = new ReservationRec
                     {
                         ReservationId = s.NextNumber(), User = user, LocationId = locationId, ServiceType = serviceType, Start = start, End = end,
-                        Request = body, CostCents = s.Costs(location, serviceType, length / 3600.0, 0, 0, true)["costsCents"].GetValue<int>()
+                        Request = body, CostCents = s.Costs(location, serviceType, length.Value / 3600.0, 0, 0, true)["costsCents"].GetValue<int>()
                     };
                     s.Reservations.Add(reservation);
                     return Reply.Data(new JsonObject

@@ -61,7 +61,7 @@ namespace Selnoren.Tests
             Assert.Contains("[map] 53.175,5.412 Harbour Noordkaap", app.Output);
             Assert.Contains("[phone] +31 517 000 000", app.Output);
             Assert.Contains("[email] to=harbour@noordkaap.example", app.Output);
-            Assert.Contains("[browser] noordkaap.example", app.Output);
+            Assert.Contains("[browser] https://noordkaap.example/", app.Output);
             await app.Run(map.GoFullscreenPhotoCommand, map.PhotoModels[0]);
             await app.Run(map.OpenMapPhotoCommand);
             Assert.True(map.PhotoViewerVisible && map.MapPhotoViewerVisible);
@@ -134,7 +134,8 @@ namespace Selnoren.Tests
             Assert.Equal("A-E2", power.Transactions.Single().ConnectorId);
             Assert.Equal(ServiceStatus.InActive, startStop.ServiceModels.Single(x => x.ServiceObject.ServiceTypeEnum == EServiceType.WATER).Status);
 
-            await app.Do(() => { lock (app.Server.State.Gate) app.Server.State.Finish(app.Server.State.Sessions.Single(x => x.Active), ApiState.Now, Names.SessionCompleted); });
+            // Ended ten minutes ago, so no longer in the active list.
+            await app.Do(() => { lock (app.Server.State.Gate) app.Server.State.Finish(app.Server.State.Sessions.Single(x => x.Active), ApiState.Now - 600, Names.SessionCompleted); });
             await app.Run(startStop.RefreshCommand);
             var overlay = Assert.IsType<StartStopSelectLocationOverlay>(app.Presenter.Overlay);
             await app.Run(overlay.Command);
@@ -444,7 +445,7 @@ namespace Selnoren.Tests
         }
 
         [Fact]
-        public async Task ReviewPromptIsArmedAtLogInAndPointedAtTheStartedConnector()
+        public async Task ReviewPromptShowsOnceTheStartedSessionHasEnded()
         {
             await using var app = await AppSession.StartAsync();
             await app.LogInAsync();
@@ -454,8 +455,19 @@ namespace Selnoren.Tests
             await app.Run(list.ShowDetailCommand, list.Sections.Last().Items.Cast<ConnectorModel>().First());
             app.Answer("1");
             await app.Run(app.TopAs<ConnectorDetailViewModel>().StartCommand);
-            Assert.IsType<StartStopViewModel>(app.Top);
+            var startStop = app.TopAs<StartStopViewModel>();
             Assert.Equal("A-E1", await storage.GetSecureAsync<string>(Keys.ConnectorForReview));
+
+            list = await ConnectorsAsync(app, EServiceType.ELECTRICITY);
+            await app.Run(list.ShowDetailCommand, list.Sections.First().Items.Cast<ConnectorModel>().Single());
+            app.Answer("1");
+            await app.Run(app.TopAs<TransactionDetailViewModel>().TerminateOrCancelServiceCommand);
+            // The ended session stays in the active list for a while, so the tab's refresh finds it.
+            app.Answer("Yes".Localize());
+            await TabAsync<StartStopViewModel>(app);
+            Assert.Contains("ReviewPopupDescription".Localize(), app.Output);
+            Assert.Equal("POSITIVE", app.Server.State.FindUser("demo").ReviewAnswer);
+            Assert.Contains("[review] ", app.Output);
         }
     }
 }

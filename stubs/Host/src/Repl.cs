@@ -48,6 +48,7 @@ namespace Selnoren.Host
             ["SmsValidationViewModel.SendSmsCommand"] = "IsSendEnabled",
             ["SmsValidationViewModel.VerifyCommand"] = "IsValidationEnabled",
             ["LocationMapViewModel.BookingCommand"] = "BookingButtonVisible",
+            ["ConnectorListViewModel.MakeReservationCommand"] = "MakeReservationVisible",
         };
 
         /// <summary>Reads and runs lines until "quit" or the end of the input.</summary>

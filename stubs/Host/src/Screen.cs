@@ -176,7 +176,9 @@ namespace Selnoren.Host
             }
             if (items.Count > MaxItems)
             {
-                HostDevice.WriteLine($"{indent}  ... {items.Count - MaxItems} more");
+                // Not printed, but numbered all the same, so that each can be tapped.
+                Items.AddRange(items.Skip(MaxItems));
+                HostDevice.WriteLine($"{indent}  ... {items.Count - MaxItems} more (#{Items.Count - items.Count + MaxItems + 1}-#{Items.Count})");
             }
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Essentials (plain device stand-in): prints the page the phone's browser would open.
+// Stand-in for Xamarin.Essentials (plain device stand-in): prints the page the phone's browser would open. As the real
+// one, the string is made a Uri first, so a value that is no absolute address throws.
 using System;
 using System.Threading.Tasks;
 
@@ -8,7 +9,7 @@ namespace Xamarin.Essentials
     {
         public static Task OpenAsync(string uri)
         {
-            Console.Out.WriteLine($"[browser] {uri}");
+            Console.Out.WriteLine($"[browser] {new Uri(uri).AbsoluteUri}");
             return Task.CompletedTask;
         }
     }
