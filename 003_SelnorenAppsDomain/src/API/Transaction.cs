@@ -89,9 +89,12 @@ namespace Selnoren.Apps.Domain.API
         public string ExpiresInFormat()
         {
             if(ExpiresIn.HasValue == false) return string.Empty;
-            // The h format shows only the hours part of the TimeSpan, so days are dropped: 1 day 3
-            // h reads as 3:00:00. Negative spans also print without a sign.
-            return ExpiresIn.Value.ToString(@"h\:mm\:ss");
+            // Whole days are folded into the hours (1 day 3 h reads as 27:00:00), and negative
+            // spans are prefixed with a minus sign.
+            var remaining = ExpiresIn.Value;
+            var sign = remaining < TimeSpan.Zero ? "-" : string.Empty;
+            remaining = remaining.Duration();
+            return sign + (long)remaining.TotalHours + remaining.ToString(@"\:mm\:ss");
         }
 
         /// <summary>
