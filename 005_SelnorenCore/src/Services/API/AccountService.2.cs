@@ -219,7 +219,7 @@ namespace Selnoren.Core.Services.API
                 // Any exception here, for example a null Email hitting Regex, is reported as an
                 // invalid email format. Genuine RegistrationExeption errors are rethrown
                 // unchanged.
-                if(!(System.Text.RegularExpressions.Regex.Match(registerModel.Email, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success))
+                if(!(System.Text.RegularExpressions.Regex.Match(registerModel.Email, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success))
                 {
                     throw new RegistrationExeption(ExceptionCodeRegister.EmailAdressInvalidFormat);
                 }
