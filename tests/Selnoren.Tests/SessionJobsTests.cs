@@ -77,7 +77,9 @@ namespace Selnoren.Tests
             await app.Run(map.OpenCloseFilterCommand);
             await app.Run(map.ResetCommand, FilterTypeView.Facilities);
             await app.Run(map.TerrainFilterSelectedCommand, map.TerrainFilterModels.First(f => f.FilterOptions == FilterOptions.TerrainGrass));
+            await app.Do(() => map.MaxCamperLength = "7.5"); // not a whole number: no length limit
             await app.Run(map.OpenCloseFilterCommand);
+            Assert.DoesNotContain("[error]", app.Output);
             Assert.Equal(new[] { "CAMP-1" }, map.Locations.Select(l => l.ExternalId));
 
             await app.Run(map.GoLocationDetailCommand, map.Locations.Single());

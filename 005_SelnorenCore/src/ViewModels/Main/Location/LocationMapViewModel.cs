@@ -151,10 +151,10 @@ namespace Selnoren.Core.ViewModels.Main.Location
             set
             {
                 _maxNumberPlaces = value;
-                // The text must be digits, because int.Parse throws on anything else. Empty or
-                // null text clears the limit. This writes straight into the query filter, so it
+                // Text that is not a whole number, including empty or null text, clears the
+                // limit. This writes straight into the query filter, so it
                 // needs _filteredGpsLocation to be non-null.
-                _filteredGpsLocation.MaxPlaces = !string.IsNullOrEmpty(value) ? int.Parse(value) : (int?)null;
+                _filteredGpsLocation.MaxPlaces = int.TryParse(value, out var places) ? places : (int?)null;
                 RaisePropertyChanged(nameof(MaxNumberPlaces));
             }
         }
@@ -166,9 +166,9 @@ namespace Selnoren.Core.ViewModels.Main.Location
             set
             {
                 _maxCamperLength = value;
-                // This is the same rule as MaxNumberPlaces: the text must be digits, and empty or
-                // null text clears the length limit in the query.
-                _filteredGpsLocation.MaxLength = !string.IsNullOrEmpty(value) ? int.Parse(value) : (int?)null;
+                // This is the same rule as MaxNumberPlaces: text that is not a whole number,
+                // including empty or null text, clears the length limit in the query.
+                _filteredGpsLocation.MaxLength = int.TryParse(value, out var length) ? length : (int?)null;
                 RaisePropertyChanged(nameof(MaxCamperLength));
             }
         }
@@ -851,7 +851,7 @@ namespace Selnoren.Core.ViewModels.Main.Location
                     // ignored
                 }
                 // The row shows the shortened host, but GoLocationWebCommand opens the full
-                // Website value as stored.
+                // Website value, with the same scheme added when it is missing.
                 infoRowModels.Add(new LocationDetailContactInformationRowModel(_imageService.LocationDetailWebsite, text, GoLocationWebCommand){IsWebsite = true});
             }
             var sections = new List<Section>
@@ -1244,7 +1244,12 @@ namespace Selnoren.Core.ViewModels.Main.Location
                     {
                         // The call is not awaited, so failures inside the browser task do not
                         // reach this catch.
-                        Browser.OpenAsync(LocationDetail.Website);
+                        var url = LocationDetail.Website;
+                        if (!url.StartsWith(@"http://") && !url.StartsWith(@"https://"))
+                        {
+                            url = $"https://{url}";
+                        }
+                        Browser.OpenAsync(url);
                         NeedsRefresh = false;
                     }
                     catch (Exception ex)
@@ -1878,9 +1883,9 @@ namespace Selnoren.Core.ViewModels.Main.Location
                     {
                         if (connectors.Count() == 1)
                         {
-                            if (_transactions.Any(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum))
+                            if (_transactions.Any(x => x.LocationId == _currentLocation.ExternalId && x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum))
                             {
-                                await this.NavigateAsync<TransactionDetailViewModel, Apps.Domain.API.Transaction>(_transactions.First(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum));
+                                await this.NavigateAsync<TransactionDetailViewModel, Apps.Domain.API.Transaction>(_transactions.First(x => x.LocationId == _currentLocation.ExternalId && x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum));
                             }
                             else
                             {
@@ -1894,9 +1899,9 @@ namespace Selnoren.Core.ViewModels.Main.Location
                     }
                     else
                     {
-                        if (_transactions.Any(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum))
+                        if (_transactions.Any(x => x.LocationId == _currentLocation.ExternalId && x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum))
                         {
-                            await this.NavigateAsync<TransactionDetailViewModel, Apps.Domain.API.Transaction>(_transactions.FirstOrDefault(x => x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum));
+                            await this.NavigateAsync<TransactionDetailViewModel, Apps.Domain.API.Transaction>(_transactions.FirstOrDefault(x => x.LocationId == _currentLocation.ExternalId && x.ServiceObject.ServiceTypeEnum == s.ServiceObject.ServiceTypeEnum));
                         }
                         else
                         {
