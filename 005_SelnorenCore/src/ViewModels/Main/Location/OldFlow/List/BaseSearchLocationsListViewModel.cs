@@ -93,7 +93,7 @@ namespace Selnoren.Core.ViewModels.Main.Location.OldFlow.List
                 return;
             }
 
-            Locations = _allLocations
+            Locations = _allLocations?
                 .Where(item =>
                     item.Name.ToLower().Contains(searchTerm.ToLower()))
                 .ToList();
