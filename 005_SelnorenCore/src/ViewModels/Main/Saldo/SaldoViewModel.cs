@@ -48,7 +48,7 @@ namespace Selnoren.Core.ViewModels.Main.Saldo
                 _currencyLabel = platform.CurrenciesLabelDetails.FirstOrDefault(x => x.Currency.Equals(account.Currency, StringComparison.OrdinalIgnoreCase));
                 // The top-up amount starts at the minimum and is held in currency units. For
                 // example, 500 cents becomes 5.00.
-                Saldo = (_currencyLabel.MinimumPrepaidAddCents / 100.0);
+                Saldo = ((_currencyLabel?.MinimumPrepaidAddCents ?? 0) / 100.0);
 
                 await GetSaldoAsync();
             }, HandleExceptionAsync);
@@ -209,7 +209,7 @@ namespace Selnoren.Core.ViewModels.Main.Saldo
                     // The step down applies only if the result stays at or above the minimum. An
                     // increment of 0 disables stepping. For example, with a minimum of 500 and an
                     // increment of 250, 7.50 goes to 5.00 and then stays there.
-                    if (_currencyLabel.IncrementalPrepaidAddCents > 0 && ((Saldo - (_currencyLabel.IncrementalPrepaidAddCents / 100.0)) >= (_currencyLabel.MinimumPrepaidAddCents / 100.0)))
+                    if (_currencyLabel?.IncrementalPrepaidAddCents > 0 && ((Saldo - (_currencyLabel.IncrementalPrepaidAddCents / 100.0)) >= (_currencyLabel.MinimumPrepaidAddCents / 100.0)))
                     {
                         Saldo -= (_currencyLabel.IncrementalPrepaidAddCents / 100.0);
                     }
@@ -229,7 +229,7 @@ namespace Selnoren.Core.ViewModels.Main.Saldo
                     // The step up applies only if the result stays at or below the maximum. With a
                     // maximum of 1000 and an increment of 250, 7.50 goes to 10.00 and then stays
                     // there.
-                    if (_currencyLabel.IncrementalPrepaidAddCents > 0 && ((Saldo + (_currencyLabel.IncrementalPrepaidAddCents / 100.0)) <= (_currencyLabel.MaximumPrepaidAddCents / 100.0)))
+                    if (_currencyLabel?.IncrementalPrepaidAddCents > 0 && ((Saldo + (_currencyLabel.IncrementalPrepaidAddCents / 100.0)) <= (_currencyLabel.MaximumPrepaidAddCents / 100.0)))
                     {
                         Saldo += (_currencyLabel.IncrementalPrepaidAddCents / 100.0);
                     }
@@ -251,7 +251,7 @@ namespace Selnoren.Core.ViewModels.Main.Saldo
                     var account = await LocalStorage.GetSavedAccountAsync();
                     // The amount is sent in cents as an invariant-culture string, so 12.50 is sent
                     // as "1250".
-                    _webBrowserTask.ShowWebPage(AppSettings.GetTopupUrl(account.ApiToken, (Saldo * 100).ToString(CultureInfo.InvariantCulture)));
+                    _webBrowserTask.ShowWebPage(AppSettings.GetTopupUrl(account.ApiToken, Math.Round(Saldo * 100).ToString(CultureInfo.InvariantCulture)));
                 });
             }
         }
