@@ -280,6 +280,9 @@ namespace Selnoren.Tests
             // A general chat (no topic, no session) from the balance tab, then the overview lists both kinds.
             await app.Run((await ShowTab<SaldoViewModel>(app)).StartChatCommmand);
             chat = app.TopAs<ChatViewModel>();
+            await app.Run(chat.MagnifyCommand); // before any message
+            Assert.True(chat.MagnifyActive);
+            Assert.DoesNotContain("[error]", app.Output);
             await app.Do(() => chat.Message = "Question about my balance");
             await app.Run(chat.StartChatCommand);
             Assert.Null(chats.Last().Topic);

@@ -263,7 +263,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
             MagnifyActive = !MagnifyActive;
             // The sections are rebuilt because ToSections copies MagnifyActive onto every row and
             // sets the section Data value (15 when enlarged, 10 otherwise).
-            Sections = ToSections(_apiMessageObjects);
+            Sections = ToSections(_apiMessageObjects ?? new List<ApiMessageObjectModel>());
         });
 
         public bool MagnifyActive
