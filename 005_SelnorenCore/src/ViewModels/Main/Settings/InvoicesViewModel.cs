@@ -54,6 +54,8 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                 FilterType = FilterType.NotPaid,
                 ClickCommand = FilterCommand
             };
+
+            _currentFilterTypeButton = AllFilterTypeModel;
         }
 
         public override async Task Initialize()
@@ -98,9 +100,11 @@ namespace Selnoren.Core.ViewModels.Main.Settings
                     $@"{"NotPaid".Localize()}  {_allInvoices.Count(x =>
                         FilterState(x.InvoiceObject, FilterType.NotPaid))}";
 
-                // Every reload returns to the "All" filter, but IsSelected on the button that was
-                // current before is left as it was.
+                // Every reload returns to the "All" filter, and IsSelected is cleared on the button
+                // that was current before.
+                _currentFilterTypeButton.IsSelected = false;
                 _currentFilterTypeButton = AllFilterTypeModel;
+                _currentFilterTypeButton.IsSelected = true;
                 
                 RaisePropertyChanged("AllFilterTypeModel");
                 RaisePropertyChanged("PaidFilterTypeModel");
@@ -172,8 +176,7 @@ namespace Selnoren.Core.ViewModels.Main.Settings
         /// </summary>
         private void Search()
         {
-            // With no invoices loaded the shown list is left unchanged, which also keeps
-            // _currentFilterTypeButton from being read before ViewAppearing sets it.
+            // With no invoices loaded the shown list is left unchanged.
             if (_allInvoices == null || !_allInvoices.Any())
                 return;
 
