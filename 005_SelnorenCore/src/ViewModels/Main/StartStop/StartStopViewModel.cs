@@ -44,6 +44,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
         private List<Transaction> _transactions = new List<Transaction>();
         private SplitLocation _currentLocation;
         private bool _knownCommunicationIssueShowed;
+        private bool _isViewVisible;
 
         #region Constructor and lifecycle methods
 
@@ -99,6 +100,7 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
         {
             base.ViewAppeared();
 
+            _isViewVisible = true;
             RefreshCommand?.Execute();
             // Reset after starting the refresh, so a dialog is offered once per appearance of the
             // view.
@@ -108,6 +110,8 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
         public override void ViewDisappeared()
         {
             base.ViewDisappeared();
+
+            _isViewVisible = false;
 
             // Timers stop while hidden so no API polling runs off screen. ViewAppeared restarts
             // them through RefreshCommand.
@@ -297,8 +301,11 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 }
             }, ex => HandleExceptionAsync(ex), async () =>
                 {
-                    _apiRefreshTimer?.Start();
-                    _serviceModelRefreshTimer?.Start();
+                    if (_isViewVisible)
+                    {
+                        _apiRefreshTimer?.Start();
+                        _serviceModelRefreshTimer?.Start();
+                    }
 
                     try
                     {
