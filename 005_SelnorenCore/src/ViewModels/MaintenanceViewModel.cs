@@ -60,7 +60,8 @@ namespace Selnoren.Core.ViewModels
                     return;
                 }
 
-                MaintenanceResponse = response;
+                if (response != null)
+                    MaintenanceResponse = response;
             }
             catch (Exception e)
             {
@@ -84,8 +85,6 @@ namespace Selnoren.Core.ViewModels
         public override async void ViewAppearing()
         {
             base.ViewAppearing();
-            // Checks right away on appearing, without waiting a full minute for the timer.
-            await GetStatus();
             // The old timer is stopped before a new one is made so only one keeps polling.
             _timer?.Stop();
             _timer = new Timer(60*1000);
@@ -94,6 +93,8 @@ namespace Selnoren.Core.ViewModels
                 await GetStatus();
             };
             _timer.Start();
+            // Checks right away on appearing, without waiting a full minute for the timer.
+            await GetStatus();
         }
 
         public override string GetTitle()
