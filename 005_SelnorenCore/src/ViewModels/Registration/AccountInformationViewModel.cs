@@ -187,6 +187,7 @@ namespace Selnoren.Core.ViewModels.Registration
         private bool _termsAccepted;
         private bool _nextEnabled;
         private bool _showCurrency;
+        private IDictionary<string, string> _restoredData;
 
         #endregion
 
@@ -442,19 +443,15 @@ namespace Selnoren.Core.ViewModels.Registration
         {
             base.ReloadFromBundle(state);
             // Prepare runs first so _registrationData is restored before the field values. The
-            // ValidatableObject fields must already exist, from Initialize, or the assignments
-            // below dereference null.
+            // field values are kept and applied at the end of Initialize, once the
+            // ValidatableObject fields exist.
             Prepare(JsonConvert.DeserializeObject<Apps.Domain.API.Register>(state.Data["parameter"]));
             // bool.Parse pairs with bool.ToString above ("True"/"False").
             TermsAccepted = bool.Parse(state.Data["TermsAccepted"]);
             // Restores NextEnabled from TermsAccepted, because Prepare just reset it to false and
             // CheckCommand relies on the two flags matching.
             NextEnabled = TermsAccepted;
-            Currency.Value = state.Data["Currency"];
-            Password.Value = state.Data["password"];
-            RepeatPassword.Value = state.Data["repeatpassword"];
-            Email.Value = state.Data["email"];
-            RepeatEmail.Value = state.Data["repeatemail"];
+            _restoredData = state.Data;
         }
 
         /// <inheritdoc/>
@@ -556,6 +553,16 @@ namespace Selnoren.Core.ViewModels.Registration
                     },
                 }
             };
+
+            if (_restoredData != null)
+            {
+                Currency.Value = _restoredData["Currency"];
+                Password.Value = _restoredData["password"];
+                RepeatPassword.Value = _restoredData["repeatpassword"];
+                Email.Value = _restoredData["email"];
+                RepeatEmail.Value = _restoredData["repeatemail"];
+                _restoredData = null;
+            }
         }
 
         #region Commands
