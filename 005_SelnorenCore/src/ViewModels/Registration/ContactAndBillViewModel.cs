@@ -28,8 +28,8 @@ namespace Selnoren.Core.ViewModels.Registration
         ValidatableObject<string> _address2 = new ValidatableObject<string>();
         ValidatableObject<string> _city = new ValidatableObject<string>();
         ValidatableObject<string> _zipCode = new ValidatableObject<string>();
-        ValidatableObject<Country> _country;
-        ValidatableObject<Salutation> _salutation;
+        ValidatableObject<Country> _country = new ValidatableObject<Country>();
+        ValidatableObject<Salutation> _salutation = new ValidatableObject<Salutation>();
         ValidatableObject<string> _iban = new ValidatableObject<string>();
         ValidatableObject<string> _bic = new ValidatableObject<string>();
 
@@ -353,6 +353,7 @@ namespace Selnoren.Core.ViewModels.Registration
 
             Country = new ValidatableObject<Country>
             {
+                Value = _country.Value,
                 Validations =
                 {
                     new IsNotNullOrEmptyRule<Country>
@@ -364,6 +365,7 @@ namespace Selnoren.Core.ViewModels.Registration
 
             Salutation = new ValidatableObject<Salutation>
             {
+                Value = _salutation.Value,
                 Validations =
                 {
                     new IsNotNullOrEmptyRule<Salutation>
@@ -461,8 +463,11 @@ namespace Selnoren.Core.ViewModels.Registration
                 return;
 
             // Everything starts hidden until Initialize's background task reveals the options the
-            // platform allows. A restored screen keeps its saved flags instead.
-            IsPrepaidHidden = IsDirectDebitHidden = IsPostPaidHidden = IsBicHidden = IsIbanHidden = true;
+            // platform allows, unless it has already done so. A restored screen keeps its saved flags instead.
+            IsBicHidden = true;
+            IsIbanHidden = !IsDirectDebitSelected;
+            if (_platform == null)
+                IsPrepaidHidden = IsDirectDebitHidden = IsPostPaidHidden = true;
             // Spacing above the Next button, read by the view's layout.
             HTopConstantNxtButton = 20;
         }
@@ -576,8 +581,9 @@ namespace Selnoren.Core.ViewModels.Registration
             _registrationData.ZipCode = ZipCode.Value;
             _registrationData.City = City.Value;
             _registrationData.Country = Country.Value.CountryCode;
-            // The platform must have loaded by now. The terms version is copied from it.
-            _registrationData.TcVersion = _platform.TcVersion;
+            // The terms version is copied from the platform once it has loaded.
+            if (_platform != null)
+                _registrationData.TcVersion = _platform.TcVersion;
 
             // Direct debit keeps the bank details and sets AutoCollection. Prepaid and invoice
             // clear both bank fields. Invoice is recorded as Prepaid = false, and AutoCollection
