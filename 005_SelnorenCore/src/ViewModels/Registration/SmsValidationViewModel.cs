@@ -47,6 +47,7 @@ namespace Selnoren.Core.ViewModels.Registration
         private bool _showContact;
         private bool _isPhoneNumberEnabled;
         private bool _showBot;
+        private IMvxBundle _pendingState;
 
         public SmsValidationViewModel(
             IMvxWebBrowserTask webBrowserTask)
@@ -134,6 +135,11 @@ namespace Selnoren.Core.ViewModels.Registration
             new Validation.Rules.IsNotNullOrEmptyRule<string>()
         }
             };
+
+            if (_pendingState != null)
+            {
+                ReloadFromBundle(_pendingState);
+            }
         }
 
         protected override void SaveStateToBundle(IMvxBundle bundle)
@@ -164,7 +170,19 @@ namespace Selnoren.Core.ViewModels.Registration
         /// </summary>
         protected override void ReloadFromBundle(IMvxBundle state)
         {
-            base.ReloadFromBundle(state);
+            if (_pendingState == null)
+            {
+                base.ReloadFromBundle(state);
+            }
+
+            // The validatable objects are created in Initialize, which runs after this. The state is
+            // kept and applied again once they exist.
+            if (Country == null)
+            {
+                _pendingState = state;
+                return;
+            }
+            _pendingState = null;
 
             // Register is rebuilt from the restored country and phone. The validation code is not
             // put back into it, because VerifyCommand sets it only after a successful check.
