@@ -34,9 +34,9 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                 {
                     foreach (var item in section.Items)
                     {
-                        // A null item stops the whole build early, so later sections are not added
-                        // and no change notification is sent.
-                        if (item == null) return;
+                        // A null item is skipped; the rest of the section and later sections are
+                        // still added.
+                        if (item == null) continue;
 
                         // The cast throws if an item is not an ApiMessageObjectModel.
                         if (((ApiMessageObjectModel)item).OwnMessage)
