@@ -35,9 +35,8 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                 {
                     foreach (var item in section.Items)
                     {
-                        // A null item stops the whole build early, so no change notification is
-                        // sent for this call.
-                        if (item == null) return;
+                        // A null item is skipped and the build carries on.
+                        if (item == null) continue;
 
                         Definitions.Add(new Definition(ViewType.ChatItem, item));
 
