@@ -35,9 +35,8 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                     foreach (var item in section.Items)
                     {
 
-                        // A null item stops the whole build early, so no change notification is
-                        // sent.
-                        if (item == null) return;
+                        // A null item is skipped and the build goes on with the next one.
+                        if (item == null) continue;
                        
 
                         if (item is ConnectorModel connectorRow)
