@@ -38,9 +38,8 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                     {
                         if (item == null)
                         {
-                            // A null item ends the whole rebuild at once, and NotifyDataSetChanged
-                            // is not reached.
-                            return;
+                            // A null item is skipped and the rebuild goes on with the next one.
+                            continue;
                         }
                         if (item is HistoryModel historyModelItem)
                         {
