@@ -33,9 +33,8 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                 {
                     foreach (var item in section.Items)
                     {
-                        // A null item stops the whole build early, so no change notification is
-                        // sent.
-                        if (item == null) return;
+                        // A null item is skipped and adds no row.
+                        if (item == null) continue;
 
                         // Items that are not PrepaidModel add no row but can still add a divider.
                         if (item is PrepaidModel history)
