@@ -26,13 +26,12 @@ namespace Selnoren.Droid.Shared.Adapters.Definition.ViewDefinitions
             {
                 _paramName = value;
 
-                // Rows whose identifier is EMAIL get a signed decimal number keyboard; every other
+                // Rows whose identifier is EMAIL get an email address keyboard; every other
                 // identifier gets plain text.
                 if (value == EParameterName.EMAIL)
                 {
-                    _input.InputType = InputTypes.ClassNumber |
-                                       InputTypes.NumberFlagSigned |
-                                       InputTypes.NumberFlagDecimal;
+                    _input.InputType = InputTypes.ClassText |
+                                       InputTypes.TextVariationEmailAddress;
                 }
                 else
                 {
