@@ -49,11 +49,10 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
 
                 foreach (var item in section.Items)
                 {
-                    // A null item stops the build here: the trailing spacer and
-                    // NotifyDataSetChanged are skipped, leaving Definitions partly filled and the
-                    // list not refreshed.
+                    // A null item is skipped; the remaining rows, the trailing spacer and
+                    // NotifyDataSetChanged still follow.
                     if (item == null)
-                        return;
+                        continue;
 
                     switch (item)
                     {
