@@ -56,11 +56,10 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                 {
                     foreach (var row in model.Items)
                     {
-                        // A null row ends the whole rebuild here, so later rows and sections are
-                        // not added.
+                        // A null row is skipped, and later rows and sections are still added.
                         if (row == null)
                         {
-                            return;
+                            continue;
                         }
 
                         // C# takes the first matching case. A case for a derived type has to come
