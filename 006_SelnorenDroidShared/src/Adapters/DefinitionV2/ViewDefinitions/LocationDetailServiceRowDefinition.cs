@@ -4,7 +4,6 @@ using Selnoren.Core.Models.List.Rows;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Syretia.BuildingBlocks.Mobile.Droid.Recyclerview.Adapters.DefinitionMvx;
-using MvvmCross.Platforms.Android.Binding;
 
 namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
 {
@@ -26,7 +25,12 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2.ViewDefinitions
                 set.Bind(tvValue).For(x => x.Text).To(vm => vm.Value);
                 // The row model itself is passed as the command parameter so the shared command
                 // knows which service was tapped.
-                set.Bind(tvValue).For(x => x.BindClick()).To(vm => vm.MoreInfoCommand).CommandParameter(this.DataContext);
+                tvValue.Click += (sender, e) =>
+                {
+                    var row = this.DataContext as LocationDetailServicesRowModel;
+                    if (row?.MoreInfoCommand != null && row.MoreInfoCommand.CanExecute(row))
+                        row.MoreInfoCommand.Execute(row);
+                };
                 set.Apply();
             });
         }
