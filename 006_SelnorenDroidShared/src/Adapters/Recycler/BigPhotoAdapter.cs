@@ -37,8 +37,8 @@ namespace Selnoren.Droid.Shared.Adapters.Recycler
         public override void OnBindViewHolder(RecyclerViewHolder holder, int position)
         {
             // Positions run up to int.MaxValue, so the modulo maps each one back onto a real
-            // photo; with seven photos, position 15 shows photo 1. An empty list would divide by
-            // zero here.
+            // photo; with seven photos, position 15 shows photo 1. An empty list has no pages to
+            // bind.
             var index = position % Items.Count;
 
             var cell = (ViewHolder)holder;
@@ -58,8 +58,8 @@ namespace Selnoren.Droid.Shared.Adapters.Recycler
         public bool IsSingle { get; set; }
 
         /// <summary>
-        /// IsSingle or a one-photo list gives a single page so no wrap-around swiping happens; any
-        /// other count, zero included, reports int.MaxValue.
+        /// IsSingle or a one-photo list gives a single page so no wrap-around swiping happens; an
+        /// empty list gives no pages; any other count reports int.MaxValue.
         /// </summary>
         public override int ItemCount
         {
@@ -67,7 +67,7 @@ namespace Selnoren.Droid.Shared.Adapters.Recycler
             {
                 if (IsSingle) return 1;
 
-                return Items.Count == 1 ? 1 : int.MaxValue;
+                return Items.Count <= 1 ? Items.Count : int.MaxValue;
             }
         }
 
