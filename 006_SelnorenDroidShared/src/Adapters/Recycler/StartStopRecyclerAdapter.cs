@@ -57,7 +57,17 @@ namespace Selnoren.Droid.Shared.Adapters.Recycler
             /// Read by the BorderColor setter, so it must already hold the right value when the
             /// colour is applied.
             /// </summary>
-            public ServiceStatus Status { get; set; }
+            public ServiceStatus Status
+            {
+                get => _status;
+                set
+                {
+                    _status = value;
+                    // Redraw the stroke with the current colour so its width follows the status.
+                    BorderColor = _borderColor;
+                }
+            }
+            private ServiceStatus _status;
             private Color _borderColor { get; set; }
             public Color BorderColor
             {
@@ -101,10 +111,9 @@ namespace Selnoren.Droid.Shared.Adapters.Recycler
                 {
                     var b = this.CreateBindingSet<ViewHolder, ServiceModel>();
                     b.Bind(secondDetail).To(x => x.ProductSecondDetailLabel);
-                    // Status is bound after BorderColor. If only Status changes, the stroke width
-                    // is not redrawn until the colour is set again.
-                    b.Bind(this).For(x => x.BorderColor).To(x => x.BorderColor).WithConversion<MvxNativeColorValueConverter>();
+                    // Status is bound before BorderColor, and a Status change redraws the stroke.
                     b.Bind(this).For(x => x.Status).To(x => x.Status);
+                    b.Bind(this).For(x => x.BorderColor).To(x => x.BorderColor).WithConversion<MvxNativeColorValueConverter>();
                     b.Bind(activated).For(x => x.Text).To(x => x.Activelabel);
                     b.Bind(connectorId).For(x => x.Text).To(x => x.ConnectorIdLabel);
                     b.Bind(image).For(x => x.BindDrawableId()).To(x => x.Image);
