@@ -108,7 +108,7 @@ namespace Selnoren.Droid.Shared
             
             // A different request code for each notification gives each its own pending intent, so
             // the extras of one do not replace another's.
-            var pendingIntent = PendingIntent.GetActivity(this, _count,  intent, PendingIntentFlags.Immutable | PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, _count,  intent, PendingIntentFlags.Immutable | PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
 
             var notificationBuilder = new NotificationCompat.Builder(this, DefaultChannelId)
                 .SetSmallIcon(Resource.Mipmap.ic_launcher)
