@@ -30,8 +30,8 @@ namespace Selnoren.Droid.Shared.Services
         }
 
         /// <summary>
-        /// A null or whitespace event id becomes "unknown". A null parameters dictionary returns
-        /// right after the id is normalised.
+        /// A null or whitespace event id becomes "unknown". A null parameters dictionary logs
+        /// the event without parameters.
         /// </summary>
         public void LogEvent(string eventId, IDictionary<string, string> parameters)
         {
@@ -39,6 +39,7 @@ namespace Selnoren.Droid.Shared.Services
 
             if (parameters == null)
             {
+                FirebaseAnalytics.GetInstance(Platform.CurrentActivity).LogEvent(eventId, null);
                 return;
             }
 
@@ -47,6 +48,8 @@ namespace Selnoren.Droid.Shared.Services
             {
                 bundle.PutString(parameter.Key, parameter.Value);
             }
+
+            FirebaseAnalytics.GetInstance(Platform.CurrentActivity).LogEvent(eventId, bundle);
         }
 
         private string FixEventId(string eventId)

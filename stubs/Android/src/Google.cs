@@ -308,5 +308,6 @@ namespace Firebase.Analytics
     {
         public static FirebaseAnalytics GetInstance(Context context) => null;
         public void SetAnalyticsCollectionEnabled(bool enabled) { }
+        public void LogEvent(string name, Android.OS.Bundle parameters) { }
     }
 }
