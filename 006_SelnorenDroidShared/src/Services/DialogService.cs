@@ -456,6 +456,8 @@ namespace Selnoren.Droid.Shared.Services
         {
             Platform.CurrentActivity?.RunOnUiThread(() =>
             {
+                if (Platform.CurrentActivity.IsActivityDead()) return;
+
                 var dialogBuilder = new AlertDialog.Builder(Platform.CurrentActivity);
                 var dialogView = Platform.CurrentActivity.CreateView(Resource.Layout.dialog_locfilter);
                 dialogBuilder.SetView(dialogView);
@@ -543,7 +545,7 @@ namespace Selnoren.Droid.Shared.Services
             {
                 // A failed request ends silently, and the user sees no review prompt.
                 if (!p0.IsSuccessful) return;
-                var reviewInfo = p0.JavaCast<ReviewInfo>();
+                var reviewInfo = p0.Result.JavaCast<ReviewInfo>();
 
                 _reviewManager?.LaunchReviewFlow(Platform.CurrentActivity, reviewInfo);
             }

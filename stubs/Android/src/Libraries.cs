@@ -147,6 +147,7 @@ namespace Xamarin.Google.Android.Play.Core.Tasks
     public abstract class Task : Java.Lang.Object
     {
         public abstract bool IsSuccessful { get; }
+        public abstract Java.Lang.Object Result { get; }
         public abstract Task AddOnCompleteListener(IOnCompleteListener listener);
     }
 }
