@@ -97,6 +97,7 @@ namespace Selnoren.Droid.Shared.Services
                     return;
                 }
                 NotificationManager.FromContext(CrossCurrentActivity.Current.Activity).CancelAll();
+                _message = null;
                 CrossBadge.Current.ClearBadge();
             }
             catch (Exception)

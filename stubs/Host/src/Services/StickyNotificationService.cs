@@ -22,6 +22,7 @@ namespace Selnoren.Host.Services
 
         public void ClearAll()
         {
+            _message = null;
             HostDevice.WriteLine("[notification] cleared");
         }
     }
