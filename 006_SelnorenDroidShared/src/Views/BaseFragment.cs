@@ -213,7 +213,7 @@ namespace Selnoren.Droid.Shared.Views
         {
             // The item id is used as an index into the view model's menu items, so items are
             // expected to be added with ids matching their position.
-            if (ViewModel.MenuItems != null && ViewModel.MenuItems.Any() && item.ItemId <= ViewModel.MenuItems.Count())
+            if (ViewModel.MenuItems != null && ViewModel.MenuItems.Any() && item.ItemId >= 0 && item.ItemId < ViewModel.MenuItems.Count())
             {
                 ViewModel.MenuItems.ElementAt(item.ItemId).Command?.Execute();
                 return true;
