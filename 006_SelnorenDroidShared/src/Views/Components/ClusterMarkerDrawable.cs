@@ -33,8 +33,8 @@ namespace Selnoren.Droid.Shared.Views.Components
             var withoutArc = (1.0f * _without / _total) * 100 / 100 * 360;
             // 270 is the top in Android's clockwise angles. Services run clockwise from the top,
             // and no-services fill the remaining sweep that ends back at the top.
-            canvas.DrawArc(rectangle, 270, 360 - withoutArc, false, _servicesPaint);
-            canvas.DrawArc(rectangle, 270 - withoutArc, withoutArc, false, _noServicesPaint);
+            canvas.DrawArc(rectangle, 270, 360 - withoutArc, true, _servicesPaint);
+            canvas.DrawArc(rectangle, 270 - withoutArc, withoutArc, true, _noServicesPaint);
             canvas.DrawCircle(canvas.Width / 2, canvas.Height / 2, canvas.Width / 2.3f, _whitePaint);
         }
 
