@@ -286,9 +286,15 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
                 {
                     // The adapter appears to repeat its items so the list can scroll both ways;
                     // starting near int.MaxValue / 2 leaves room on each side, and adding
-                    // SelectedPhotoIndex lands on the chosen photo only when that midpoint is a
-                    // multiple of the photo count. Posting waits until the new items are laid out.
-                    _mvxBigPhoto.ScrollToPosition(int.MaxValue / 2 + ViewModel.SelectedPhotoIndex);
+                    // SelectedPhotoIndex lands on the chosen photo because that midpoint is rounded
+                    // down to a multiple of the photo count. Posting waits until the new items are laid out.
+                    var start = int.MaxValue / 2;
+                    var count = ViewModel.PhotoModels?.Count ?? 0;
+                    if (count > 0)
+                    {
+                        start -= start % count;
+                    }
+                    _mvxBigPhoto.ScrollToPosition(start + ViewModel.SelectedPhotoIndex);
                 });
             }
         }
