@@ -38,7 +38,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.List
             // OneWay because the recycler only forwards taps to the command; nothing flows back to
             // the view model.
             set.Bind(mvxRecycler).For(x => x.ItemClick).To(vm => vm.SelectedCommand).OneWay();
-            set.Bind(mvxRecycler).For(x => x.ItemTemplateId).To(Resource.Layout.item_locationsearch.ToString());
+            mvxRecycler.ItemTemplateId = Resource.Layout.item_locationsearch;
             set.Bind(rvAdapter).For(x => x.ItemsSource).To(vm => vm.Locations);
             set.Apply();
 

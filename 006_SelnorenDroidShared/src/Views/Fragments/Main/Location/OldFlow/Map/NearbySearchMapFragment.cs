@@ -80,11 +80,8 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.Map
                .To(vm => vm.GoSearchLocationCommand)
                .OneWay();
 
-            // ItemTemplateId is bound to a fixed layout id passed as a string, not to a view model
-            // property.
-            set.Bind(mvxRecyclerLocations)
-               .For(x => x.ItemTemplateId)
-               .To(Resource.Layout.item_locationsearch.ToString());
+            // ItemTemplateId is set to a fixed layout id, not bound to a view model property.
+            mvxRecyclerLocations.ItemTemplateId = Resource.Layout.item_locationsearch;
 
             set.Bind(adapter)
                 .For(x => x.ItemsSource)

@@ -50,9 +50,9 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.Map
 
             //Bind the search list
             set.Bind(mvxRecycler).For(x => x.ItemClick).To(vm => vm.ListItemSelectedCommand).OneWay();
-            // The template id is bound as a fixed string, not a view model property, so every row
-            // uses the same location search layout.
-            set.Bind(mvxRecycler).For(x => x.ItemTemplateId).To(Resource.Layout.item_locationsearch.ToString());
+            // The template id is a fixed layout id, not a view model property, so every row uses
+            // the same location search layout.
+            mvxRecycler.ItemTemplateId = Resource.Layout.item_locationsearch;
             set.Bind(rvAdapter).For(x => x.ItemsSource).To(vm => vm.SearchItems);
             set.Apply();
         }
