@@ -375,6 +375,7 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
+            _mapView?.OnDestroy();
             _mapView = view.FindViewById<MapView>(Resource.Id.mapView);
             // MapView needs its lifecycle calls forwarded: OnCreate here, then OnResume, OnPause,
             // OnDestroy and OnLowMemory below.

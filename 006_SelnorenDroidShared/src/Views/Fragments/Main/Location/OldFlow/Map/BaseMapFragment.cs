@@ -78,6 +78,8 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Location.OldFlow.Map
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
+            MapView?.OnDestroy();
+
             // The layout must contain a MapView with this id, or the lifecycle forwarding below
             // fails on null.
             MapView = view.FindViewById<MapView>(Resource.Id.mv_map);
