@@ -223,6 +223,7 @@ namespace Android.Util
     public static class Log
     {
         public static int Debug(string tag, string msg) => 0;
+        public static int Error(string tag, string msg) => 0;
     }
 }
 

@@ -363,6 +363,14 @@ namespace Android.Widget
     public class HorizontalScrollView : FrameLayout { public HorizontalScrollView(Context context) : base(context) { } }
     public class ProgressBar : View { public ProgressBar(Context context) : base(context) { } }
 
+    public class Toast : Java.Lang.Object
+    {
+        public static Toast MakeText(Context context, string text, ToastLength duration) => null;
+        public virtual void Show() { }
+    }
+
+    public enum ToastLength { Short = 0, Long = 1 }
+
     public class DatePicker : FrameLayout
     {
         public DatePicker(Context context) : base(context) { }

@@ -297,8 +297,8 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Registration
 
 
         /// <summary>
-        /// Async void because it is an event handler; the catch below swallows every failure, so a
-        /// failed check or send leaves the screen unchanged with no message.
+        /// Async void because it is an event handler; the catch below logs every failure and shows
+        /// its message, so a failed check or send does not pass silently.
         /// </summary>
         private async void Btn_send_Click(object? sender, EventArgs e)
         {
@@ -320,8 +320,13 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Registration
                 // listened for only once a text has been asked for.
                 _smsRetrieverClient.StartSmsRetriever();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Android.Util.Log.Error(nameof(SmsValidationFragment), ex.ToString());
+                if (Context != null)
+                {
+                    Toast.MakeText(Context, ex.Message, ToastLength.Long).Show();
+                }
             }
         }
 
