@@ -11,6 +11,7 @@ namespace Selnoren.Droid.Shared.Views.LayoutManagers
     public class SliderLayoutManager : LinearLayoutManager
     {
         RecyclerView recyclerView;
+        readonly LinearSnapHelper snapHelper = new LinearSnapHelper();
         public Action<int> ItemIndexSelected { get; set; }
         public bool canFireSelected = true;
 
@@ -21,9 +22,9 @@ namespace Selnoren.Droid.Shared.Views.LayoutManagers
         public override void OnAttachedToWindow(RecyclerView view) {
             base.OnAttachedToWindow(view);
             recyclerView = view;
-            // The snap helper only exists once attached, so the list snaps only while the manager
-            // is attached to a window.
-            new LinearSnapHelper().AttachToRecyclerView(recyclerView);
+            // The one snap helper is attached here; attaching it again to the same list, when the
+            // list is attached to a window again, does nothing.
+            snapHelper.AttachToRecyclerView(recyclerView);
         }
 
         public override void OnLayoutChildren(RecyclerView.Recycler recycler, RecyclerView.State state)
