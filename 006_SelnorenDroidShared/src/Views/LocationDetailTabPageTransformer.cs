@@ -41,6 +41,11 @@ namespace Selnoren.Droid.Shared.Views
                 var hMeasureSpec = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
                 v.Measure(wMeasureSpec, hMeasureSpec);
                 _viewPager2.Measure(wMeasureSpec, hMeasureSpec);
+                if (_viewPager2.LayoutParameters.Height != v.MeasuredHeight)
+                {
+                    _viewPager2.LayoutParameters.Height = v.MeasuredHeight;
+                    _viewPager2.RequestLayout();
+                }
             }
             catch (System.Exception e)
             {
