@@ -150,9 +150,9 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Helpers
             }
 
             var stateListDrawable = new StateListDrawable();
-            // GetTintDrawable with forceTint mutates and returns the same instance that is also
-            // used as the default state, so all states end up tinted.
-            var focusedDrawable = GetTintDrawable(defaultDrawable, rippleColor, true);
+            // GetTintDrawable with forceTint mutates and returns the instance it is given, so it
+            // gets a copy and the default state keeps its own colours.
+            var focusedDrawable = GetTintDrawable(defaultDrawable?.GetConstantState()?.NewDrawable()?.Mutate() ?? defaultDrawable, rippleColor, true);
 
             stateListDrawable.AddState(new int[] { Android.Resource.Attribute.StatePressed }, focusedDrawable);
             stateListDrawable.AddState(new int[] { Android.Resource.Attribute.StateFocused }, focusedDrawable);
