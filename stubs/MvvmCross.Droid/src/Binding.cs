@@ -190,6 +190,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public virtual object GetRawItem(int position) => null;
         public override void NotifyDataSetChanged() { }
         public virtual void NotifyDataSetChanged(NotifyCollectionChangedEventArgs e) { }
+        protected virtual void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) { }
     }
 
     public class MvxSpinner : Spinner

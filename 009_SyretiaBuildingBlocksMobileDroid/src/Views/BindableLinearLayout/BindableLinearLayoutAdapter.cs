@@ -31,7 +31,14 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BindableLinearLayout
             {
                 _itemsSource = value;
                 InitializeDefinitions();
+                base.ItemsSource = value;
             }
+        }
+
+        protected override void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            InitializeDefinitions();
+            base.OnItemsSourceCollectionChanged(sender, e);
         }
 
         /// <summary>
