@@ -59,6 +59,7 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
             ColorResource = parcel.ReadInt();            
             ViewModelTypeString = parcel.ReadString();
             FragmentTypeString = parcel.ReadString();
+            ReUseViewModelInstance = parcel.ReadInt() != 0;
         }
 
         public Drawable GetDrawable(Context context)
@@ -94,6 +95,7 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
             dest.WriteInt(ColorResource);            
             dest.WriteString(ViewModelTypeString);
             dest.WriteString(FragmentTypeString);
+            dest.WriteInt(ReUseViewModelInstance ? 1 : 0);
         }
 
         /// <summary>
