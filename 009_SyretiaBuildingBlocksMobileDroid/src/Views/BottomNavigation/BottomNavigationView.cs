@@ -180,7 +180,8 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
 
             _activeTextSize = Context.GetDimension(Resource.Dimension.bottomnavigation_text_size_active);
             _inactiveTextSize = Context.GetDimension(Resource.Dimension.bottomnavigation_text_size_inactive);
-            // -1 turns auto-sizing off; CreateItems applies it only when both limits are positive.
+            // -1 turns auto-sizing off; CreateItems applies it only when both limits are positive
+            // and the maximum is larger than the minimum.
             _maxTextSize = _minTextSize = -1;
 
             if (attrs != null)
@@ -196,10 +197,10 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
 
                     _activeTextSize = typedArray.GetDimension(Resource.Styleable.BottomNavigationView_activeTextSize, Context.GetDimension(Resource.Dimension.bottomnavigation_text_size_active));
                     _inactiveTextSize = typedArray.GetDimension(Resource.Styleable.BottomNavigationView_inactiveTextSize, Context.GetDimension(Resource.Dimension.bottomnavigation_text_size_inactive));
-                    // Both limits are read from the active text size attribute, so when that
-                    // attribute is set both are equal and auto-sizing works with one fixed size.
+                    // The maximum is read from the active text size attribute and the minimum
+                    // from the inactive text size attribute.
                     _maxTextSize = typedArray.GetDimension(Resource.Styleable.BottomNavigationView_activeTextSize, -1);
-                    _minTextSize = typedArray.GetDimension(Resource.Styleable.BottomNavigationView_activeTextSize, -1);
+                    _minTextSize = typedArray.GetDimension(Resource.Styleable.BottomNavigationView_inactiveTextSize, -1);
                 }
                 finally
                 {
@@ -252,7 +253,7 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
                     // is shown as it is.
                     text.Text = TabLocalizer != null ? TabLocalizer.Localize(item.Title, i) : item.Title;
 
-                    if (_maxTextSize > 0 && _minTextSize > 0)
+                    if (_maxTextSize > _minTextSize && _minTextSize > 0)
                     {
                         TextViewCompat.SetAutoSizeTextTypeUniformWithConfiguration(text,
                             (int)_minTextSize,
@@ -429,9 +430,8 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.BottomNavigation
                         {
                             notificationLabel.SetVisible(250);
                             
-                            // A text color of zero or less falls back to the default color. Opaque
-                            // ARGB colors are negative as ints, so they also fall back.
-                            var notificationTextColor = notification.TextColor <= 0 ? (int)_notificationTextColor : notification.TextColor;
+                            // A text color of 0 (transparent) means the default color is used.
+                            var notificationTextColor = notification.TextColor == 0 ? (int)_notificationTextColor : notification.TextColor;
                             // A background of 0 (transparent) means the default color is used.
                             var notificationBackgroundColor = notification.BackgroundColor == 0 ? (int)_notificationBackgroundColor : notification.BackgroundColor;
 
