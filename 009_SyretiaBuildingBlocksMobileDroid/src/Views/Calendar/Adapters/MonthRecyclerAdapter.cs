@@ -291,7 +291,8 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar.Adapters
                         var rangeSelectionMode = (SelectionModeRange) _configuration.SelectionMode;
 
                         //Continue only if selected day isn't disabled
-                        if ((minDateInt != 0 && selectedDateInt < minDateInt) ||
+                        if (item.IsDisabled ||
+                            (minDateInt != 0 && selectedDateInt < minDateInt) ||
                             (maxDateInt != 0 && selectedDateInt > maxDateInt))
                             return;
 
