@@ -158,11 +158,14 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.PickerView {
                 HandleClick();
             };
             Label.SetCursorVisible(false);
+            Label.Id = View.GenerateViewId();
 
             Image = new AppCompatImageView(Context) {LayoutParameters = new LayoutParams((int) Context.ConvertToPx(30, ComplexUnitType.Dip), (int) Context.ConvertToPx(30, ComplexUnitType.Dip)), Clickable = false};
             Image.SetImageResource(Resource.Drawable.buildingblock_ic_arrow_drop_down_black);
+            Image.Id = View.GenerateViewId();
 
-            ErrorLabel = new AppCompatTextView(Context){TextSize = Context.ConvertToPx(12, ComplexUnitType.Dip), LayoutParameters = new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)};
+            ErrorLabel = new AppCompatTextView(Context){LayoutParameters = new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)};
+            ErrorLabel.SetTextSize(ComplexUnitType.Dip, 12);
             ErrorLabel.SetTextColor(Color.Red);
             
             (Label.LayoutParameters as LayoutParams)?.AddRule(LayoutRules.LeftOf, Image.Id);
