@@ -127,9 +127,11 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.SegmentedControl {
             }
 
             if (_cornerRadius > 0) {
-                // Needs a plain colour background set on the control; any other background type
-                // fails this cast.
-                this.SetRoundedBackground(((ColorDrawable)Background).Color, _cornerRadius);
+                // Only a plain colour background set on the control is rounded; any other
+                // background type is left as it is.
+                if (Background is ColorDrawable colorBackground) {
+                    this.SetRoundedBackground(colorBackground.Color, _cornerRadius);
+                }
             }
 
             // Added before the items container so the indicator is drawn underneath the item text.
@@ -144,9 +146,12 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.SegmentedControl {
             if (items == null || !items.Any())
                 return;
 
-            // Reads the stored field, not the argument, so passing a list other than ItemsSource
-            // builds from ItemsSource.
-            var itemList = _itemsSource.ToList();
+            // Builds from the argument, replacing any item views from an earlier list.
+            _itemViews.Clear();
+            _itemsContainer.RemoveAllViews();
+            _selectedIndex = -1;
+            _indicatorView.Visibility = ViewStates.Gone;
+            var itemList = items.ToList();
             for (var i = 0; i < itemList.Count; i++) {
                 // Weight 1 with zero width gives every item the same share of the container width.
                 var item = new AndroidX.AppCompat.Widget.AppCompatTextView(Context) {
