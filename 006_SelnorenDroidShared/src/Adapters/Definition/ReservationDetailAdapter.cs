@@ -35,8 +35,7 @@ namespace Selnoren.Droid.Shared.Adapters.Definition
                     foreach (var item in section.Items)
                     {
 
-                        // Unlike the other adapters, a null item is skipped here and the build
-                        // goes on.
+                        // As in the other adapters, a null item is skipped and the build goes on.
                         if (item == null) continue;
 
                         // Checks run in order, so a row matching more than one type takes the
