@@ -24,7 +24,7 @@ using Xunit;
 
 namespace Selnoren.Tests
 {
-    /// <summary>Jobs 17-22, 31, 35-38: reservations, history, prepaid, notifications, invoices, chat, feedback.</summary>
+    /// <summary>Reservations, history, prepaid, notifications, invoices, chat, feedback.</summary>
     public class AccountDataJobsTests
     {
         [Fact]

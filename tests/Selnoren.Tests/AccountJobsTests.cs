@@ -29,7 +29,7 @@ using Xunit;
 
 namespace Selnoren.Tests
 {
-    /// <summary>Issue 6: start checks, log in, guest, terms, registration, main tabs, settings and account screens.</summary>
+    /// <summary>Start checks, log in, guest, terms, registration, main tabs, settings and account screens.</summary>
     public class AccountJobsTests : IDisposable
     {
         // Choosing a language sets the process' culture (Plugin.Multilingual); it is put back after each test.
@@ -50,7 +50,7 @@ namespace Selnoren.Tests
 
         private static ILocalStorageService Storage => Mvx.IoCProvider.Resolve<ILocalStorageService>();
 
-        // Job 1: the notification permission is asked when not granted, maintenance holds the start until it ends,
+        // The notification permission is asked when not granted, maintenance holds the start until it ends,
         // and an outdated version asks to update before logging in.
         [Fact]
         public async Task StartChecksPermissionMaintenanceAndVersion()
@@ -77,7 +77,7 @@ namespace Selnoren.Tests
             Assert.NotNull(app.Presenter.Main);
         }
 
-        // Job 2: wrong password refused with the server's text, empty password refused before any request, a good
+        // Wrong password refused with the server's text, empty password refused before any request, a good
         // log-in opens Main, "remember me" logs in again at the next start (and without it the start stays at log-in).
         [Fact]
         public async Task LogInRefusesMistakesAndRemembersTheAccount()
@@ -102,7 +102,7 @@ namespace Selnoren.Tests
             Assert.Equal("demo", (await Storage.GetSavedAccountAsync()).Username);
         }
 
-        // Job 3: a guest reaches Main; screens that need an account show the log-in overlay.
+        // A guest reaches Main; screens that need an account show the log-in overlay.
         [Fact]
         public async Task GuestSeesTheLogInOverlayOnAccountTabs()
         {
@@ -117,7 +117,7 @@ namespace Selnoren.Tests
             Assert.IsType<LoginOverlay>(app.Presenter.Overlay);
         }
 
-        // Job 4 (and 32 as a guest): the chosen language goes into the forgot-password link.
+        // The chosen language goes into the forgot-password link.
         [Fact]
         public async Task ForgotPasswordLinkCarriesTheChosenLanguage()
         {
@@ -135,7 +135,7 @@ namespace Selnoren.Tests
             Assert.Contains("[browser] https://laundry-portal.example/nl/forgot-password", app.Output);
         }
 
-        // Job 5: terms not accepted open the terms screen; Next is enabled only with the box ticked; the accepted
+        // Terms not accepted open the terms screen; Next is enabled only with the box ticked; the accepted
         // answer is saved on the server with its version and the log-in goes on to Main.
         [Fact]
         public async Task TermsAreAcceptedOnTheServer()
@@ -155,7 +155,7 @@ namespace Selnoren.Tests
             Assert.Equal("3", subscription["tcVersion"].ToString());
         }
 
-        // Job 6: SMS code, contact and direct debit, account data (once with the e-mail "a@b"), congratulations,
+        // SMS code, contact and direct debit, account data (once with the e-mail "a@b"), congratulations,
         // then the new account logs in.
         [Fact]
         public async Task RegistrationCreatesAnAccountThatLogsIn()
@@ -211,7 +211,7 @@ namespace Selnoren.Tests
             Assert.Equal("+31611111111", user.Account["phoneNumber"].ToString());
         }
 
-        // Job 7: the tabs in order, Saldo only where the platform allows prepaid, the first tab as the code chooses.
+        // The tabs in order, Saldo only where the platform allows prepaid, the first tab as the code chooses.
         [Fact]
         public async Task MainTabsFollowThePlatformAndTheAccount()
         {
@@ -228,7 +228,7 @@ namespace Selnoren.Tests
             Assert.IsType<LocationMapViewModel>(app.Presenter.SelectedTab);
         }
 
-        // Job 23 and 40: the settings menu opens the information pages; log out drops the saved account and the token.
+        // The settings menu opens the information pages; log out drops the saved account and the token.
         [Fact]
         public async Task SettingsOpensInformationPagesAndLogsOut()
         {
@@ -253,7 +253,7 @@ namespace Selnoren.Tests
             Assert.Empty(app.Server.State.Tokens);
         }
 
-        // Job 24 and 25: the account overview shows the account and the subscription; an administrator edits the
+        // The account overview shows the account and the subscription; an administrator edits the
         // personal details (an empty city is refused before any request).
         [Fact]
         public async Task AccountOverviewAndPersonalDetailsAreSaved()
@@ -281,7 +281,7 @@ namespace Selnoren.Tests
             Assert.Contains("Leeuwarden", overview.Sections.First().Items.OfType<SettingsKeyValueRowModel>().Select(r => r.Value));
         }
 
-        // Job 26: a second number is validated by SMS and saved; a number is deleted, but the last one cannot be.
+        // A second number is validated by SMS and saved; a number is deleted, but the last one cannot be.
         [Fact]
         public async Task SecondPhoneNumberIsValidatedBySms()
         {
@@ -317,7 +317,7 @@ namespace Selnoren.Tests
             Assert.Equal("+31622222222", app.Server.State.Users[0].Subscription["mobile"].AsArray().Single()["mobile"].ToString());
         }
 
-        // Job 27: the current password must match; the new one is used by the next start's log-in.
+        // The current password must match; the new one is used by the next start's log-in.
         [Fact]
         public async Task ChangedPasswordWorksAtTheNextLogIn()
         {
@@ -344,7 +344,7 @@ namespace Selnoren.Tests
             Assert.Equal("harbour2024", (await Storage.GetSavedAccountAsync()).Password);
         }
 
-        // Job 28: new bank details are refused without the direct-debit consent and saved with it.
+        // New bank details are refused without the direct-debit consent and saved with it.
         [Fact]
         public async Task PaymentDetailsNeedTheConsent()
         {
@@ -367,7 +367,7 @@ namespace Selnoren.Tests
             Assert.True(account["automatic_collection"].GetValue<bool>());
         }
 
-        // Job 32: the language chosen is saved on the subscription and sent as the language header, so the
+        // The language chosen is saved on the subscription and sent as the language header, so the
         // server's texts and the web links follow it; the app's own labels follow it too.
         [Fact]
         public async Task LanguageIsSavedAndFollowedByTextsAndLinks()
@@ -391,7 +391,7 @@ namespace Selnoren.Tests
             Assert.Contains("/en/", Mvx.IoCProvider.Resolve<IAppSettings>().PrivacyUrl);
         }
 
-        // Job 33: the analytics answer at the first log-in is stored and read back at the next start; the
+        // The analytics answer at the first log-in is stored and read back at the next start; the
         // account screen's switch changes it.
         [Fact]
         public async Task AnalyticsConsentIsReadBackAtTheNextStart()
@@ -411,7 +411,7 @@ namespace Selnoren.Tests
             Assert.False(account.Sections.Single().Items.OfType<CheckBoxRowModel>().Single().Checked);
         }
 
-        // Job 34: the account is ended on the server and the app is back at log-in, where it is unknown.
+        // The account is ended on the server and the app is back at log-in, where it is unknown.
         [Fact]
         public async Task DeletedAccountIsGoneFromTheServer()
         {

@@ -27,7 +27,7 @@ using Xunit;
 
 namespace Selnoren.Tests
 {
-    /// <summary>Jobs 8–16, 29, 30, 39: locations, the start/stop tab, sessions on connectors, bookings, question defaults.</summary>
+    /// <summary>Locations, the start/stop tab, sessions on connectors, bookings, question defaults.</summary>
     public class SessionJobsTests
     {
         private static async Task<T> TabAsync<T>(AppSession app) where T : class
