@@ -58,27 +58,27 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                             switch (row)
                             {
                                 case KeyValueRowModel data:
-                                    Definitions.Add(new AdapterDefinitionHolder(22, data));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.KeyValue, data));
                                     break;
                                 case ValueRowModel setting:
-                                    Definitions.Add(new AdapterDefinitionHolder(23, setting));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Value, setting));
                                     break;
                                 case DeviderRowModel myItem:
                                     // The divider carries no data, so the holder gets null and
                                     // needs no binding context.
-                                    Definitions.Add(new AdapterDefinitionHolder(21, null));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Divider, null));
                                     break;
                                 case ChatLastMessageHeaderRow chat:
-                                    Definitions.Add(new AdapterDefinitionHolder(24, chat));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.LastMessageHeader, chat));
                                     break;
                                 case LastMessageModel message:
-                                    Definitions.Add(new AdapterDefinitionHolder(25, message));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.LastMessage, message));
                                     break;
                                 case ButtonActionRowModel abm:
-                                    Definitions.Add(new AdapterDefinitionHolder(2, abm));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Button, abm));
                                     break;
                                 case ClickableRowModel cm:
-                                    Definitions.Add(new AdapterDefinitionHolder(26, cm));
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.ClickableRow, cm));
                                     break;
                             }
                         }

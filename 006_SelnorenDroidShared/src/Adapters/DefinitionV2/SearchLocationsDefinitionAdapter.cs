@@ -46,7 +46,7 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
             // The map entry is added only when a source exists, so a null source leaves the list
             // fully empty, with no map. With three locations the list holds four entries and the
             // map sits at position 0.
-            Definitions.Add(new AdapterDefinitionHolder(33, _locationMapViewModel));
+            Definitions.Add(new AdapterDefinitionHolder((int)ViewType.LocationSearchHeader, _locationMapViewModel));
             foreach (var row in ItemsSource)
             {
                 if (row != null)
@@ -56,7 +56,7 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                     {
                         
                          case LocationModel state:
-                             Definitions.Add(new AdapterDefinitionHolder(34, state));
+                             Definitions.Add(new AdapterDefinitionHolder((int)ViewType.LocationSearchItem, state));
                              break;
                        
                        

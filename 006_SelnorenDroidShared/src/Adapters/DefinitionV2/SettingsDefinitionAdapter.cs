@@ -49,7 +49,7 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                 // the previous section directly.
                 if (!String.IsNullOrEmpty(model.Title))
                 {
-                    Definitions.Add(new AdapterDefinitionHolder(7, model));
+                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsHeader, model));
                 }
 
                 if (model.Items is not null)
@@ -68,43 +68,43 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                         switch (row)
                         {
                             case SettingsRowModel data:
-                                Definitions.Add(new AdapterDefinitionHolder(5, data)); 
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsRow, data)); 
                                 break;
                             case SettingsSubscriptionInfoRowModel model2:
-                                Definitions.Add(new AdapterDefinitionHolder(4, model2));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsSubscriptionInfoRow, model2));
                                 break;
                             case InvoiceRowModel model2:
-                                Definitions.Add(new AdapterDefinitionHolder(6, model2));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.InvoiceRow, model2));
                                 break;
                             case CheckBoxRowModel model2:
-                                Definitions.Add(new AdapterDefinitionHolder(8, model2));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.CheckBoxRow, model2));
                                 break;
                             case SpaceRowModel model2:
                                 // Space rows pass a fixed large spacing instead of the row model,
                                 // so any data on SpaceRowModel does not reach the entry.
-                                Definitions.Add(new AdapterDefinitionHolder(9, SpacingHelper.SpacingType.Large));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SpaceRow, SpacingHelper.SpacingType.Large));
                                 break;
                             case BorderButtonActionRowModel model2:
-                                Definitions.Add(new AdapterDefinitionHolder(3, model2));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.BorderButton, model2));
                                 break;
                             case ButtonActionRowModel setting:
-                                Definitions.Add(new AdapterDefinitionHolder(2, setting));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Button, setting));
                                 break;
                             case SettingsKeyValueRowModel stateOff:
-                                Definitions.Add(new AdapterDefinitionHolder(10, stateOff));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsKeyValueRow, stateOff));
                                break;
 
                             case AddPhoneNumberRowModel match:
-                                Definitions.Add(new AdapterDefinitionHolder(11, match));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.AddPhoneNumberRow, match));
                                 break;
                             case PhoneNumberEditRowModel phoneModel:
-                                Definitions.Add(new AdapterDefinitionHolder(13, phoneModel));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.PhoneNumberEditRow, phoneModel));
                                 break;
                             case InputRowModel inputModel:
-                                Definitions.Add(new AdapterDefinitionHolder(12, inputModel));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.InputRow, inputModel));
                                 break;
                             case SettingsEditHeaderRowModel headerModel:
-                                Definitions.Add(new AdapterDefinitionHolder(14, headerModel));
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsEditHeader, headerModel));
                                 break;
                         }
                     }

@@ -44,7 +44,7 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                 if (row != null)
                 {
                     // The raw item is passed through unchanged as the entry's data.
-                    Definitions.Add(new AdapterDefinitionHolder(30, row));
+                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SmallLocationPhoto, row));
                 }
 
             }
