@@ -1,45 +1,58 @@
-using Android.Runtime;
-using Android.Views;
-using AndroidX.RecyclerView.Widget;
-using Selnoren.Core.Contracts.Localization;
-using Selnoren.Core.ViewModels.Main.StartStop;
-using Selnoren.Droid.Shared.Adapters.Definition.StartStop.Connector;
-using Selnoren.Droid.Shared.Views.Fragments.Main.Order;
-using MvvmCross.Binding.BindingContext;
-using MvvmCross.Platforms.Android.Binding;
+using Selnoren.Core.Models.List;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
-using System.Linq;
 
 namespace Selnoren.Droid.Shared.Adapters.Definition
 {
+    /// <summary>
+    /// Builds connector rows under titled headers, with a divider after every item, including the
+    /// last one.
+    /// </summary>
     public class ConnectorListAdapter : DefinitionBaseAdapter
     {
-        public ConnectorListAdapter(IMvxAndroidBindingContext bindingContext)
-            : base(bindingContext)
-        { }
-
-        /// <summary>
-        /// Claims every view type except Definition, so any new section type reaches
-        /// CreateViewTypeHolder and must be handled there.
-        /// </summary>
-        protected override bool IsForViewType(int viewType)
+        public ConnectorListAdapter(IMvxAndroidBindingContext bindingContext) : base(bindingContext)
         {
-            //If you extend this base adapter to support more sections you need to customize IsForViewType and CreateViewTypeHolder
-            return !(viewType == (int)SectionType.Definition);
         }
 
-
-        /// <summary>
-        /// Only Order sections get a holder here; any other claimed view type yields null.
-        /// </summary>
-        protected override AbstractDefinitionSectionHolder CreateViewTypeHolder(int viewType, ViewGroup parent, IMvxAndroidBindingContext bindingContext)
+        protected override void InitializeDefinitions()
         {
-            if (viewType == (int)SectionType.Order)
+            Definitions.Clear();
+
+            if (Sections == null)
             {
-                return new ConnectorListSectionOrderHolder(bindingContext);
+                NotifyDataSetChanged();
+                return;
             }
-            return null;
-        }
 
+            foreach (var section in Sections)
+            {
+                if (!string.IsNullOrEmpty(section.Title))
+                {
+                    Definitions.Add(new Definition(ViewType.Header, section));
+                }
+
+                if (section.Items != null)
+                {
+                    foreach (var item in section.Items)
+                    {
+
+                        // A null item is skipped and the build goes on with the next one.
+                        if (item == null) continue;
+                       
+
+                        if (item is ConnectorModel connectorRow)
+                        {
+                            Definitions.Add(new Definition(ViewType.Connector, connectorRow));
+                        }
+                        
+                        // Added even for items that are not ConnectorModel, which can give
+                        // back-to-back dividers.
+                        Definitions.Add(new Definition(ViewType.Divider, null));
+                    }
+                }
+
+            }
+
+            NotifyDataSetChanged();
+        }
     }
 }
