@@ -33,10 +33,8 @@ namespace Selnoren.Droid.Shared.Adapters
             return view;
         }
 
-        private Spanny GetText(Country item)
+        private Spanny GetText(Country country)
         {
-            var country = item;
-
             var spanny = new Spanny();
 
             // A country code containing a hyphen shows only the phone code, without the name or

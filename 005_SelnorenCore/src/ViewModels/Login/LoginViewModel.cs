@@ -79,9 +79,7 @@ namespace Selnoren.Core.ViewModels.Login
                     return;
                 }
 
-                var r = await _latestVersionService.PackageName.GetAppInfoAsync();
-
-                var latestVersion = r;
+                var latestVersion = await _latestVersionService.PackageName.GetAppInfoAsync();
                 if (_latestVersionService.IsUsingLatestVersionAsync(latestVersion))
                 {
                     await CheckLoginAsync();

@@ -39,14 +39,12 @@ namespace Selnoren.Core.ViewModels.Main.Location.OldFlow.List
             await base.Initialize();
             TaskNotifier = NaltaNotifyTask.Create(async () =>
             {
-                var tmp = await GetDataAsync();
-                var locations = tmp;
-                IEnumerable<LocationModel> allLocations = locations;
+                var locations = await GetDataAsync();
 
                 Locations = locations;
                 // The full list is kept apart from Locations so that a narrowed search can be
                 // widened again without fetching new data.
-                _allLocations = allLocations;
+                _allLocations = locations;
 
             }, HandleExceptionAsync);
         }
