@@ -60,8 +60,8 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                                 case KeyValueRowModel data:
                                     Definitions.Add(new AdapterDefinitionHolder((int)ViewType.KeyValue, data));
                                     break;
-                                case ValueRowModel setting:
-                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Value, setting));
+                                case ValueRowModel value:
+                                    Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Value, value));
                                     break;
                                 case DeviderRowModel myItem:
                                     // The divider carries no data, so the holder gets null and

@@ -87,15 +87,15 @@ namespace Selnoren.Droid.Shared.Adapters.DefinitionV2
                             case BorderButtonActionRowModel model2:
                                 Definitions.Add(new AdapterDefinitionHolder((int)ViewType.BorderButton, model2));
                                 break;
-                            case ButtonActionRowModel setting:
-                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Button, setting));
+                            case ButtonActionRowModel button:
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.Button, button));
                                 break;
-                            case SettingsKeyValueRowModel stateOff:
-                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsKeyValueRow, stateOff));
+                            case SettingsKeyValueRowModel keyValue:
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.SettingsKeyValueRow, keyValue));
                                break;
 
-                            case AddPhoneNumberRowModel match:
-                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.AddPhoneNumberRow, match));
+                            case AddPhoneNumberRowModel addPhoneNumber:
+                                Definitions.Add(new AdapterDefinitionHolder((int)ViewType.AddPhoneNumberRow, addPhoneNumber));
                                 break;
                             case PhoneNumberEditRowModel phoneModel:
                                 Definitions.Add(new AdapterDefinitionHolder((int)ViewType.PhoneNumberEditRow, phoneModel));
