@@ -230,6 +230,13 @@ namespace Selnoren.Tests
             Assert.Equal("EUR 8.75", detail.OutstandingAmount);
             await app.Run(detail.PayCommand);
             Assert.Contains("/invoices/INV-2024-002", app.Output);
+
+            // Back from a paid invoice's detail, the reload shows all invoices with only "All" selected.
+            await app.Do(() => app.Presenter.Back());
+            await app.Run(invoices.FilterCommand, invoices.PaidFilterTypeModel);
+            await app.Run(invoices.InvoiceClickCommand, invoices.Invoices.Single());
+            await app.Do(() => app.Presenter.Back());
+            Assert.Equal((2, true, false), (invoices.Invoices.Count, invoices.AllFilterTypeModel.IsSelected, invoices.PaidFilterTypeModel.IsSelected));
         }
 
         [Fact]
