@@ -272,7 +272,10 @@ namespace Selnoren.Tests
         public async Task StopOrCancelAfterTheConfirmationAndCancelInTheDialogSendsNothing()
         {
             await using var app = await AppSession.StartAsync();
-            var running = app.Server.State.Sessions.Single(x => x.Active);
+            var state = app.Server.State;
+            var running = state.Sessions.Single(x => x.Active);
+            lock (state.Gate)
+                state.Sessions.Add(new SessionRec { SessionId = state.NextId("S-"), User = running.User, Connector = state.Connector("A-W1"), Start = ApiState.Now, State = Names.SessionRunning, Request = new JsonObject() });
             await app.LogInAsync("jan", "jan12345");
             var startStop = app.TopAs<StartStopViewModel>();
             await app.Run(startStop.ConnectorListCommand, startStop.ServiceModels.Single(x => x.ServiceObject.ServiceTypeEnum == EServiceType.ELECTRICITY));
@@ -284,6 +287,8 @@ namespace Selnoren.Tests
             await app.Run(detail.TerminateOrCancelServiceCommand);
             Assert.Equal((false, Names.SessionCompleted), (running.Active, running.State));
             Assert.Empty(Buttons(detail));
+            // The notification counts the account's active sessions, as the start/stop tab does.
+            Assert.EndsWith("(badge 2)", app.Output.Split('\n').Last(x => x.StartsWith("[notification]")).TrimEnd());
 
             var block = Block(app.Server.State, "jan", "A-E1");
             await TabAsync<StartStopViewModel>(app);

@@ -530,8 +530,6 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
             {
                 await _connectorService.StopSessionAsync(_transaction.ConnectorId);
 
-                // The reloaded list is also used to count the sessions for the sticky
-                // notification.
                 var list = await AccountService.GetSubscriptionTransactionsAsync(transactionId: _transaction.SessionId);
 
                 // The entry for the same connector replaces the current transaction; if none
@@ -539,11 +537,13 @@ namespace Selnoren.Core.ViewModels.Main.StartStop
                 _transaction = list.FirstOrDefault(x=>x.ConnectorId == _transaction.ConnectorId) ?? _transaction;
                 CreateTerminatedTransactionSections();
 
-                // Only Android shows the sticky notification, which reflects how many sessions are
-                // in the loaded list. For example, 2 entries give the plural text with the first
-                // entry's location, 1 gives the singular text, and 0 clears it.
+                // Only Android shows the sticky notification, which reflects how many sessions the
+                // account has active, as on the start/stop tab. For example, 2 entries give the
+                // plural text with the first entry's location, 1 gives the singular text, and 0
+                // clears it.
                 if (DeviceInfo.Platform == DevicePlatform.Android)
                 {
+                    list = await AccountService.GetSubscriptionTransactionsAsync(active: true);
                     var stickyNotificationService = Mvx.IoCProvider.Resolve<IStickyNotificationService>();
 
                     if (list.Count > 1)
