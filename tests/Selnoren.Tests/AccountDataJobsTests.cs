@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ApiServer;
@@ -77,10 +79,17 @@ namespace Selnoren.Tests
                 AddReservation(s.State, demo, 2);
             });
             await app.LogInAsync();
-            var history = await ShowTab<HistoryViewModel>(app);
+            // The first page fails: more asked for then adds nothing, and the tab shown again loads it.
+            var history = await OfflineAsync(app, () => ShowTab<HistoryViewModel>(app));
+            Assert.Null(history.Sections);
+            await DoAsync(app, () => history.LoadMoreAsync());
+            await ShowTab<SaldoViewModel>(app);
+            await ShowTab<HistoryViewModel>(app);
             Assert.Equal(new[] { "Active".Localize(), "Reservations".Localize() }, history.Sections.Take(2).Select(x => x.Title));
             Assert.True(history.CanLoadMore);
 
+            // A failed page is asked for again.
+            await OfflineAsync(app, () => DoAsync(app, () => history.LoadMoreAsync()));
             await DoAsync(app, () => history.LoadMoreAsync());
             var past = history.Sections.Skip(2).SelectMany(x => x.Items).Cast<HistoryModel>().ToList();
             Assert.Equal(52, past.Count);
@@ -352,6 +361,26 @@ namespace Selnoren.Tests
             state.Reservations.Add(reservation);
             return reservation;
         }
+
+        /// <summary>Runs the steps with the app pointed at a port that nothing listens on, as with no connection.</summary>
+        private static async Task<T> OfflineAsync<T>(AppSession app, Func<Task<T>> steps)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Environment.SetEnvironmentVariable("SELNOREN_BASE_URL", $"http://127.0.0.1:{port}/");
+            try
+            {
+                return await steps();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SELNOREN_BASE_URL", app.Server.BaseUrl);
+            }
+        }
+
+        private static Task OfflineAsync(AppSession app, Func<Task> steps) => OfflineAsync(app, async () => { await steps(); return true; });
 
         private static async Task DoAsync(AppSession app, Func<Task> action)
         {

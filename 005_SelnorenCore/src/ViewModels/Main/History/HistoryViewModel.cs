@@ -200,8 +200,8 @@ namespace Selnoren.Core.ViewModels.Main.History
 
         private async Task<List<Section>> GetOldSessionsAsync()
         {
-            // The offset is advanced before the fetch: 0, then 50, 100, and so on. It is not
-            // rolled back on failure, so a failed page is skipped on the next call.
+            // The offset is advanced before the fetch: 0, then 50, 100, and so on. It is rolled
+            // back on failure, so the failed page is asked for again on the next call.
             _currentAmount += AmountToRetrieve;
 
             try
@@ -240,6 +240,7 @@ namespace Selnoren.Core.ViewModels.Main.History
             }
             catch (Exception ex)
             {
+                _currentAmount -= AmountToRetrieve;
                 HandleExceptionAsync(ex);
                 return new List<Section>();
             }
@@ -312,6 +313,9 @@ namespace Selnoren.Core.ViewModels.Main.History
                 return;
             }
 
+            // Until Refresh has shown the first page there is nothing to add more to.
+            if (Sections == null)
+                return;
             
             foreach (var section in await GetOldSessionsAsync())
             {
