@@ -95,14 +95,15 @@ namespace Selnoren.Droid.Shared.Views.Components
         }
 
         /// <summary>
-        /// The border is redrawn before base.Enabled changes, so SetActive and SetInactive still
-        /// read the previous Enabled value here.
+        /// base.Enabled changes before the border is redrawn, so SetActive and SetInactive read
+        /// the new value.
         /// </summary>
         public override bool Enabled
         {
             get => base.Enabled;
             set
             {
+                base.Enabled = value;
                 if (value)
                 {
                     if (IsActive)
@@ -118,8 +119,6 @@ namespace Selnoren.Droid.Shared.Views.Components
                 {
                     SetDisabled();
                 }
-
-                base.Enabled = value;
             }
         }
     }

@@ -236,10 +236,13 @@ namespace Syretia.BuildingBlocks.Mobile.Droid.Views.Calendar.Adapters
                         }
                     }
 
-                    // Multiple mode attaches a toggle listener even to disabled days; only
-                    // selected keys change.
+                    // Multiple mode attaches a toggle listener to every day; a tap on a disabled
+                    // day changes nothing, as in the other modes.
                     dayViewHolder.ItemView.SetOnClickListener(new ClickListener(() =>
                     {
+                        if (item.IsDisabled)
+                            return;
+
                         if (datesList.ContainsKey(currentDateString))
                         {
                             datesList.Remove(currentDateString);

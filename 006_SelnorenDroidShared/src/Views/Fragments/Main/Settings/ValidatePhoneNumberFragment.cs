@@ -90,14 +90,19 @@ namespace Selnoren.Droid.Shared.Views.Fragments.Main.Settings
             {
                 var recaptchaResult = await SafetyNetClass.GetClient(Context).VerifyWithRecaptchaAsync("YOUR_RECAPTCHA_SITE_KEY");
                 // The SMS is only requested with a non-empty token. On an empty token or an
-                // exception nothing is sent.
+                // exception nothing is sent; an exception is shown to the user.
                 if (!string.IsNullOrEmpty(recaptchaResult.TokenResult))
                 {
                     ViewModel.SendSMSCommand.Execute(recaptchaResult.TokenResult);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                if (Context != null)
+                {
+                    Android.Widget.Toast.MakeText(Context, ex.Message, Android.Widget.ToastLength.Long).Show();
+                }
+            }
         }
 
         private void ReceivedSMS(string code)
