@@ -80,7 +80,8 @@ namespace Selnoren.Tests
             });
             await app.LogInAsync();
             // The first page fails: more asked for then adds nothing, and the tab shown again loads it.
-            var history = await OfflineAsync(app, () => ShowTab<HistoryViewModel>(app));
+            await OfflineAsync(app, () => ShowTab<HistoryViewModel>(app));
+            var history = app.TopAs<HistoryViewModel>();
             Assert.Null(history.Sections);
             await DoAsync(app, () => history.LoadMoreAsync());
             await ShowTab<SaldoViewModel>(app);
@@ -363,7 +364,7 @@ namespace Selnoren.Tests
         }
 
         /// <summary>Runs the steps with the app pointed at a port that nothing listens on, as with no connection.</summary>
-        private static async Task<T> OfflineAsync<T>(AppSession app, Func<Task<T>> steps)
+        private static async Task OfflineAsync(AppSession app, Func<Task> steps)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -372,15 +373,13 @@ namespace Selnoren.Tests
             Environment.SetEnvironmentVariable("SELNOREN_BASE_URL", $"http://127.0.0.1:{port}/");
             try
             {
-                return await steps();
+                await steps();
             }
             finally
             {
                 Environment.SetEnvironmentVariable("SELNOREN_BASE_URL", app.Server.BaseUrl);
             }
         }
-
-        private static Task OfflineAsync(AppSession app, Func<Task> steps) => OfflineAsync(app, async () => { await steps(); return true; });
 
         private static async Task DoAsync(AppSession app, Func<Task> action)
         {
